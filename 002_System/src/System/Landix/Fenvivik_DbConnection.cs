@@ -1,0 +1,930 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.Data.OracleClient;
+using System.Data.SqlClient;
+using System.IO;
+using FirebirdSql.Data.FirebirdClient;
+using Npgsql;
+namespace System.Landix
+{
+	/// <summary>
+	/// Base connection for all engines. Subclasses set _cn, _localdb, _databasetype and parser
+	/// rules; the base constructor sets nothing, so _cn stays null unless a subclass assigns it.
+	/// </summary>
+	public class Fenvivik_DbConnection : IDisposable
+	{
+		public enum TDataBaseType
+		{
+			SQLITE,
+			SQLSERVER,
+			POSTGRESQL,
+			FIREBIRD,
+			ORACLE
+		}
+
+		public enum TPParametro
+		{
+			ENTRADA,
+			SAIDA
+		}
+
+		public delegate void AfterFillData(Fenvivik_DbDataTable _fenvivik_datatable);
+
+		public struct Parametro
+		{
+			public string nome;
+
+			public Type tipo;
+
+			public int tamanho;
+
+			public object valor;
+		}
+
+		protected DbConnection _cn;
+
+		protected string _localdb = "";
+
+		protected string _stringconex = "";
+
+		private bool disposed;
+
+		protected TDataBaseType _databasetype;
+
+		protected Fenvivik_Parser _parser = new Fenvivik_Parser();
+
+		private DbTransaction _trans;
+
+		public TDataBaseType DataBaseType
+		{
+			get
+			{
+				return _databasetype;
+			}
+		}
+
+		public DbConnection Connection
+		{
+			get
+			{
+				return _cn;
+			}
+		}
+
+		public bool InTransaction
+		{
+			get
+			{
+				if (_trans == null)
+				{
+					return false;
+				}
+				return true;
+			}
+		}
+
+		public bool IsOpen
+		{
+			get
+			{
+				return _cn.State == ConnectionState.Open;
+			}
+		}
+
+		public Fenvivik_DbConnection(string stringconex, string dbname)
+		{
+		}
+
+		/// <summary>
+		/// The finalizer passes false, but Dispose(bool) ignores the flag and still closes and
+		/// disposes _cn.
+		/// </summary>
+		~Fenvivik_DbConnection()
+		{
+			Dispose(false);
+		}
+
+		public virtual void RegistraSQLiteFunction(Type _type)
+		{
+		}
+
+		protected virtual bool CreateDataBaseFile()
+		{
+			return false;
+		}
+
+		/// <summary>
+		/// Opens only when CreateDataBaseFile reports true. The base returns false, so a plain base
+		/// instance never opens.
+		/// </summary>
+		public bool Open()
+		{
+			if (CreateDataBaseFile())
+			{
+				_cn.Open();
+				return true;
+			}
+			return false;
+		}
+
+		public bool Close()
+		{
+			if (IsOpen)
+			{
+				_cn.Close();
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// The SQL goes through _parser before running, so placeholder tokens registered by a
+		/// subclass are replaced here.
+		/// </summary>
+		public int Execute(string sentenca, DbTransaction _trans)
+		{
+			int num = 0;
+			DbCommand dbCommand = _cn.CreateCommand();
+			dbCommand.CommandText = _parser.Parser(sentenca);
+			dbCommand.Transaction = _trans;
+			num = dbCommand.ExecuteNonQuery();
+			// ExecuteNonQuery returns -1 for statements that change no rows, such as DDL; that is
+			// clamped to 0 so callers only see counts of zero or more.
+			if (num < 0)
+			{
+				num = 0;
+			}
+			dbCommand.Dispose();
+			return num;
+		}
+
+		/// <summary>
+		/// Chooses the engine from the global Persistencia.Conexao._banco, not from this
+		/// connection's _databasetype. Types not listed fall back to the engine's integer type, and
+		/// an unmatched engine gives null.
+		/// </summary>
+		private object GetDbTypeValorAtributo(Type _type)
+		{
+			if (Persistencia.Conexao._banco.Equals(Fenvivik_Enum.BANCO.ORACLE))
+			{
+				if (_type.Equals(typeof(string)))
+				{
+					return OracleType.VarChar;
+				}
+				if (_type.Equals(typeof(int)))
+				{
+					return OracleType.Int32;
+				}
+				if (_type.Equals(typeof(DateTime)))
+				{
+					return OracleType.DateTime;
+				}
+				if (_type.Equals(typeof(decimal)))
+				{
+					return OracleType.Double;
+				}
+				if (_type.Equals(typeof(byte[])))
+				{
+					return OracleType.Blob;
+				}
+				return OracleType.Int32;
+			}
+			if (Persistencia.Conexao._banco.Equals(Fenvivik_Enum.BANCO.SQL_SERVER))
+			{
+				if (_type.Equals(typeof(string)))
+				{
+					return SqlDbType.VarChar;
+				}
+				if (_type.Equals(typeof(int)))
+				{
+					return SqlDbType.Int;
+				}
+				if (_type.Equals(typeof(DateTime)))
+				{
+					return SqlDbType.DateTime;
+				}
+				if (_type.Equals(typeof(decimal)))
+				{
+					return SqlDbType.Decimal;
+				}
+				if (_type.Equals(typeof(byte[])))
+				{
+					return SqlDbType.Binary;
+				}
+				return SqlDbType.Int;
+			}
+			if (Persistencia.Conexao._banco.Equals(Fenvivik_Enum.BANCO.SQLITE))
+			{
+				if (_type.Equals(typeof(string)))
+				{
+					return DbType.String;
+				}
+				if (_type.Equals(typeof(int)))
+				{
+					return DbType.Int32;
+				}
+				if (_type.Equals(typeof(DateTime)))
+				{
+					// For SQLite a DateTime maps to Double, which matches dates stored as numbers
+					// such as Unix seconds.
+					return DbType.Double;
+				}
+				if (_type.Equals(typeof(decimal)))
+				{
+					return DbType.Decimal;
+				}
+				if (_type.Equals(typeof(byte[])))
+				{
+					return DbType.Binary;
+				}
+				return DbType.Int32;
+			}
+			if (Persistencia.Conexao._banco.Equals(Fenvivik_Enum.BANCO.FIREBIRD))
+			{
+				if (_type.Equals(typeof(string)))
+				{
+					return FbDbType.VarChar;
+				}
+				if (_type.Equals(typeof(int)))
+				{
+					return FbDbType.Integer;
+				}
+				if (_type.Equals(typeof(DateTime)))
+				{
+					return FbDbType.Date;
+				}
+				if (_type.Equals(typeof(decimal)))
+				{
+					return FbDbType.Decimal;
+				}
+				if (_type.Equals(typeof(byte[])))
+				{
+					return FbDbType.Binary;
+				}
+				return FbDbType.Integer;
+			}
+			if (Persistencia.Conexao._banco.Equals(Fenvivik_Enum.BANCO.POSTGRESQL))
+			{
+				if (_type.Equals(typeof(string)))
+				{
+					return NpgsqlTypes.NpgsqlDbType.Varchar;
+				}
+				if (_type.Equals(typeof(int)))
+				{
+					return NpgsqlTypes.NpgsqlDbType.Integer;
+				}
+				if (_type.Equals(typeof(DateTime)))
+				{
+					return NpgsqlTypes.NpgsqlDbType.Date;
+				}
+				if (_type.Equals(typeof(decimal)))
+				{
+					return NpgsqlTypes.NpgsqlDbType.Numeric;
+				}
+				if (_type.Equals(typeof(byte[])))
+				{
+					return NpgsqlTypes.NpgsqlDbType.Bytea;
+				}
+				return NpgsqlTypes.NpgsqlDbType.Integer;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Adds one parameter typed for the engine in Persistencia.Conexao._banco. When that is
+		/// null, nothing is added, and PostgreSQL also adds nothing. Input parameters carry a
+		/// value; output parameters carry only a size.
+		/// </summary>
+		private void CriaParametro(DbCommand cmd, Parametro parametro, TPParametro tp)
+		{
+			object obj = null;
+			Fenvivik_Enum.BANCO? banco = Persistencia.Conexao._banco;
+			Fenvivik_Enum.BANCO valorBanco = banco.GetValueOrDefault();
+			if (!banco.HasValue)
+			{
+				return;
+			}
+			// A string longer than 4000 characters is sent as Clob on Oracle and Text on SQL
+			// Server. A string of 4000 characters still uses the mapped VarChar type.
+			bool textoLongo = parametro.tipo.Equals(typeof(string)) && parametro.valor is string && ((string)parametro.valor).Length > 4000;
+			switch (valorBanco)
+			{
+			case Fenvivik_Enum.BANCO.POSTGRESQL:
+				break;
+			case Fenvivik_Enum.BANCO.FIREBIRD:
+				// This cast assumes _cn is a Firebird connection; if the global engine differs
+				// from this connection, the cast throws InvalidCastException.
+				obj = ((FbCommand)cmd).CreateParameter();
+				((FbParameter)obj).FbDbType = (FbDbType)GetDbTypeValorAtributo(parametro.tipo);
+				if (tp == TPParametro.ENTRADA)
+				{
+					((FbParameter)obj).Direction = ParameterDirection.Input;
+					((FbParameter)obj).Value = parametro.valor;
+				}
+				else
+				{
+					((FbParameter)obj).Direction = ParameterDirection.Output;
+					((FbParameter)obj).Size = parametro.tamanho;
+				}
+				((FbParameter)obj).ParameterName = parametro.nome;
+				((FbCommand)cmd).Parameters.Add((FbParameter)obj);
+				break;
+			case Fenvivik_Enum.BANCO.ORACLE:
+				obj = ((OracleCommand)cmd).CreateParameter();
+				((OracleParameter)obj).OracleType = (OracleType)(textoLongo ? OracleType.Clob : GetDbTypeValorAtributo(parametro.tipo));
+				if (tp == TPParametro.ENTRADA)
+				{
+					((OracleParameter)obj).Direction = ParameterDirection.Input;
+					((OracleParameter)obj).Value = parametro.valor;
+				}
+				else
+				{
+					((OracleParameter)obj).Direction = ParameterDirection.Output;
+					((OracleParameter)obj).Size = parametro.tamanho;
+				}
+				((OracleParameter)obj).ParameterName = parametro.nome;
+				((OracleCommand)cmd).Parameters.Add((OracleParameter)obj);
+				break;
+			case Fenvivik_Enum.BANCO.SQL_SERVER:
+				obj = ((SqlCommand)cmd).CreateParameter();
+				((SqlParameter)obj).SqlDbType = (SqlDbType)(textoLongo ? SqlDbType.Text : GetDbTypeValorAtributo(parametro.tipo));
+				if (tp == TPParametro.ENTRADA)
+				{
+					((SqlParameter)obj).Direction = ParameterDirection.Input;
+					((SqlParameter)obj).Value = parametro.valor;
+				}
+				else
+				{
+					((SqlParameter)obj).Direction = ParameterDirection.Output;
+					((SqlParameter)obj).Size = parametro.tamanho;
+				}
+				((SqlParameter)obj).ParameterName = parametro.nome;
+				((SqlCommand)cmd).Parameters.Add((SqlParameter)obj);
+				break;
+			case Fenvivik_Enum.BANCO.SQLITE:
+				obj = ((System.Data.SQLite.SQLiteCommand)cmd).CreateParameter();
+				((System.Data.SQLite.SQLiteParameter)obj).DbType = (DbType)GetDbTypeValorAtributo(parametro.tipo);
+				if (tp == TPParametro.ENTRADA)
+				{
+					((System.Data.SQLite.SQLiteParameter)obj).Direction = ParameterDirection.Input;
+					((System.Data.SQLite.SQLiteParameter)obj).Value = parametro.valor;
+				}
+				else
+				{
+					((System.Data.SQLite.SQLiteParameter)obj).Direction = ParameterDirection.Output;
+					((System.Data.SQLite.SQLiteParameter)obj).Size = parametro.tamanho;
+				}
+				((System.Data.SQLite.SQLiteParameter)obj).ParameterName = parametro.nome;
+				((System.Data.SQLite.SQLiteCommand)cmd).Parameters.Add((System.Data.SQLite.SQLiteParameter)obj);
+				break;
+			}
+		}
+
+		/// <summary>
+		/// Runs a stored procedure in the current transaction and returns the output values in the
+		/// same order as saida. Each output is read back by its nome, so output names must be
+		/// unique and must match the names the parameters were given.
+		/// </summary>
+		public object[] ExecuteProcedure(string nomeProcedure, Parametro[] entrada, Parametro[] saida)
+		{
+			object[] array = new object[saida.Length];
+			DbCommand dbCommand = _cn.CreateCommand();
+			dbCommand.CommandText = nomeProcedure;
+			dbCommand.CommandType = CommandType.StoredProcedure;
+			dbCommand.Transaction = _trans;
+			for (int i = 0; i < entrada.Length; i++)
+			{
+				CriaParametro(dbCommand, entrada[i], TPParametro.ENTRADA);
+			}
+			for (int j = 0; j < saida.Length; j++)
+			{
+				CriaParametro(dbCommand, saida[j], TPParametro.SAIDA);
+			}
+			// Output parameter values can only be read after execution, so this call must come
+			// before the loop that reads them.
+			dbCommand.ExecuteNonQuery();
+			for (int k = 0; k < saida.Length; k++)
+			{
+				array[k] = dbCommand.Parameters[saida[k].nome].Value;
+			}
+			dbCommand.Dispose();
+			return array;
+		}
+
+		public int Execute(string sentenca)
+		{
+			return Execute(sentenca, _trans);
+		}
+
+		public bool Select(string sentenca)
+		{
+			Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca, _trans);
+			bool result = !fenvivik_DbDataReader.IsEmpty;
+			fenvivik_DbDataReader.Dispose();
+			return result;
+		}
+
+		/// <summary>
+		/// Reads the first row at once, so IsEmpty is known and the reader already sits on row one.
+		/// Callers must read before calling Next, as the do/while loops in GerarSQL do.
+		/// </summary>
+		public Fenvivik_DbDataReader SelectReader(string sentenca, DbTransaction _trans)
+		{
+			Fenvivik_DbDataReader fenvivik_DbDataReader = null;
+			DbCommand dbCommand = _cn.CreateCommand();
+			dbCommand.CommandType = CommandType.Text;
+			dbCommand.Transaction = _trans;
+			dbCommand.CommandText = _parser.Parser(sentenca);
+			fenvivik_DbDataReader = new Fenvivik_DbDataReader(dbCommand.ExecuteReader());
+			fenvivik_DbDataReader._isempty = !fenvivik_DbDataReader.Next();
+			return fenvivik_DbDataReader;
+		}
+
+		public Fenvivik_DbDataReader SelectReader(string sentenca)
+		{
+			return SelectReader(sentenca, _trans);
+		}
+
+		protected virtual DbDataAdapter NewDataAdapter(DbCommand _cmd)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		/// <summary>
+		/// _afterfill runs before the fill, on the empty table, so it can add columns or handlers
+		/// before any rows arrive.
+		/// </summary>
+		public Fenvivik_DbDataTable SelectTable(string sentenca, string TabName, AfterFillData _afterfill, DbTransaction _trans)
+		{
+			Fenvivik_DbDataTable fenvivik_DbDataTable = new Fenvivik_DbDataTable(new DataTable(TabName));
+			if (_afterfill != null)
+			{
+				_afterfill(fenvivik_DbDataTable);
+			}
+			DbCommand dbCommand = _cn.CreateCommand();
+			dbCommand.CommandType = CommandType.Text;
+			dbCommand.Transaction = _trans;
+			dbCommand.CommandText = _parser.Parser(sentenca);
+			try
+			{
+				DbDataAdapter adapter = NewDataAdapter(dbCommand);
+				// BeginLoadData and EndLoadData stop notifications and constraint checks while the
+				// rows load; ResetFieldsObject runs before EndLoadData.
+				fenvivik_DbDataTable.DataSource.BeginLoadData();
+				adapter.Fill(fenvivik_DbDataTable.DataSource);
+				fenvivik_DbDataTable.ResetFieldsObject();
+				fenvivik_DbDataTable.DataSource.EndLoadData();
+				if (fenvivik_DbDataTable.RecordCount > 0)
+				{
+					fenvivik_DbDataTable.First();
+				}
+			}
+			catch (Exception ex)
+			{
+				// On failure the command and the DataTable are disposed before the exception is
+				// rethrown, so nothing half-filled reaches the caller.
+				dbCommand.Dispose();
+				if (fenvivik_DbDataTable.DataSource != null)
+				{
+					fenvivik_DbDataTable.DataSource.Dispose();
+				}
+				throw ex;
+			}
+			dbCommand.Dispose();
+			return fenvivik_DbDataTable;
+		}
+
+		public Fenvivik_DbDataTable SelectTable(string sentenca, string TabName, AfterFillData _afterfill)
+		{
+			return SelectTable(sentenca, TabName, _afterfill, _trans);
+		}
+
+		public Fenvivik_DbDataTable SelectTable(string sentenca, string TabName)
+		{
+			return SelectTable(sentenca, TabName, null, _trans);
+		}
+
+		public Fenvivik_DbDataTable SelectTable(string sentenca)
+		{
+			return SelectTable(sentenca, "", null, _trans);
+		}
+
+		public bool ExtractZFX(string ZFXFile, bool DbugOn, bool Backup)
+		{
+			if (!Fenvivik_File.Existe(ZFXFile) || !Fenvivik_File.Existe(_localdb) || (IsOpen && !Close()))
+			{
+				return false;
+			}
+			bool backupOk = true;
+			if (Backup)
+			{
+				try
+				{
+					if (Fenvivik_File.Existe(_localdb + ".bck"))
+					{
+						Fenvivik_File.Deleta(_localdb + ".bck");
+					}
+					backupOk = Fenvivik_File.Copia(_localdb, _localdb + ".bck", true);
+				}
+				catch (Exception ex)
+				{
+					// An IOException while backing up is not shown to the user, but backupOk stays
+					// true, so the import still runs without a fresh backup.
+					if (ex.GetType() != typeof(IOException))
+					{
+						Fenvivik_MBox.Erro("Erro ao realizar backup do banco de dados do sistema!");
+					}
+				}
+			}
+			if (backupOk)
+			{
+				if (!Open())
+				{
+					return false;
+				}
+				try
+				{
+					ralraro.DBSQL.ImpExtrairTabelas(Connection, ZFXFile, DbugOn);
+					Fenvivik_File.Deleta(_localdb + ".bck");
+					return true;
+				}
+				catch
+				{
+				}
+				if (IsOpen && !Close())
+				{
+					return false;
+				}
+				if (Backup)
+				{
+					Fenvivik_File.Copia(_localdb + ".bck", _localdb, true);
+				}
+			}
+			if (!IsOpen)
+			{
+				Open();
+			}
+			return false;
+		}
+
+		public bool ExtractZFX(string ZFXFile, bool DbugOn)
+		{
+			return ExtractZFX(ZFXFile, DbugOn, true);
+		}
+
+		public virtual bool ExistTable(string TableName)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual bool ExistView(string viewName)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string ConcatenaCampos()
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual bool ExistIndex(string IndexName)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		/// <summary>
+		/// These keep the transaction in _trans, which Execute, Select and ExecuteProcedure pick up
+		/// automatically. Commit or Rollback clears it; calling either without a transaction throws
+		/// NullReferenceException.
+		/// </summary>
+		public void StartInicaTransaction()
+		{
+			_trans = _cn.BeginTransaction();
+		}
+
+		public void StartInicaTransaction(IsolationLevel _level)
+		{
+			_trans = _cn.BeginTransaction(_level);
+		}
+
+		public void Commit()
+		{
+			_trans.Commit();
+			_trans.Dispose();
+			_trans = null;
+		}
+
+		public void Rollback()
+		{
+			_trans.Rollback();
+			_trans.Dispose();
+			_trans = null;
+		}
+
+		public DbTransaction Transaction
+		{
+			get
+			{
+				return _trans;
+			}
+		}
+
+		/// <summary>
+		/// Returns a transaction the caller owns. It is not stored in _trans, so it must be passed
+		/// explicitly to Execute or SelectReader.
+		/// </summary>
+		public DbTransaction StartTransaction()
+		{
+			return _cn.BeginTransaction();
+		}
+
+		public DbTransaction StartTransaction(IsolationLevel _level)
+		{
+			return _cn.BeginTransaction(_level);
+		}
+
+		public virtual string DateTimeUnixToDateTime(string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToDateTimeAddDias(string field, string sendias)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToDateTimeAddDias(string field, int ndias)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToDate(string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeToDateTimeUnix(DateTime _datetime)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToDateTimePadrao(string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToDatePadrao(string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeUnixToTimePadrao(string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DecimalToPadrao(decimal _vl)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DecimalToPadrao(string _vl)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeNowDataBase()
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateTimeNowDataBase(int adddias)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateNowDataBase()
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual string DateNowDataBase(int adddias)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual DateTime GetDateTimeNow()
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual bool ExisteField(string table, string field)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		/// <summary>
+		/// The disposed flag makes repeated calls do nothing. It is set even when _cn was null.
+		/// </summary>
+		private void Dispose(bool disposing)
+		{
+			if (!disposed && _cn != null)
+			{
+				if (IsOpen)
+				{
+					Close();
+				}
+				_cn.Dispose();
+			}
+			disposed = true;
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		/// <summary>
+		/// Appends SQLite CREATE TABLE, CREATE INDEX and INSERT statements for one table to
+		/// arquivo. Any error returns false, which may leave a partial script in the file.
+		/// </summary>
+		private bool GerarSQL(string tabela, string arquivo)
+		{
+			try
+			{
+				string text = "";
+				// Quotes are doubled so the name works inside a string literal, for example O'X
+				// becomes 'O''X', and as an identifier, for example a"b becomes "a""b".
+				string tabelaLiteral = tabela.Replace("'", "''");
+				string tabelaIdentificador = "\"" + tabela.Replace("\"", "\"\"") + "\"";
+				string sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'table'  AND NAME = '" + tabelaLiteral + "' ";
+				Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+				if (!fenvivik_DbDataReader.IsEmpty)
+				{
+					text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
+				}
+				fenvivik_DbDataReader.Close();
+				fenvivik_DbDataReader.Dispose();
+				StreamWriter streamWriter = new StreamWriter(arquivo, append: true);
+				streamWriter.WriteLine(text);
+				// Indexes with empty SQL are skipped; those have no CREATE statement to copy.
+				sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'index'  AND TBL_NAME = '" + tabelaLiteral + "'  AND SQL <> '' ";
+				fenvivik_DbDataReader = SelectReader(sentenca);
+				if (!fenvivik_DbDataReader.IsEmpty)
+				{
+					do
+					{
+						text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
+						streamWriter.WriteLine(text);
+					}
+					while (fenvivik_DbDataReader.Next());
+				}
+				fenvivik_DbDataReader.Close();
+				fenvivik_DbDataReader.Dispose();
+				sentenca = "PRAGMA TABLE_INFO(" + tabelaIdentificador + ")";
+				fenvivik_DbDataReader = SelectReader(sentenca);
+				List<string> list = new List<string>();
+				if (!fenvivik_DbDataReader.IsEmpty)
+				{
+					do
+					{
+						list.Add(fenvivik_DbDataReader.FieldByName("NAME").AsString);
+					}
+					while (fenvivik_DbDataReader.Next());
+				}
+				fenvivik_DbDataReader.Close();
+				fenvivik_DbDataReader.Dispose();
+				string text2 = "";
+				for (int i = 0; i < list.Count; i++)
+				{
+					text2 = text2 + "," + list[i].ToString();
+				}
+				// Removes the leading comma, so "a,b" comes from ",a,b". A table with no columns
+				// makes Substring(1) throw, and the method returns false.
+				text2 = text2.ToString().Substring(1);
+				sentenca = " SELECT " + text2 + " FROM " + tabelaIdentificador;
+				fenvivik_DbDataReader = SelectReader(sentenca);
+				string text3 = "";
+				if (!fenvivik_DbDataReader.IsEmpty)
+				{
+					do
+					{
+						for (int j = 0; j < list.Count; j++)
+						{
+							// Every value is written as a quoted string with quotes doubled, and
+							// null is written as an empty string, so NULLs and types are not kept
+							// on rebuild.
+							text3 = text3 + ",'" + (fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsString ?? "").Replace("'", "''") + "'";
+						}
+						text3 = text3.Substring(1);
+						// The INSERT uses the raw table name without quoting, unlike the SELECT
+						// above it.
+						text = "INSERT INTO " + tabela + "( " + text2 + " )  VALUES ( " + text3 + " ); ";
+						streamWriter.WriteLine(text);
+						text = "";
+						text3 = "";
+					}
+					while (fenvivik_DbDataReader.Next());
+				}
+				fenvivik_DbDataReader.Close();
+				fenvivik_DbDataReader.Dispose();
+				streamWriter.Flush();
+				streamWriter.Close();
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		public bool ExtrairTabela(string tabela, string arquivo, bool recriar)
+		{
+			if (recriar && Fenvivik_File.Existe(arquivo))
+			{
+				Fenvivik_File.Deleta(arquivo);
+			}
+			return GerarSQL(tabela, arquivo);
+		}
+
+		public bool ExtrairTabelas(List<string> listatabelas, string arquivo, bool recriar)
+		{
+			if (recriar && Fenvivik_File.Existe(arquivo))
+			{
+				Fenvivik_File.Deleta(arquivo);
+			}
+			for (int i = 0; i < listatabelas.Count; i++)
+			{
+				string tabela = listatabelas[i].ToString();
+				if (!GerarSQL(tabela, arquivo))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		public bool ExtrairTabelas(string arquivo, bool recriar)
+		{
+			if (recriar && Fenvivik_File.Existe(arquivo))
+			{
+				Fenvivik_File.Deleta(arquivo);
+			}
+			string sentenca = " SELECT NAME  FROM SQLITE_MASTER  WHERE TYPE = 'table' ";
+			Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+			string tabela = "";
+			if (!fenvivik_DbDataReader.IsEmpty)
+			{
+				do
+				{
+					tabela = fenvivik_DbDataReader.FieldByName("NAME").AsString;
+					if (!GerarSQL(tabela, arquivo))
+					{
+						fenvivik_DbDataReader.Close();
+						fenvivik_DbDataReader.Dispose();
+						return false;
+					}
+				}
+				while (fenvivik_DbDataReader.Next());
+			}
+			fenvivik_DbDataReader.Close();
+			fenvivik_DbDataReader.Dispose();
+			return true;
+		}
+
+		public bool ExecutarScript(string arquivo)
+		{
+			if (!Fenvivik_File.Existe(arquivo))
+			{
+				return false;
+			}
+			StreamReader streamReader = new StreamReader(arquivo);
+			string sentenca = streamReader.ReadToEnd();
+			streamReader.Close();
+			// The whole file is sent as one command. It returns true only if at least one row is
+			// reported changed, so a script that contains only DDL returns false.
+			return Execute(sentenca) > 0;
+		}
+
+		private static DateTime ConvertFromUnixTimestamp(double timestamp)
+		{
+			// The epoch has DateTimeKind.Unspecified, so no time zone conversion happens. For
+			// example, 86400 gives 1970-01-02.
+			DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+			return dateTime.AddSeconds(timestamp);
+		}
+
+		private static double ConvertToUnixTimestamp(DateTime date)
+		{
+			DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+			// Floor drops fractions of a second; dates before 1970 give negative values.
+			return Math.Floor((date - dateTime).TotalSeconds);
+		}
+
+		public virtual Fenvivik_DbDataTable ListaTodasTabelas()
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+	}
+}

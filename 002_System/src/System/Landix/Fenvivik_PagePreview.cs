@@ -1,0 +1,128 @@
+using System.Collections;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace System.Landix
+{
+    #region TPreViewCollection
+    /// <summary>
+    /// Typed list of report pages for preview.
+    /// </summary>
+    public class TPagesCollection : CollectionBase
+    {
+        public TPage this[int index]
+        {
+            get { return (TPage)this.List[index]; }
+            set { this.List[index] = value; }
+        }
+
+        public TPagesCollection() : base() { }
+        public TPagesCollection(TPage[] value) : this() { this.AddRange(value); }
+
+        public int Add(TPage value)
+        {
+            return this.List.Add(value);
+        }
+
+        public void AddRange(TPage[] value)
+        {
+            foreach (TPage page in value)
+            {
+                this.Add(page);
+            }
+        }
+
+        public TPageEnumerator GetEnumerator()
+        {
+            return new TPageEnumerator(this);
+        }
+
+        // This class allows you to enumerate over a TPagesCollection
+        public class TPageEnumerator : IEnumerator
+        {
+            private IEnumerable temp;
+            private IEnumerator baseEnumerator;
+
+            public TPage Current
+            {
+                get { return (TPage)this.baseEnumerator.Current; }
+            }
+
+            object IEnumerator.Current
+            {
+                get { return this.baseEnumerator.Current; }
+            }
+
+            public TPageEnumerator(TPagesCollection mappings)
+            {
+                this.temp = (IEnumerable)(mappings);
+                this.baseEnumerator = temp.GetEnumerator();
+            }
+
+            public bool MoveNext()
+            {
+                return this.baseEnumerator.MoveNext();
+            }
+
+            bool IEnumerator.MoveNext()
+            {
+                return this.baseEnumerator.MoveNext();
+            }
+
+            public void Reset()
+            {
+                this.baseEnumerator.Reset();
+            }
+
+            void IEnumerator.Reset()
+            {
+                this.baseEnumerator.Reset();
+            }
+        }
+    }
+    #endregion
+
+    #region Preview
+    public class TPage
+    {
+        private BandCollection items = null;
+        public BandCollection Items { get { return items; } set { items = value; } }
+
+        /// <summary>
+        /// Page height is the sum of the heights of its bands, used to size the off-screen bitmap.
+        /// </summary>
+        internal int PageHeight()
+        {
+            int aux = 0;
+
+            foreach (Band o in items)
+            {
+                aux += o.BandBase.Height;
+            }
+
+            return aux;
+        }
+
+        internal void draw(Graphics _graf, Rectangle _rec)
+        {
+            // A page with no bands gives height zero, and Bitmap rejects a zero size.
+            Bitmap aux = new Bitmap(_rec.Width, this.PageHeight());
+            Graphics ga = Graphics.FromImage(aux);
+            foreach (Band o in items)
+            {
+                // Bands receive the rectangle by reference, so each band can move it for the next
+                // one.
+                o.BandBase.draw(ga, ref _rec);
+            }
+            _graf.DrawImage(aux, 0, 0);
+            aux.Dispose();
+            aux = null;
+        }
+
+        public TPage()
+        {
+            items = new BandCollection();
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,66 @@
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Landix;
+
+namespace Ini
+{
+    /// <summary>
+    /// Reads and writes ldxbd.cfg-style files through the Win32 profile functions.
+    /// </summary>
+    public class IniFile
+    {
+        public string path;
+
+        [DllImport("kernel32")]
+        private static extern long WritePrivateProfileString(string section,
+
+            string key, string val, string filePath);
+
+        [DllImport("kernel32")]
+        private static extern int GetPrivateProfileString(string section,
+
+                    string key, string def, StringBuilder retVal,
+
+            int size, string filePath);
+        /// <summary>
+        /// INIFile Constructor.
+        /// </summary>
+        public IniFile(string INIPath)
+        {
+            // Without a full path the profile functions look in the Windows directory, not the
+            // application folder.
+            path = INIPath;
+        }
+
+        /// <summary>
+        /// Write Data to the INI File
+        /// </summary>
+        /// <PARAM name="Section"></PARAM>
+        /// Section name
+        /// <PARAM name="Key"></PARAM>
+        /// Key Name
+        /// <PARAM name="Value"></PARAM>
+        /// Value Name
+        public void IniWriteValue(string Section, string Key, string Value)
+        {
+            WritePrivateProfileString(Section, Key, Value, this.path);
+
+        }
+
+        /// <summary>
+        /// Read Data Value From the Ini File
+        /// </summary>
+        public string IniReadValue(string Section, string Key)
+        {
+            // Values longer than 254 characters are cut. A missing key returns the default, an
+            // empty string, never null.
+            StringBuilder temp = new StringBuilder(255);
+
+            GetPrivateProfileString(Section, Key, "", temp,
+                                            255, this.path);
+            return temp.ToString();
+
+        }
+
+    }
+}

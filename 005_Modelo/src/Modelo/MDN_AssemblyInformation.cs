@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Diagnostics;
+namespace Modelo
+{
+    public static class MDN_AssemblyInformation{
+        public static string Company{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyCompanyAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyCompanyAttribute title = (AssemblyCompanyAttribute)attributes[0];
+                    return title.Company;
+                }
+                return String.Empty;
+            }
+        }
+        public static string Copyright{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyCopyrightAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyCopyrightAttribute title = (AssemblyCopyrightAttribute)attributes[0];
+                    return title.Copyright;
+                }
+                return String.Empty;
+            }
+        }
+        public static string Description{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyDescriptionAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyDescriptionAttribute title = (AssemblyDescriptionAttribute)attributes[0];
+                    return title.Description;
+                }
+                return String.Empty;
+            }
+        }
+        public static string Product{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyProductAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyProductAttribute title = (AssemblyProductAttribute)attributes[0];
+                    return title.Product;
+                }
+                return String.Empty;
+            }
+        }
+        public static string Title{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyTitleAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyTitleAttribute title = (AssemblyTitleAttribute)attributes[0];
+                    if (title.Title.Length > 0)                        {
+                            return title.Title;
+                        }
+                }
+                return Path.GetFileNameWithoutExtension(Assembly.GetExecutingAssembly().FullName);
+            }
+        }
+        public static string Trademark{
+            get{
+                object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
+                    typeof(AssemblyTrademarkAttribute), false);
+                if (attributes.Length > 0){
+                    AssemblyTrademarkAttribute title = (AssemblyTrademarkAttribute)attributes[0];
+                    return title.Trademark;
+                }
+                return String.Empty;
+            }
+        }
+        public static string Version{
+            get{
+                string Version = "";
+                if (Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Major).Length == 1)
+                {
+                    Version += "0";
+                }
+                Version += Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Major) +".";
+                if (Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Minor).Length == 1)
+                {
+                    Version += "0";
+                }
+                Version += Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Minor) +".";
+                if (Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Build).Length == 1)
+                {
+                    Version += "0";
+                }
+                Version += Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Build);
+                return Version;
+            }
+        }
+        public static string VersionFull{
+            get { return Version + "." + Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Revision); }
+        }
+        public static string VersionMajor{
+            get { return Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Major); }
+        }
+        public static string VersionMinor{
+            get { return Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Minor); }
+        }
+        public static string VersionRevision{
+            get { return Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Build); }
+        }
+        public static string VersionBuild{
+            get { return Convert.ToString(Assembly.GetCallingAssembly().GetName().Version.Revision); }
+        }
+        public static string VersionFile{
+            get {
+                FileVersionInfo mFileVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
+                string mFileVersionNumber = mFileVersion.FileVersion.ToString();
+                return mFileVersionNumber; 
+            }
+        }
+    }
+}
