@@ -76,7 +76,7 @@ namespace Persistencia
 
                         // _caminho is read at build time and passed along with the string.
                         // Changing it later does not reach an existing connection.
-                        cnx = new Fenvivik_FirebirdConnection(_string_connection, _caminho);
+                        cnx = new Ldx_FirebirdConnection(_string_connection, _caminho);
                     }
                     #endregion
 
@@ -101,7 +101,7 @@ namespace Persistencia
                         (Conexao.OracleStringConnection.Unicode.HasValue ? (Conexao.OracleStringConnection.Unicode.Value ? "Unicode=true;" : "Unicode=false;") : "") +
                         (!Conexao.OracleStringConnection.UserID.Trim().Equals("") ? "User ID=" + Conexao.OracleStringConnection.UserID + ";" : "");
 
-                        cnx = new Fenvivik_OracleConnection(_string_connection, _caminho);
+                        cnx = new Ldx_OracleConnection(_string_connection, _caminho);
                     }
                     #endregion
 
@@ -223,7 +223,7 @@ namespace Persistencia
                             (SQLiteStringConnection.UseUTF16Encoding.HasValue ? (SQLiteStringConnection.UseUTF16Encoding.Value ? "UseUTF16Encoding=true;" : "UseUTF16Encoding=false;") : "") +
                             (SQLiteStringConnection.Version > -1 && SQLiteStringConnection.Version.HasValue ? "Version=" + SQLiteStringConnection.Version + ";" : "");
 
-                        cnx = new Fenvivik_SQLiteConnection(_string_connection, _caminho);
+                        cnx = new Ldx_SQLiteConnection(_string_connection, _caminho);
                     }
                     #endregion
                 }

@@ -50,7 +50,7 @@ namespace Persistencia
         BaseToInstance(bool com_chave)
         {
             bool retorno = false;
-            Fenvivik_DbDataReader dr = _conexao.SelectReader(GetSQLCommandSELECT(com_chave));
+            Ldx_DbDataReader dr = _conexao.SelectReader(GetSQLCommandSELECT(com_chave));
             if (!dr.IsEmpty)
             {
                 foreach (TableField Item in this.MappingTable.Fields)

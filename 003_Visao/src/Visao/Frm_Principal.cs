@@ -30,7 +30,7 @@ namespace Visao {
             // the log directory, so that path must end with its separator.
             MD_OrganizaArquivos organizaArquivos = new MD_OrganizaArquivos(caminhoImagensOrigem,caminhoImagensDestino,caminhoDiretorioLog + DateTime.Now.ToString("yyyyMMdd") + ".log");
             if (organizaArquivos.QuantidadeTotalImagens == 0) {
-                Fenvivik_MBox.Alerta("Não existem imagens nos diretórios de origem.");
+                Ldx_MBox.Alerta("Não existem imagens nos diretórios de origem.");
                 return;
             }
             barraStatus = new Frm_BarraStatus();

@@ -8,7 +8,7 @@ using Persistencia;
 using System.Landix;
 using System.Runtime.InteropServices;
 using draterio.Properties;
-using BANCO = System.Landix.Ldx_Enum.BANCO;
+using BANCO = System.Landix.Fenvivik_Enum.BANCO;
 using Process = System.Diagnostics.Process;
 
 

@@ -23,7 +23,7 @@ namespace System.Landix
 		/// Copies the DE, PARA, SOBRE and DSMSG fields of the grid's current row into the viewer's
 		/// text boxes.
 		/// </summary>
-		internal static void InicalizaForm(Ldx_DataGrid _grid)
+		internal static void InicalizaForm(Fenvivik_DataGrid _grid)
 		{
 			Form.txt_de.Text     = _grid.FieldByName("DE").AsString;
 			Form.txt_para.Text   = _grid.FieldByName("PARA").AsString;

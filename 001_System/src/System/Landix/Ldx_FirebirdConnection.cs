@@ -9,10 +9,10 @@ using OracleClient = System.Data.OracleClient;
 namespace System.Landix
 {
     /// <summary>
-    /// Firebird implementation of Ldx_DbConnection: schema checks query the RDB$ system tables, and
+    /// Firebird implementation of Fenvivik_DbConnection: schema checks query the RDB$ system tables, and
     /// the date/time helpers return SQL fragments to splice into larger statements.
     /// </summary>
-    public class Ldx_FirebirdConnection : Ldx_DbConnection
+    public class Ldx_FirebirdConnection : Fenvivik_DbConnection
     {
         public Ldx_FirebirdConnection(string stringconex, string dbname) : base(stringconex, dbname)
         {
@@ -106,7 +106,7 @@ namespace System.Landix
         /// The system_flag = 0 filter leaves out the RDB$ system relations. Views are user
         /// relations too, so they also appear under NOME.
         /// </summary>
-        public override Ldx_DbDataTable ListaTodasTabelas()
+        public override Fenvivik_DbDataTable ListaTodasTabelas()
         {
             var _val =
                 "select rdb$relation_name AS NOME from rdb$relations where rdb$system_flag = 0";
@@ -124,11 +124,11 @@ namespace System.Landix
 
         /// <summary>
         /// Builds a literal in month/day/year form, for example 03/07/2024 14:05:09, cast to
-        /// TIMESTAMP. The format is fixed, so the literal does not depend on the current culture.
+        /// TIMESTAMP. The format and the invariant culture keep the literal fixed, whatever the machine locale.
         /// </summary>
         public override string DateTimeToDateTimeUnix(DateTime _datetime)
         {
-            return "cast( '" + _datetime.ToString("MM/dd/yyyy HH:mm:ss") + "' as TIMESTAMP)";
+            return "cast( '" + _datetime.ToString("MM/dd/yyyy HH:mm:ss", Globalization.CultureInfo.InvariantCulture) + "' as TIMESTAMP)";
         }
         //********************************************************
         // FUNCOES PADRAO DE DATA E HORA

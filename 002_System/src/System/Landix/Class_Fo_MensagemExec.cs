@@ -20,8 +20,8 @@ namespace System.Landix
         private static bool _lockchange = false;
         private static Fo_MensagemExec _form;
         private static Mensagem _mensagem;
-        private static Ldx_DbDataTable DTFUNCAO;
-        private static Ldx_DbDataTable DTDESTINO;
+        private static Fenvivik_DbDataTable DTFUNCAO;
+        private static Fenvivik_DbDataTable DTDESTINO;
 
         internal static Fo_MensagemExec Form
         {

@@ -20,7 +20,7 @@ namespace System.Landix
         /// Copies the current grid row's DE, PARA, SOBRE and DSMSG columns into the view form. Form
         /// must be assigned before this is called.
         /// </summary>
-        internal static void InicalizaForm(Ldx_DataGrid _grid)
+        internal static void InicalizaForm(Fenvivik_DataGrid _grid)
         {
             Form.txt_de.Text = _grid.FieldByName("DE").AsString;
             Form.txt_para.Text = _grid.FieldByName("PARA").AsString;

@@ -52,7 +52,7 @@ namespace System.Landix
 
 		protected TDataBaseType _databasetype;
 
-		protected Fenvivik_Parser _parser = new Fenvivik_Parser();
+		protected Ldx_Parser _parser = new Ldx_Parser();
 
 		private DbTransaction _trans;
 
@@ -418,7 +418,7 @@ namespace System.Landix
 
 		public bool Select(string sentenca)
 		{
-			Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca, _trans);
+			Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca, _trans);
 			bool result = !fenvivik_DbDataReader.IsEmpty;
 			fenvivik_DbDataReader.Dispose();
 			return result;
@@ -428,19 +428,19 @@ namespace System.Landix
 		/// Reads the first row at once, so IsEmpty is known and the reader already sits on row one.
 		/// Callers must read before calling Next, as the do/while loops in GerarSQL do.
 		/// </summary>
-		public Fenvivik_DbDataReader SelectReader(string sentenca, DbTransaction _trans)
+		public Ldx_DbDataReader SelectReader(string sentenca, DbTransaction _trans)
 		{
-			Fenvivik_DbDataReader fenvivik_DbDataReader = null;
+			Ldx_DbDataReader fenvivik_DbDataReader = null;
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandType = CommandType.Text;
 			dbCommand.Transaction = _trans;
 			dbCommand.CommandText = _parser.Parser(sentenca);
-			fenvivik_DbDataReader = new Fenvivik_DbDataReader(dbCommand.ExecuteReader());
+			fenvivik_DbDataReader = new Ldx_DbDataReader(dbCommand.ExecuteReader());
 			fenvivik_DbDataReader._isempty = !fenvivik_DbDataReader.Next();
 			return fenvivik_DbDataReader;
 		}
 
-		public Fenvivik_DbDataReader SelectReader(string sentenca)
+		public Ldx_DbDataReader SelectReader(string sentenca)
 		{
 			return SelectReader(sentenca, _trans);
 		}
@@ -511,7 +511,7 @@ namespace System.Landix
 
 		public bool ExtractZFX(string ZFXFile, bool DbugOn, bool Backup)
 		{
-			if (!Fenvivik_File.Existe(ZFXFile) || !Fenvivik_File.Existe(_localdb) || (IsOpen && !Close()))
+			if (!Ldx_File.Existe(ZFXFile) || !Ldx_File.Existe(_localdb) || (IsOpen && !Close()))
 			{
 				return false;
 			}
@@ -520,11 +520,11 @@ namespace System.Landix
 			{
 				try
 				{
-					if (Fenvivik_File.Existe(_localdb + ".bck"))
+					if (Ldx_File.Existe(_localdb + ".bck"))
 					{
-						Fenvivik_File.Deleta(_localdb + ".bck");
+						Ldx_File.Deleta(_localdb + ".bck");
 					}
-					backupOk = Fenvivik_File.Copia(_localdb, _localdb + ".bck", true);
+					backupOk = Ldx_File.Copia(_localdb, _localdb + ".bck", true);
 				}
 				catch (Exception ex)
 				{
@@ -532,7 +532,7 @@ namespace System.Landix
 					// true, so the import still runs without a fresh backup.
 					if (ex.GetType() != typeof(IOException))
 					{
-						Fenvivik_MBox.Erro("Erro ao realizar backup do banco de dados do sistema!");
+						Ldx_MBox.Erro("Erro ao realizar backup do banco de dados do sistema!");
 					}
 				}
 			}
@@ -545,7 +545,7 @@ namespace System.Landix
 				try
 				{
 					ralraro.DBSQL.ImpExtrairTabelas(Connection, ZFXFile, DbugOn);
-					Fenvivik_File.Deleta(_localdb + ".bck");
+					Ldx_File.Deleta(_localdb + ".bck");
 					return true;
 				}
 				catch
@@ -557,7 +557,7 @@ namespace System.Landix
 				}
 				if (Backup)
 				{
-					Fenvivik_File.Copia(_localdb + ".bck", _localdb, true);
+					Ldx_File.Copia(_localdb + ".bck", _localdb, true);
 				}
 			}
 			if (!IsOpen)
@@ -588,6 +588,16 @@ namespace System.Landix
 		}
 
 		public virtual bool ExistIndex(string IndexName)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual bool ExistPrimaryKey(string TableName)
+		{
+			throw new NotImplementedException("Não é possivel usar está função para classe base.");
+		}
+
+		public virtual bool ExistForeignKey(string ChildTableName, string FatherTableName)
 		{
 			throw new NotImplementedException("Não é possivel usar está função para classe base.");
 		}
@@ -759,7 +769,7 @@ namespace System.Landix
 				string tabelaLiteral = tabela.Replace("'", "''");
 				string tabelaIdentificador = "\"" + tabela.Replace("\"", "\"\"") + "\"";
 				string sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'table'  AND NAME = '" + tabelaLiteral + "' ";
-				Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+				Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
 				if (!fenvivik_DbDataReader.IsEmpty)
 				{
 					text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
@@ -841,18 +851,18 @@ namespace System.Landix
 
 		public bool ExtrairTabela(string tabela, string arquivo, bool recriar)
 		{
-			if (recriar && Fenvivik_File.Existe(arquivo))
+			if (recriar && Ldx_File.Existe(arquivo))
 			{
-				Fenvivik_File.Deleta(arquivo);
+				Ldx_File.Deleta(arquivo);
 			}
 			return GerarSQL(tabela, arquivo);
 		}
 
 		public bool ExtrairTabelas(List<string> listatabelas, string arquivo, bool recriar)
 		{
-			if (recriar && Fenvivik_File.Existe(arquivo))
+			if (recriar && Ldx_File.Existe(arquivo))
 			{
-				Fenvivik_File.Deleta(arquivo);
+				Ldx_File.Deleta(arquivo);
 			}
 			for (int i = 0; i < listatabelas.Count; i++)
 			{
@@ -867,12 +877,12 @@ namespace System.Landix
 
 		public bool ExtrairTabelas(string arquivo, bool recriar)
 		{
-			if (recriar && Fenvivik_File.Existe(arquivo))
+			if (recriar && Ldx_File.Existe(arquivo))
 			{
-				Fenvivik_File.Deleta(arquivo);
+				Ldx_File.Deleta(arquivo);
 			}
 			string sentenca = " SELECT NAME  FROM SQLITE_MASTER  WHERE TYPE = 'table' ";
-			Fenvivik_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+			Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
 			string tabela = "";
 			if (!fenvivik_DbDataReader.IsEmpty)
 			{
@@ -895,7 +905,7 @@ namespace System.Landix
 
 		public bool ExecutarScript(string arquivo)
 		{
-			if (!Fenvivik_File.Existe(arquivo))
+			if (!Ldx_File.Existe(arquivo))
 			{
 				return false;
 			}

@@ -74,7 +74,7 @@ namespace System.Landix
         {
           // SQLite uses the AUTOINCREMENT keyword; every other connection type gets IDENTITY(1,1),
           // starting at 1 and stepping by 1.
-          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLite)
+          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLITE)
             return "AUTOINCREMENT";
           return "IDENTITY(1,1)";
         }
@@ -126,13 +126,13 @@ namespace System.Landix
         {
           // Size is the character length: Size 30 gives VARCHAR(30) on SQLite and NVARCHAR(30)
           // elsewhere.
-          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLite)
+          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLITE)
             return "VARCHAR(" + SizeValue.ToString() + ")";
           return "NVARCHAR(" + SizeValue.ToString() + ")";
         }
         if (type == Fenvivik_Enum.DataTypes.Decimal)
         {
-          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLite)
+          if (_typeconex == Fenvivik_DbConnection.TDataBaseType.SQLITE)
             return "FLOAT";
           // SQLite gets FLOAT and ignores size and precision; elsewhere Size 10 and precision 2
           // give NUMERIC(10,2).

@@ -95,7 +95,7 @@ namespace System.Landix
 			this.btn_ir.BackColor = System.Drawing.Color.LightBlue;
 			this.btn_ir.BorderColor = System.Drawing.Color.Black;
 			this.btn_ir.BorderWidth = 0F;
-			this.btn_ir.FillDirection = Componentes.Fenvivik_GradientFill.FillDirection.LeftToRight;
+			this.btn_ir.FillDirection = Componentes.Ldx_GradientFill.FillDirection.LeftToRight;
 			this.btn_ir.FillEndColor = System.Drawing.Color.DodgerBlue;
 			this.btn_ir.FillStartColor = System.Drawing.Color.SeaShell;
 			this.btn_ir.FocusColor = System.Drawing.SystemColors.Highlight;
@@ -119,7 +119,7 @@ namespace System.Landix
             this.btn_close.BackColor = System.Drawing.Color.White;
 			this.btn_close.BorderColor = System.Drawing.Color.Black;
 			this.btn_close.BorderWidth = 1F;
-			this.btn_close.FillDirection = Componentes.Fenvivik_GradientFill.FillDirection.LeftToRight;
+			this.btn_close.FillDirection = Componentes.Ldx_GradientFill.FillDirection.LeftToRight;
 			this.btn_close.FillEndColor = System.Drawing.Color.DodgerBlue;
 			this.btn_close.FillStartColor = System.Drawing.Color.SeaShell;
 			this.btn_close.FocusColor = System.Drawing.SystemColors.Highlight;

@@ -25,7 +25,7 @@ namespace System.Landix
         {
             // Dashes, dots and spaces are removed, so "ddd.ddd.ddd-dd" is reduced to its 11 digits
             // before the length check.
-            _nucpf = new Ldx_Object(_CPF).RemoveChars(new char[] { '-', '.', ' ' }).AsString;
+            _nucpf = new Fenvivik_Object(_CPF).RemoveChars(new char[] { '-', '.', ' ' }).AsString;
             int _multiplicador;
             int _somador;
             int _valida;

@@ -5,7 +5,7 @@ using System.Collections;
 namespace System.Landix
 {
     /// <summary>
-    /// Wraps a DbDataReader and reuses one Ldx_Object per column for field reads.
+    /// Wraps a DbDataReader and reuses one Fenvivik_Object per column for field reads.
     /// </summary>
     public class Ldx_DbDataReader : IDisposable
     {
@@ -19,7 +19,7 @@ namespace System.Landix
             _reader = Reader;
             _ldx_object = new ArrayList();
             for (int i = 0; i < _reader.FieldCount; i++)
-                _ldx_object.Add(new Ldx_Object(null));
+                _ldx_object.Add(new Fenvivik_Object(null));
         }
         #endregion
 
@@ -70,10 +70,10 @@ namespace System.Landix
 
         private void ClearFieldsObject()
         {
-            Ldx_Object _ldx_object_;
+            Fenvivik_Object _ldx_object_;
             foreach (object o in _ldx_object)
             {
-                _ldx_object_ = (Ldx_Object)o;
+                _ldx_object_ = (Fenvivik_Object)o;
                 _ldx_object_.Dispose();
             }
         }
@@ -89,10 +89,10 @@ namespace System.Landix
         /// Returns the shared slot for that column, so a later call for the same column overwrites
         /// the object the caller holds. GetOrdinal throws for an unknown name.
         /// </summary>
-        public Ldx_Object FieldByName(string _Field)
+        public Fenvivik_Object FieldByName(string _Field)
         {
             int field_ = _reader.GetOrdinal(_Field);
-            Ldx_Object _ldx_object_ = (Ldx_Object)_ldx_object[field_];
+            Fenvivik_Object _ldx_object_ = (Fenvivik_Object)_ldx_object[field_];
             // Reset first so that a DBNull value does not keep the previous row's value.
             _ldx_object_.AsObject = null;
             if (!_reader.IsDBNull(field_))

@@ -1101,7 +1101,7 @@ namespace System.Landix {
     /// </summary>
     public static bool Valida(string _IE, string _UF) {
 
-      _nuie = new Ldx_Object(_IE).RemoveChars(caracteresInvalidos).AsString;
+      _nuie = new Fenvivik_Object(_IE).RemoveChars(caracteresInvalidos).AsString;
       _dsuf = _UF;
 
       try {

@@ -16,10 +16,10 @@ namespace System.Landix
         internal const string LDXOD_PREC = "PREC";
         private const string LDXOD_FLAGS = "FLAGS";
 
-        private Ldx_DbConnection Cn;
+        private Fenvivik_DbConnection Cn;
         #endregion
 
-        public Ldx_MwOD(Ldx_DbConnection _cn)
+        public Ldx_MwOD(Fenvivik_DbConnection _cn)
         {
             Cn = _cn;
         }
@@ -143,7 +143,7 @@ namespace System.Landix
                 SQL = "SELECT DISTINCT " + LDXOD_TAB + " FROM " + LDXOD +
                     " WHERE " + LDXOD_TAB + " NOT IN ("+ table_names +")";
 
-                Ldx_DbDataTable _tab = null;
+                Fenvivik_DbDataTable _tab = null;
                 _tab = Cn.SelectTable(SQL);
 
                 // The cursor starts on the first row, so a do/while is used to visit every row
@@ -168,7 +168,7 @@ namespace System.Landix
             {
                 string SQL;
                 SQL = "SELECT DISTINCT "+ LDXOD_TAB + " FROM " + LDXOD;
-                Ldx_DbDataTable _tab = null;
+                Fenvivik_DbDataTable _tab = null;
 
                 _tab = Cn.SelectTable(SQL);
 

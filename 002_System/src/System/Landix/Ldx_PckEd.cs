@@ -14,7 +14,7 @@ namespace System.Landix
         private const string LDXED_SIZE = "SIZE";
         private const string LDXED_PREC = "PREC";
         private const string LDXED_FLAG = "FLAGS";
-        private Ldx_DbConnection Cn;
+        private Fenvivik_DbConnection Cn;
         private string LDXED = "LDXED";
         //inner class
         internal class TableProcess
@@ -34,7 +34,7 @@ namespace System.Landix
         /// The table is created or upgraded on construction, and the boolean that reports whether
         /// that worked is not kept.
         /// </summary>
-        public Ldx_PckEd(Ldx_DbConnection _cn)
+        public Ldx_PckEd(Fenvivik_DbConnection _cn)
         {
             this.Cn = _cn;
             this.Create_Table_LDXPCKED();
@@ -44,7 +44,7 @@ namespace System.Landix
         /// The dictionary name goes straight into SQL text without quoting, so it must be a plain
         /// table name.
         /// </summary>
-        public Ldx_PckEd(Ldx_DbConnection _cn, string _dicname)
+        public Ldx_PckEd(Fenvivik_DbConnection _cn, string _dicname)
         {
             this.Cn = _cn;
             LDXED = _dicname;
@@ -62,12 +62,12 @@ namespace System.Landix
         private bool Create_Table_LDXPCKED()
         {
             Ldx_EngineTable _engine = new Ldx_EngineTable(Cn, LDXED);
-            _engine.AddField(new Ldx_Field(LDXED_TAB, Ldx_Enum.DataTypes.String, 32, 0, false));
-            _engine.AddField(new Ldx_Field(LDXED_FIELD, Ldx_Enum.DataTypes.String, 6, 0, false));
-            _engine.AddField(new Ldx_Field(LDXED_TYPE, Ldx_Enum.DataTypes.String, 1, 0, false));
-            _engine.AddField(new Ldx_Field(LDXED_SIZE, Ldx_Enum.DataTypes.Integer, 10, 0, false));
-            _engine.AddField(new Ldx_Field(LDXED_PREC, Ldx_Enum.DataTypes.Integer, 10, 0, false));
-            _engine.AddField(new Ldx_Field(LDXED_FLAG, Ldx_Enum.DataTypes.Integer, 10, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_TAB, Fenvivik_Enum.DataTypes.String, 32, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_FIELD, Fenvivik_Enum.DataTypes.String, 6, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_TYPE, Fenvivik_Enum.DataTypes.String, 1, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_SIZE, Fenvivik_Enum.DataTypes.Integer, 10, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_PREC, Fenvivik_Enum.DataTypes.Integer, 10, 0, false));
+            _engine.AddField(new Fenvivik_Field(LDXED_FLAG, Fenvivik_Enum.DataTypes.Integer, 10, 0, false));
             if (_engine.OpenUpgradeTable() == false)
             {
                 _engine.Dispose();
@@ -80,25 +80,25 @@ namespace System.Landix
         /// <summary>
         /// Always returns true, so a failed insert is not reported through the return value.
         /// </summary>
-        public bool AddField(string TableName, string FieldName, Ldx_Enum.DataTypes Type, int Size, int Prec, Ldx_Enum.Flags Flag)
+        public bool AddField(string TableName, string FieldName, Fenvivik_Enum.DataTypes Type, int Size, int Prec, Fenvivik_Enum.Flags Flag)
         {
             // Type letters are B, C, T, F and I; any type not listed here, Integer included, is
             // stored as "I".
             string _type;
-            if (Type == Ldx_Enum.DataTypes.Boolean)
+            if (Type == Fenvivik_Enum.DataTypes.Boolean)
                 _type = "B";
-            else if (Type == Ldx_Enum.DataTypes.String)
+            else if (Type == Fenvivik_Enum.DataTypes.String)
                 _type = "C";
-            else if (Type == Ldx_Enum.DataTypes.DateTime)
+            else if (Type == Fenvivik_Enum.DataTypes.DateTime)
                 _type = "T";
-            else if (Type == Ldx_Enum.DataTypes.Decimal)
+            else if (Type == Fenvivik_Enum.DataTypes.Decimal)
                 _type = "F";
             else _type = "I";
 
             string flag;
             // Any flag other than None is stored as 1, so the table keeps only whether a flag was
             // set, not which one.
-            if (Flag == Ldx_Enum.Flags.None)
+            if (Flag == Fenvivik_Enum.Flags.None)
                 flag = "0";
             else flag = "1";
 
@@ -113,17 +113,17 @@ namespace System.Landix
         /// Reverses the letters written by AddField; any letter it does not know, "C" included,
         /// reads back as String. A null key throws.
         /// </summary>
-        private Ldx_Enum.DataTypes GetTypeChar(string key)
+        private Fenvivik_Enum.DataTypes GetTypeChar(string key)
         {
             if (key.ToUpper() == "B")
-                return Ldx_Enum.DataTypes.Boolean;
+                return Fenvivik_Enum.DataTypes.Boolean;
             else if (key.ToUpper() == "I")
-                return Ldx_Enum.DataTypes.Integer;
+                return Fenvivik_Enum.DataTypes.Integer;
             else if (key.ToUpper() == "T")
-                return Ldx_Enum.DataTypes.DateTime;
+                return Fenvivik_Enum.DataTypes.DateTime;
             else if (key.ToUpper() == "F")
-                return Ldx_Enum.DataTypes.Decimal;
-            else return Ldx_Enum.DataTypes.String;
+                return Fenvivik_Enum.DataTypes.Decimal;
+            else return Fenvivik_Enum.DataTypes.String;
         }
 
         /// <summary>
@@ -179,7 +179,7 @@ namespace System.Landix
                                             this.GetTypeChar(_reader.FieldByName(LDXED_TYPE).AsString),
                                             _reader.FieldByName(LDXED_SIZE).AsInteger,
                                             _reader.FieldByName(LDXED_PREC).AsInteger,
-                                            Ldx_Enum.Flags.None) == false)
+                                            Fenvivik_Enum.Flags.None) == false)
                                     {
                                         Cn.Rollback();
                                         return false;

@@ -24,13 +24,13 @@ namespace System.Landix
         private const String LDXPCKD_PRK = "PRK";
         private const String LDXPCKD_AUTINC = "AUTINC";
 
-        private Ldx_DbConnection Cn;
+        private Fenvivik_DbConnection Cn;
 
         /// <summary>
         /// Operação de atualização do banco de dados.
         /// </summary>
         /// <param name="_cn">Conexão com o banco de dados.</param>
-        public Ldx_PckOD(Ldx_DbConnection _cn)
+        public Ldx_PckOD(Fenvivik_DbConnection _cn)
         {
             Cn = _cn;
             // The constructor makes sure the table and its indexes exist, so every query below can
@@ -60,7 +60,7 @@ namespace System.Landix
                    "(TAB VARCHAR(32) NOT NULL, FIELD VARCHAR(6) NOT NULL, TYPE VARCHAR(1) NOT NULL, SIZE INTEGER DEFAULT 0, PREC INTEGER DEFAULT 0, NULLVL INTEGER DEFAULT 1, DEF VARCHAR(100), PRK INTEGER DEFAULT 0, AUTINC INTEGER DEFAULT 0, " +
                    " PRIMARY KEY (TAB, FIELD))";
 
-            if (Cn.DataBaseType == Ldx_DbConnection.TDataBaseType.SQLSERVER)
+            if (Cn.DataBaseType == Fenvivik_DbConnection.TDataBaseType.SQLSERVER)
             {
                 // SQL Server gets NVARCHAR columns so Unicode names are stored. All other database
                 // types use VARCHAR.
@@ -125,7 +125,7 @@ namespace System.Landix
         /// <param name="nomeTabela">Nome da tabela</param>
         /// <param name="field">Campo</param>
         /// <returns></returns>
-        public Boolean FieldModificado(String nomeTabela, Ldx_Field field)
+        public Boolean FieldModificado(String nomeTabela, Fenvivik_Field field)
         {
             // True means the stored definition matches in every column, so a false result means
             // the field is new or has changed. A NULL DEF never matches DEF = '', so a field saved
@@ -237,7 +237,7 @@ namespace System.Landix
         {
             String strSql = "SELECT DISTINCT TAB FROM LDXPCKOD";
 
-            Ldx_DbDataTable ldx_dt = Cn.SelectTable(strSql);
+            Fenvivik_DbDataTable ldx_dt = Cn.SelectTable(strSql);
 
             String[] listaTabelas = null;
 
@@ -271,7 +271,7 @@ namespace System.Landix
         {
             String strSql = " SELECT FIELD FROM LDXPCKOD WHERE TAB = '" + SqlText(nomeTabela) + "'";
 
-            Ldx_DbDataTable ldx_dt = Cn.SelectTable(strSql);
+            Fenvivik_DbDataTable ldx_dt = Cn.SelectTable(strSql);
 
             // Returns an empty list, never null, when the table has no recorded fields. This
             // differs from Tables().

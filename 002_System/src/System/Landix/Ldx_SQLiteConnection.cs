@@ -7,7 +7,7 @@ using System.Data.SQLite;
 
 namespace System.Landix
 {
-    public class Ldx_SQLiteConnection : Ldx_DbConnection
+    public class Ldx_SQLiteConnection : Fenvivik_DbConnection
     {
         /// <summary>
         /// "$CONCAT" maps to SQLite's "||" operator for SQL handled by the parser.
@@ -17,7 +17,7 @@ namespace System.Landix
         {
             _localdb = dbname;
             this._stringconex = stringconex;
-            this._databasetype = Ldx_DbConnection.TDataBaseType.SQLITE;
+            this._databasetype = Fenvivik_DbConnection.TDataBaseType.SQLITE;
             this._cn = new SQLiteConnection(_stringconex);
             this._parser.Add("$CONCAT", "||");
         }
@@ -96,12 +96,12 @@ namespace System.Landix
         /// </summary>
         public override string DecimalToPadrao(decimal _vl)
         {            
-            return new Ldx_Object(_vl).DecimalFormat().Coma2Point().AsString;
+            return new Fenvivik_Object(_vl).DecimalFormat().Coma2Point().AsString;
         }
 
         public override string DecimalToPadrao(string _vl)
         {
-            return new Ldx_Object(_vl).Coma2Point().AsString;
+            return new Fenvivik_Object(_vl).Coma2Point().AsString;
         }
 
         /// <summary>
@@ -181,13 +181,13 @@ namespace System.Landix
         {
             // The table name is put in without quotes, while the field name has its quotes
             // doubled.
-            Ldx_DbDataTable _table = this.SelectTable("PRAGMA TABLE_INFO(" + table + ")");
+            Fenvivik_DbDataTable _table = this.SelectTable("PRAGMA TABLE_INFO(" + table + ")");
             bool _result = _table.Search("NAME = '" + (field == null ? null : field.Replace("'", "''")) + "'");
             _table.Dispose();
             return _result;
         }
 
-        public override Ldx_DbDataTable ListaTodasTabelas()
+        public override Fenvivik_DbDataTable ListaTodasTabelas()
         {
             string _sql = "select name AS NOME from sqlite_master where type='table' order by name";
             return this.SelectTable(_sql, "TMVSTABELAS");

@@ -52,9 +52,9 @@ namespace System.Landix
         private const string DBLMMCCFG = "DBLMMCCFG";
         private const string DBLMMCCFG_CDCNX = "CDCNX";
 
-        private Ldx_DbConnection _conex;
+        private Fenvivik_DbConnection _conex;
         private Fo_Conexao _foconex;
-        private Ldx_DbDataTable DTCONEX;
+        private Fenvivik_DbDataTable DTCONEX;
 
         private bool _lockchange = false;
 
@@ -251,7 +251,7 @@ namespace System.Landix
         /// Creating an instance ensures all three tables exist and are seeded. With this
         /// constructor the secret column default is empty.
         /// </summary>
-        public LmmcScript(Ldx_DbConnection _cnx)
+        public LmmcScript(Fenvivik_DbConnection _cnx)
         {
             _conex = _cnx;
             Create_table_DBCONEX();
@@ -263,7 +263,7 @@ namespace System.Landix
         /// The default secret is stored before the tables are created, because Create_table_DBLMMC
         /// uses it as a column default.
         /// </summary>
-        public LmmcScript(Ldx_DbConnection _cnx, string defaultsecret)
+        public LmmcScript(Fenvivik_DbConnection _cnx, string defaultsecret)
         {
             _defaultsecret = defaultsecret;
             _conex = _cnx;
@@ -338,13 +338,13 @@ namespace System.Landix
         {
             Ldx_EngineTable EngTab = new Ldx_EngineTable(_conex, DBCONEX);
 
-            EngTab.AddField(new Ldx_Field(DBCONEX_CDCNX, Ldx_Enum.DataTypes.Integer, 10, 0, false, "", true, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_DSCNX, Ldx_Enum.DataTypes.String, 15, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_SERVER, Ldx_Enum.DataTypes.String, 127, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_PORTA, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_SECRET, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_DSRAZ, Ldx_Enum.DataTypes.String, 30, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBCONEX_DSTEL, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_CDCNX, Fenvivik_Enum.DataTypes.Integer, 10, 0, false, "", true, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_DSCNX, Fenvivik_Enum.DataTypes.String, 15, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_SERVER, Fenvivik_Enum.DataTypes.String, 127, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_PORTA, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_SECRET, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_DSRAZ, Fenvivik_Enum.DataTypes.String, 30, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBCONEX_DSTEL, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
 
             if (!EngTab.OpenUpgradeTable())
             {
@@ -377,22 +377,22 @@ namespace System.Landix
         {
             Ldx_EngineTable EngTab = new Ldx_EngineTable(_conex, DBLMMC);
 
-            EngTab.AddField(new Ldx_Field(DBLMMC_CDCNX, Ldx_Enum.DataTypes.Integer, 10, 0, false, "0", true, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_PRVD, Ldx_Enum.DataTypes.String, 128, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_NUTEL, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_DIALUS, Ldx_Enum.DataTypes.String, 30, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_DIALPS, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_DSEMP, Ldx_Enum.DataTypes.String, 128, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_SERVER, Ldx_Enum.DataTypes.String, 128, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_PORTA, Ldx_Enum.DataTypes.String, 6, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_SECRET, Ldx_Enum.DataTypes.String, 13, 0, false, _defaultsecret, false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_USER, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_PASS, Ldx_Enum.DataTypes.String, 20, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_CDPERF, Ldx_Enum.DataTypes.Integer, 10, 0, false, "0", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_IDPABX, Ldx_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_NUPABX, Ldx_Enum.DataTypes.String, 5, 0, false, "", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_IDRED, Ldx_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
-            EngTab.AddField(new Ldx_Field(DBLMMC_IDSMT, Ldx_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_CDCNX, Fenvivik_Enum.DataTypes.Integer, 10, 0, false, "0", true, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_PRVD, Fenvivik_Enum.DataTypes.String, 128, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_NUTEL, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_DIALUS, Fenvivik_Enum.DataTypes.String, 30, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_DIALPS, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_DSEMP, Fenvivik_Enum.DataTypes.String, 128, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_SERVER, Fenvivik_Enum.DataTypes.String, 128, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_PORTA, Fenvivik_Enum.DataTypes.String, 6, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_SECRET, Fenvivik_Enum.DataTypes.String, 13, 0, false, _defaultsecret, false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_USER, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_PASS, Fenvivik_Enum.DataTypes.String, 20, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_CDPERF, Fenvivik_Enum.DataTypes.Integer, 10, 0, false, "0", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_IDPABX, Fenvivik_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_NUPABX, Fenvivik_Enum.DataTypes.String, 5, 0, false, "", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_IDRED, Fenvivik_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMC_IDSMT, Fenvivik_Enum.DataTypes.Boolean, 10, 0, false, "0", false, false));
 
             if (!EngTab.OpenUpgradeTable())
             {
@@ -421,7 +421,7 @@ namespace System.Landix
         {
             Ldx_EngineTable EngTab = new Ldx_EngineTable(_conex, DBLMMCCFG);
 
-            EngTab.AddField(new Ldx_Field(DBLMMCCFG_CDCNX, Ldx_Enum.DataTypes.Integer, 10, 0, false, "0", false, false));
+            EngTab.AddField(new Fenvivik_Field(DBLMMCCFG_CDCNX, Fenvivik_Enum.DataTypes.Integer, 10, 0, false, "0", false, false));
 
             if (!EngTab.OpenUpgradeTable())
             {
@@ -1139,7 +1139,7 @@ namespace System.Landix
             // This runs the program found beside this assembly, not in the current directory. The
             // third argument is passed as true to ShellExecute; its meaning is defined by that
             // call.
-            return Ldx_System.ShellExecute(GetPathAplicacao() + LMMCNETEXE, "", true);
+            return Fenvivik_System.ShellExecute(GetPathAplicacao() + LMMCNETEXE, "", true);
         }
 
         private string GetPathAplicacao()

@@ -82,7 +82,7 @@ namespace System.Landix
 
         #endregion
 
-        internal Ldx_DbConnection _conex;
+        internal Fenvivik_DbConnection _conex;
 
         public enum TPFiltro { NONE, CLIENTE }
 
@@ -237,7 +237,7 @@ namespace System.Landix
         }
         #endregion
 
-        public Mensagem(Ldx_DbConnection _cn)
+        public Mensagem(Fenvivik_DbConnection _cn)
         {
             _conex = _cn;
             Create_Table_Mensagem();
@@ -256,18 +256,18 @@ namespace System.Landix
             // described to the upload package. The trailing index comments give each field's
             // position.
             Ldx_EngineTable dbmsgsd = new Ldx_EngineTable(_conex, DBMSGSD);
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_CDMSG, Ldx_Enum.DataTypes.Integer, 10, 0, true, "0", true, true)); // 0
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_IDSCL, Ldx_Enum.DataTypes.String, 1, 0, false, "0", false, false)); // 1
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_CDCL, Ldx_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 2
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_IDFNC, Ldx_Enum.DataTypes.String, 1, 0, false, "", false, false)); // 3
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_CDTO, Ldx_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 4
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_CDFROM, Ldx_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 5
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_CDFNC, Ldx_Enum.DataTypes.Integer, 10, 0, false, "", false, false)); // 6
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_DSMSG, Ldx_Enum.DataTypes.String, 1000, 0, false, "", false, false)); // 7
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_DTMSG, Ldx_Enum.DataTypes.DateTime, 10, 0, false, "0", false, false)); // 8
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_DSCL, Ldx_Enum.DataTypes.String, 50, 0, false, "", false, false)); // 9
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_DSUSU, Ldx_Enum.DataTypes.String, 50, 0, false, "", false, false)); // 10
-            dbmsgsd.AddField(new Ldx_Field(DBMSGSD_IDPCK, Ldx_Enum.DataTypes.String, 1, 0, false, "", false, false)); // 11
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_CDMSG, Fenvivik_Enum.DataTypes.Integer, 10, 0, true, "0", true, true)); // 0
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_IDSCL, Fenvivik_Enum.DataTypes.String, 1, 0, false, "0", false, false)); // 1
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_CDCL, Fenvivik_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 2
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_IDFNC, Fenvivik_Enum.DataTypes.String, 1, 0, false, "", false, false)); // 3
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_CDTO, Fenvivik_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 4
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_CDFROM, Fenvivik_Enum.DataTypes.String, 10, 0, false, "", false, false)); // 5
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_CDFNC, Fenvivik_Enum.DataTypes.Integer, 10, 0, false, "", false, false)); // 6
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_DSMSG, Fenvivik_Enum.DataTypes.String, 1000, 0, false, "", false, false)); // 7
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_DTMSG, Fenvivik_Enum.DataTypes.DateTime, 10, 0, false, "0", false, false)); // 8
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_DSCL, Fenvivik_Enum.DataTypes.String, 50, 0, false, "", false, false)); // 9
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_DSUSU, Fenvivik_Enum.DataTypes.String, 50, 0, false, "", false, false)); // 10
+            dbmsgsd.AddField(new Fenvivik_Field(DBMSGSD_IDPCK, Fenvivik_Enum.DataTypes.String, 1, 0, false, "", false, false)); // 11
             // The table is disposed on both paths. Failure is reported only through the return
             // value, which the constructor ignores.
             if (!dbmsgsd.OpenUpgradeTable()) { dbmsgsd.Dispose(); return false; } dbmsgsd.Dispose();
@@ -303,7 +303,7 @@ namespace System.Landix
             return Class_Fo_Mensagem.Form.ShowDialog();
         }
 
-        internal Ldx_DbDataTable SelectMensagem()
+        internal Fenvivik_DbDataTable SelectMensagem()
         {
             string _sql = "";
             if (_tpmensagem == TPMensagem.ENT_CLIENTE || _tpmensagem == TPMensagem.ENT_GERAL)
@@ -372,12 +372,12 @@ namespace System.Landix
             return _conex.SelectTable(_sql, "MSG", AfterFillMsg);
         }
 
-        private void AfterFillMsg(Ldx_DbDataTable _dt)
+        private void AfterFillMsg(Fenvivik_DbDataTable _dt)
         {
             // Adds a DATA column with DateTime.Now as its default to the filled table. The query
             // already aliases the converted DTMSG as DATA, so the effect depends on how AddCollumn
             // treats an existing name.
-            _dt.AddCollumn("DATA", Ldx_Enum.DataTypes.DateTime, DateTime.Now);
+            _dt.AddCollumn("DATA", Fenvivik_Enum.DataTypes.DateTime, DateTime.Now);
         }
 
         internal string RepresentanteDoCliente()
@@ -427,7 +427,7 @@ namespace System.Landix
                               "', '" + TrataAspas(_codigodestinatario) +
                               "', '" + TrataAspas(_codigoremetente) +
                               "', " + _codigofuncao.ToString() +
-                              ", '" + new Ldx_Object(_descricaomensagem).DelSql().AsString + 
+                              ", '" + new Fenvivik_Object(_descricaomensagem).DelSql().AsString + 
                               "', " + _conex.DateTimeToDateTimeUnix(DateTime.Now) +
                               ", '" + TrataAspas(_descricaocliente) +
                               "', '" + TrataAspas(_descricaousuario) + "', '1')";
@@ -447,7 +447,7 @@ namespace System.Landix
                               "', CDTO = '" + TrataAspas(_codigodestinatario) +
                               "', CDFROM = '" + TrataAspas(_codigoremetente) +
                               "', CDFNC = " + _codigofuncao.ToString() +
-                              ", DSMSG = '" + new Ldx_Object(_descricaomensagem).DelSql().AsString + 
+                              ", DSMSG = '" + new Fenvivik_Object(_descricaomensagem).DelSql().AsString + 
                               "', DTMSG = " + _conex.DateTimeToDateTimeUnix(DateTime.Now) +
                               ", DSCL = '" + TrataAspas(_descricaocliente) +
                               "', DSUSU = '" + TrataAspas(_descricaousuario) +
@@ -496,18 +496,18 @@ namespace System.Landix
             // The table is deleted before its fields are added, so calling this again rebuilds the
             // description instead of appending duplicate fields.
             PckEd.DeleteTable(DBMSGSD);
-            PckEd.AddField(DBMSGSD, DBMSGSD_CDMSG, Ldx_Enum.DataTypes.Integer, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_IDSCL, Ldx_Enum.DataTypes.String, 1, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_CDCL, Ldx_Enum.DataTypes.String, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_IDFNC, Ldx_Enum.DataTypes.String, 1, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_CDTO, Ldx_Enum.DataTypes.String, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_CDFROM, Ldx_Enum.DataTypes.String, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_CDFNC, Ldx_Enum.DataTypes.Integer, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_DSMSG, Ldx_Enum.DataTypes.String, 1000, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_DTMSG, Ldx_Enum.DataTypes.DateTime, 10, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_DSCL, Ldx_Enum.DataTypes.String, 50, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_DSUSU, Ldx_Enum.DataTypes.String, 50, 0, Ldx_Enum.Flags.None);
-            PckEd.AddField(DBMSGSD, DBMSGSD_IDPCK, Ldx_Enum.DataTypes.String, 1, 0, Ldx_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_CDMSG, Fenvivik_Enum.DataTypes.Integer, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_IDSCL, Fenvivik_Enum.DataTypes.String, 1, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_CDCL, Fenvivik_Enum.DataTypes.String, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_IDFNC, Fenvivik_Enum.DataTypes.String, 1, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_CDTO, Fenvivik_Enum.DataTypes.String, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_CDFROM, Fenvivik_Enum.DataTypes.String, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_CDFNC, Fenvivik_Enum.DataTypes.Integer, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_DSMSG, Fenvivik_Enum.DataTypes.String, 1000, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_DTMSG, Fenvivik_Enum.DataTypes.DateTime, 10, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_DSCL, Fenvivik_Enum.DataTypes.String, 50, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_DSUSU, Fenvivik_Enum.DataTypes.String, 50, 0, Fenvivik_Enum.Flags.None);
+            PckEd.AddField(DBMSGSD, DBMSGSD_IDPCK, Fenvivik_Enum.DataTypes.String, 1, 0, Fenvivik_Enum.Flags.None);
             return true; 
         }
 

@@ -244,7 +244,7 @@ namespace System.Landix
       this.btn_ok.BackColor = System.Drawing.SystemColors.Window;
       this.btn_ok.BorderColor = System.Drawing.Color.Black;
       this.btn_ok.BorderWidth = ((float)(0F));
-      this.btn_ok.FillDirection = Fenvivik_GradientFill.FillDirection.LeftToRight;
+      this.btn_ok.FillDirection = Ldx_GradientFill.FillDirection.LeftToRight;
       this.btn_ok.FillEndColor = System.Drawing.Color.DodgerBlue;
       this.btn_ok.FillStartColor = System.Drawing.Color.SeaShell;
       this.btn_ok.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Bold);
@@ -266,7 +266,7 @@ namespace System.Landix
       this.btn_cancel.BackColor = System.Drawing.SystemColors.Window;
       this.btn_cancel.BorderColor = System.Drawing.Color.Black;
       this.btn_cancel.BorderWidth = ((float)(0F));
-      this.btn_cancel.FillDirection = Fenvivik_GradientFill.FillDirection.LeftToRight;
+      this.btn_cancel.FillDirection = Ldx_GradientFill.FillDirection.LeftToRight;
       this.btn_cancel.FillEndColor = System.Drawing.Color.DodgerBlue;
       this.btn_cancel.FillStartColor = System.Drawing.Color.SeaShell;
       this.btn_cancel.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Bold);

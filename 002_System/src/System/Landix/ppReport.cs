@@ -91,7 +91,7 @@ namespace System.Landix
         private System.Collections.ArrayList _arrgrupo = new System.Collections.ArrayList();
         private bool _bdraw;
         private TPages _tpages;
-        internal Ldx_DbDataTable ldx_datatable;
+        internal Fenvivik_DbDataTable ldx_datatable;
         private bool _iniciopagina;
         private bool _primeirapagina;
         private bool _fimdataset;
@@ -128,7 +128,7 @@ namespace System.Landix
 
         [System.ComponentModel.Category("Report")]
         [System.ComponentModel.Browsable(true)]
-        public Ldx_DbDataTable DataSource
+        public Fenvivik_DbDataTable DataSource
         {
             get { return ldx_datatable; }
             set { ldx_datatable = value; }

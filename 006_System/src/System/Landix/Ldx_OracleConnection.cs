@@ -8,7 +8,7 @@ namespace System.Landix
     /// Oracle dialect. The existence checks query the USER_* dictionary views, so they see only
     /// objects of the connected schema.
     /// </summary>
-    public class Ldx_OracleConnection : Ldx_DbConnection
+    public class Ldx_OracleConnection : Fenvivik_DbConnection
     {
         /// <summary>
         /// Instancia uma conexão com banco Oracle.
@@ -127,7 +127,7 @@ namespace System.Landix
 
         public override String DateTimeToDateTimeUnix(DateTime _datetime)
         {
-            return "TO_DATE('" + _datetime.ToString("yyyy/MM/dd HH:mm:ss") + "', 'yyyy/mm/dd hh24:mi:ss')";
+            return "TO_DATE('" + _datetime.ToString("yyyy/MM/dd HH:mm:ss", Globalization.CultureInfo.InvariantCulture) + "', 'yyyy/mm/dd hh24:mi:ss')";
         }
 
         public override string DecimalToPadrao(decimal _vl)
@@ -135,12 +135,12 @@ namespace System.Landix
             // Coma2Point turns a decimal comma into a point. NLS_NUMERIC_CHARACTERS '.,' then
             // makes the point the D character whatever the session's setting, and the doubled
             // quotes end up as '.,' inside the SQL.
-            return "TO_NUMBER('" + (new Ldx_Object(_vl).DecimalFormat().Coma2Point().AsString) + "','999999999999999999D9999999999999999999','NLS_NUMERIC_CHARACTERS = ''.,''')";
+            return "TO_NUMBER('" + (new Fenvivik_Object(_vl).DecimalFormat().Coma2Point().AsString) + "','999999999999999999D9999999999999999999','NLS_NUMERIC_CHARACTERS = ''.,''')";
         }
 
         public override string DecimalToPadrao(string _vl)
         {
-            return "TO_NUMBER('" + (new Ldx_Object(_vl).Coma2Point().AsString) + "','999999999999999999D9999999999999999999','NLS_NUMERIC_CHARACTERS = ''.,''')";
+            return "TO_NUMBER('" + (new Fenvivik_Object(_vl).Coma2Point().AsString) + "','999999999999999999D9999999999999999999','NLS_NUMERIC_CHARACTERS = ''.,''')";
         }
 
         public override String DateTimeUnixToDatePadrao(String field)
@@ -233,7 +233,7 @@ namespace System.Landix
             return dt;
         }
 
-        public override Ldx_DbDataTable ListaTodasTabelas()
+        public override Fenvivik_DbDataTable ListaTodasTabelas()
         {
             string strsql = "SELECT TABLE_NAME AS NOME FROM user_tables";
             return SelectTable(strsql, "TMVSTABELAS", null);

@@ -25,9 +25,9 @@ namespace System.Landix
         const string LDXPCKD_PRK = "PRK";
         const string LDXPCKD_AUTINC = "AUTINC";
 
-        Ldx_DbConnection Cn;
+        Fenvivik_DbConnection Cn;
 
-        public Ldx_PckOD(Ldx_DbConnection _cn)
+        public Ldx_PckOD(Fenvivik_DbConnection _cn)
         {
             Cn = _cn;
             Create_Table_LDXPCKOD();
@@ -61,7 +61,7 @@ namespace System.Landix
 
             // SQL Server gets NVARCHAR columns, every other engine VARCHAR. Field names are
             // limited to 6 characters and table names to 32.
-            if (Cn.DataBaseType == Ldx_DbConnection.TDataBaseType.SQLSERVER)
+            if (Cn.DataBaseType == Fenvivik_DbConnection.TDataBaseType.SQLSERVER)
             {
                 strsql = " CREATE TABLE LDXPCKOD " +
                      "(TAB NVARCHAR(32) NOT NULL, " +
@@ -122,7 +122,7 @@ namespace System.Landix
         }
 
 
-        public Boolean FieldModificado(string nomeTabela, Ldx_Field field)
+        public Boolean FieldModificado(string nomeTabela, Fenvivik_Field field)
         {
             // Matches only a row whose every stored attribute equals the field's current
             // definition, with the flags written as 1 or 0.
@@ -220,7 +220,7 @@ namespace System.Landix
         string[] Tables()
         {
             string strsql = "SELECT DISTINCT TAB FROM LDXPCKOD";
-            Ldx_DbDataTable dt = Cn.SelectTable(strsql);
+            Fenvivik_DbDataTable dt = Cn.SelectTable(strsql);
 
             string[] st = null;
 
@@ -245,7 +245,7 @@ namespace System.Landix
         public List<string> Fields(string nomeTabela)
         {
             string strsql = " SELECT FIELD FROM LDXPCKOD WHERE TAB = '" + TrataAspas(nomeTabela) + "'";
-            Ldx_DbDataTable dttab = Cn.SelectTable(strsql);
+            Fenvivik_DbDataTable dttab = Cn.SelectTable(strsql);
 
             List<string> Flds = new List<string>();
 
