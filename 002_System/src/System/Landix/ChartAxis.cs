@@ -428,11 +428,10 @@ namespace System.Landix
                         // Labels are added from the lowest value upward, so index 0 is the bottom
                         // of the axis and matches the drawing order in DrawLeft.
                         arr_labels.Add(sParcial);
-                        // Negative side: the values are built as positive multiples of the step,
-                        // so they are formatted without a minus sign.
+                        // Negative side: negative multiples of the step, up towards zero.
                         for (int i = numLabelsExtremo; i > 0; i--)
                         {
-                            double dParcial = i * CasasDecimais;
+                            double dParcial = -i * CasasDecimais;
                             sParcial = string.Format(form, dParcial);
                             arr_labels.Add(sParcial);
                         }

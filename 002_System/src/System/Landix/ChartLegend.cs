@@ -391,7 +391,7 @@ namespace System.Landix
                     float _ftotal = 0;
                     int   _ispos = 0;
 
-                    if( this.Parent.ChartType == ChartType.Pie )
+                    if( this.Parent.ChartType == ChartTypes.Pie )
                     {
                         _ftotal = this.Parent.Series.Items[0].TotalValue();
                         _ispos = 1;
@@ -416,7 +416,7 @@ namespace System.Landix
                                 string _format = "";
                                 switch( this.ValueFormat )
                                 {
-                                    case ValueFormat.Moeda:
+                                    case ValueFormat.Currency:
                                         // "c" and "n" with CasasDecimal as precision format with
                                         // the current culture, e.g. 1234.5 with 2 gives 1,234.50
                                         // under a culture using those separators.
@@ -448,7 +448,7 @@ namespace System.Landix
                                 string _format = "";
                                 switch( this.ValueFormat )
                                 {
-                                    case ValueFormat.Moeda:
+                                    case ValueFormat.Currency:
                                         _format =  _li.Value.ToString("c" + this.CasasDecimal.ToString() ) + " " + _li.Label;
                                         break;
                                     case ValueFormat.Number:
@@ -476,7 +476,7 @@ namespace System.Landix
                     float _ftotal = 0;
                     int   _ispos = 0;
 
-                    if( this.Parent.ChartType == ChartType.Pie )
+                    if( this.Parent.ChartType == ChartTypes.Pie )
                     {
                         _ftotal = this.Parent.Series.Items[0].TotalValue();
                         _ispos = 1;
@@ -498,7 +498,7 @@ namespace System.Landix
 
                         switch( this.ValueFormat )
                         {
-                              case ValueFormat.Moeda:
+                              case ValueFormat.Currency:
                                      _format =  _li.Value.ToString("c" + this.CasasDecimal.ToString() ) + " " + _li.Label;
                                      break;
                               case ValueFormat.Number:
@@ -564,7 +564,7 @@ namespace System.Landix
         {
             Matriz _matriz = new Matriz();
 
-            if(( this.Align == AlignLegenda.alNengum) || (this.Align == AlignLegenda.alButtom))
+            if(( this.Align == AlignLegenda.alTop) || (this.Align == AlignLegenda.alButtom))
             {
                 _matriz.C = (int) (this.Parent.Parent.Width / _sizestr.Width);
                 if ( _matriz.C <= 0 )
@@ -615,7 +615,7 @@ namespace System.Landix
                 _rectlegend.Height = (int) (_matriz.L * _sizestr.Height) ;
                 _rectlegend.Width = (int)  (_matriz.C * _sizestr.Width );
 
-                if( (this.Align == AlignLegenda.alNengum) || (this.Align == AlignLegenda.alButtom) || (this.Align == AlignLegenda.alLeft))
+                if( (this.Align == AlignLegenda.alTop) || (this.Align == AlignLegenda.alButtom) || (this.Align == AlignLegenda.alLeft))
                 {
                         _rectlegend.X = Rect.Left;
                 }else
@@ -625,7 +625,7 @@ namespace System.Landix
                     _rectlegend.X = Rect.Width - _rectlegend.Width;
                 }
 
-                if (( this.Align == AlignLegenda.alNengum) || (this.Align == AlignLegenda.alLeft) || (this.Align == AlignLegenda.alRight))
+                if (( this.Align == AlignLegenda.alTop) || (this.Align == AlignLegenda.alLeft) || (this.Align == AlignLegenda.alRight))
                 {
                     _rectlegend.Y = Rect.Top;
                 }else
@@ -636,7 +636,7 @@ namespace System.Landix
 
                 // The free area is shrunk on the side the legend takes: top moves Y down, bottom
                 // cuts height, left moves X right, right cuts width.
-                if( this.Align == AlignLegenda.alNengum )
+                if( this.Align == AlignLegenda.alTop )
                 {
                     Rect.Y += _rectlegend.Height;
                     Rect.Height -= _rectlegend.Height;

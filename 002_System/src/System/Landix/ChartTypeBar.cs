@@ -97,7 +97,7 @@ namespace System.Landix
 
                         // With a per-series legend the series colour overrides each value's own
                         // colour so bars match the legend.
-                        if (_parent.Legend.Style == ChartLegend.LegendStyle.Series)
+                        if (_parent.Legend.Style == Style.Serie_Label)
                         {
                             barcolor = _parent.Series.Items[ParamSerie].Color;
                         }
@@ -132,7 +132,7 @@ namespace System.Landix
                                 int barheight = (int)Math.Round((double)(_parent.YAxis.ButtonZero - (heightratio * value)));
                                 Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
-                                if (_parent.Legend.Style == ChartLegend.LegendStyle.Series)
+                                if (_parent.Legend.Style == Style.Serie_Label)
                                 {
                                     barcolor = _parent.Series.Items[ParamSerie].Color;
                                 }
@@ -148,7 +148,7 @@ namespace System.Landix
                                 int barheight = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
                                 Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
-                                if (_parent.Legend.Style == ChartLegend.LegendStyle.Series)
+                                if (_parent.Legend.Style == Style.Serie_Label)
                                 {
                                     barcolor = _parent.Series.Items[ParamSerie].Color;
                                 }
@@ -182,7 +182,7 @@ namespace System.Landix
                             int barheight = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
                             Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
-                            if (_parent.Legend.Style == ChartLegend.LegendStyle.Series)
+                            if (_parent.Legend.Style == Style.Serie_Label)
                             {
                                 barcolor = _parent.Series.Items[ParamSerie].Color;
                             }
