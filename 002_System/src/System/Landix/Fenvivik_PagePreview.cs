@@ -26,6 +26,7 @@ namespace System.Landix
 
         public void AddRange(TPage[] value)
         {
+            // A null array throws before anything is added.
             foreach (TPage page in value)
             {
                 this.Add(page);

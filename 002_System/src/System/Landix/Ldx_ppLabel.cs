@@ -3,8 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using lmmcnet;
-using lmmcnet.ErrorDialog;
 
 namespace System.Landix {
   /// <summary>
@@ -153,6 +151,7 @@ namespace System.Landix {
       base.OnResize(e);
     }
 
+    // Empty here; subclasses supply the behaviour.
     internal virtual void CalcField() {
     }
 

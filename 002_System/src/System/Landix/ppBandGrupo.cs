@@ -92,7 +92,7 @@ namespace System.Landix
 		internal bool ValidaBandaModificada() 
 		{	
 			ppReport ppr = (ppReport)Parent;
-			_objatu = ppr.fenvivik_datatable.FieldByName(Field).AsObject;
+			_objatu = ppr.ldx_datatable.FieldByName(Field).AsObject;
 			if (PPGrupo==null)
 				return !_objatu.Equals(_objant);
 			else

@@ -323,12 +323,11 @@ namespace System.Landix
             }
         }
         /// <summary>
-        /// Clears only the accumulator; a min or max field re-seeded here starts from zero, not
-        /// from its extreme seed.
+        /// Clears the accumulator back to the seed of its TipoCalculo.
         /// </summary>
         internal override void EsvaziaValorField()
         {
-            this.dvalue = new decimal(0);
+            this.TipoCalculo = this._dccalc;
         }
     }
 }

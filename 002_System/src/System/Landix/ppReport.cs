@@ -17,6 +17,7 @@ namespace System.Landix
 
         public int Position
         {
+            // The setter is not checked against Items.Count and does not repaint.
             get { return _position; }
             set { _position = value; }
         }
@@ -357,9 +358,8 @@ namespace System.Landix
                     || cPPBandBase.GetType() == typeof(ppBandGrupoRodape) || cPPBandBase.GetType() == typeof(ppBandGrupo))
                 {
                     ppBandBase _ppbandb = (ppBandBase)cPPBandBase;
-                    // The bound Count - 1 leaves the last control of each band untouched. The cast
-                    // assumes every control is a ppLabelBase.
-                    for (int i = 0; i < _ppbandb.Controles.Count - 1; i++)
+                    // The cast assumes every control is a ppLabelBase.
+                    for (int i = 0; i < _ppbandb.Controles.Count; i++)
                         ((ppLabelBase)_ppbandb.Controles[i]).EsvaziaValorField();
                 }
             }
@@ -532,7 +532,9 @@ namespace System.Landix
 
                             if (_objppbandgrupo.PPGrupoRodape != null) // existe rodapé
                             {
-                                if (!_objppbandgrupo.PPGrupoRodape.BandaImpressa)
+                                // Once the group header is on a page, the footer it re-armed is
+                                // left for the end of the group, also after a page break.
+                                if (!_objppbandgrupo.PPGrupoRodape.BandaImpressa && !_objppbandgrupo.BandaImpressa)
                                 {
                                     if (_objppbandgrupo.PPGrupoRodape.Print) // imprime rodape
                                     {
