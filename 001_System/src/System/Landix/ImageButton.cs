@@ -190,6 +190,8 @@ namespace System.Landix
             {
                 if (bmDoubleBuffer == null)
                 {
+                    // The bitmap is created lazily at the current client size. A zero width or
+                    // height makes Bitmap throw.
                     bmDoubleBuffer = new Bitmap(ClientSize.Width, ClientSize.Height);
                 }
                 return bmDoubleBuffer;
@@ -496,6 +498,8 @@ namespace System.Landix
                     var imgAttr = new ImageAttributes();
                     // The image's top-left pixel is treated as transparent, so its background
                     // colour drops out of the drawing.
+                    // Every pixel of exactly that color is left undrawn, so an image whose corner
+                    // shares a color with its subject loses those pixels too.
                     imgAttr.SetColorKey(BackgroundImageColor(), BackgroundImageColor());
                     g.DrawImage(Image, ImageArea(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imgAttr);
                 }
@@ -832,6 +836,7 @@ namespace System.Landix
         /// <param name="e"></param>
         protected override void OnMouseUp(MouseEventArgs e)
         {
+            // Mouse up always clears the pushed state, even when released outside the control.
             bPushed = false;
             base.OnMouseUp(e);
             Invalidate();
@@ -845,6 +850,8 @@ namespace System.Landix
         {
             if (FillGradiente)
             {
+                // The buffer is resized only while FillGradiente is on. Otherwise the bitmap
+                // created earlier keeps its old size.
                 DoubleBufferImage = new Bitmap(ClientSize.Width, ClientSize.Height);
             }
             base.OnResize(e);
@@ -914,6 +921,11 @@ namespace System.Landix
             return image.GetPixel(0, 0);
         }
 
+        /// <summary>
+        /// Positions here use Convert.ToInt32, which rounds, while DrawImageUnificado casts with
+        /// (int), which truncates. The same alignment can therefore land one pixel apart between
+        /// the two modes.
+        /// </summary>
         private Rectangle ImageArea()
         {
             int x = 0;
@@ -970,6 +982,8 @@ namespace System.Landix
             
             if (_wordrap)
             {
+                // NoClip also drops NoWrap, so wrapped text may paint outside the layout
+                // rectangle.
                 _strformat.FormatFlags = StringFormatFlags.NoClip;
             }
 
@@ -1058,6 +1072,7 @@ namespace System.Landix
                 r.Height -= startOffsetValue + endOffsetValue;
             }
 
+            // The area outside the offset band keeps whatever the cached bitmap last held.
             // Pressing swaps the start and end colours, so the gradient runs the other way while
             // held.
             Ldx_GradientFill.Fill(g, r, pressed ? endColorValue : startColorValue,
