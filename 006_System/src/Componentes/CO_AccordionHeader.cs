@@ -22,6 +22,10 @@ namespace Componentes
     //CO_AccordionHeader - HeaderImageExpandCollapseAlign - ContentAlignment R/W
     #endregion
 
+    /// <summary>
+    /// Clickable header that toggles the visibility of ControlManipulated and swaps its title image
+    /// between the collapse and expand pictures.
+    /// </summary>
     public class CO_AccordionHeader : UserControl
     {
         #region +++  Declaração de variáveis  +++
@@ -67,6 +71,10 @@ namespace Componentes
             set { base.ForeColor = value; lbl_titulo.ForeColor = value; }
         }
 
+        /// <summary>
+        /// Only the starting state: each click flips this field, so after clicks it reports the
+        /// current state. Only stored here; it takes effect at Load or on the next click.
+        /// </summary>
         [Browsable(true)]
         [Description("Indica se o control manipulado pelo Accordion Header iniciará expandido")]
         [Category("AccordionHeader")]
@@ -170,6 +178,8 @@ namespace Componentes
         [Category("AccordionHeader")]
         public Image HeaderImageExpand
         {
+            // Only stored here; it reaches the title label when a click or the load step collapses
+            // the managed control.
             set { _headerImageExpand = value; }
             get { return _headerImageExpand; }
         }

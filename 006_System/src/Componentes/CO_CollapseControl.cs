@@ -14,6 +14,10 @@ namespace Componentes
     //CO_CollapseControl - ImageExpand             - Image    R/W
     #endregion
 
+    /// <summary>
+    /// Clickable panel that shows or hides ControlManipulated and shows as its background the
+    /// image of the next action (collapse or expand).
+    /// </summary>
     public class CO_CollapseControl : Panel
     {
         #region +++  Declaração de variáveis  +++

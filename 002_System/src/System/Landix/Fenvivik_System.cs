@@ -9,5 +9,13 @@ namespace System.Landix
         public const string DateTimeFormat = "dd/MM/yyyy HH:mm:ss";
         public const string DateFormat = "dd/MM/yyyy";
         public const string TimeFormat = "HH:mm";
+
+        /// <summary>
+        /// O separador decimal da cultura corrente (configuracoes regionais).
+        /// </summary>
+        public static char DecimalSeparator
+        {
+            get { return Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0]; }
+        }
     }
 }
