@@ -54,6 +54,7 @@ namespace System.Landix
         /// <returns></returns>
         private Boolean Create_Table_LDXPCKOD()
         {
+            //CRIANDO A TABELA PRINCIPAL DO OD-PACKAGE
             // FIELD allows at most 6 characters, so longer field names will not fit in this
             // column.
             String txtSql = " CREATE TABLE LDXPCKOD " +
@@ -140,6 +141,7 @@ namespace System.Landix
 
         /// <summary>
         /// Inserir uma modificação ddigitada
+        /// Insere o registro de um campo no OD-PACKAGE
         /// </summary>
         /// <param name="TableName">Nome da Tabela</param>
         /// <param name="FieldName">Nome do Campo</param>
