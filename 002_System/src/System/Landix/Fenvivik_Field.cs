@@ -16,8 +16,8 @@ namespace System.Landix
     private bool primarykey;
     private bool autoincrement;
     /// <summary>
-    /// Not set by the constructor; it keeps the enum default until assigned. It picks the SQL
-    /// dialect in TypeValue and AutoIncrementValue.
+    /// Set by Ldx_EngineTable.AddField from the connection's engine. It picks the SQL dialect in
+    /// TypeValue and AutoIncrementValue.
     /// </summary>
     internal Fenvivik_DbConnection.TDataBaseType _typeconex;    
     /// <summary>
@@ -41,6 +41,13 @@ namespace System.Landix
       defaultvalue = _Default;
       primarykey   = _PrimaryKey;
       autoincrement = _AutoIncrement;
+    }
+    /// <summary>
+    /// Campo sem valor default, que não é chave nem auto incremental
+    /// </summary>
+    public Fenvivik_Field(string _FieldName, Fenvivik_Enum.DataTypes _type, int _size, int _precisao, bool _NotNull)
+      : this(_FieldName, _type, _size, _precisao, _NotNull, null, false, false)
+    {
     }
     public string DefaultValue
     {

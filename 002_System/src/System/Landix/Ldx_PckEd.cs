@@ -152,10 +152,10 @@ namespace System.Landix
                     {
                         string _sql = "";
                         string _tabela = _t._tabela == null ? null : _t._tabela.Replace("'", "''");
-                        // App tables are read from LDXPCKOD and MW tables from LDXOD, each only if
-                        // that source table exists. With no source query the table is skipped
-                        // without an error.
-                        if (_t._dic == TPDIC.App && exldxpckod != false)
+                        // App (PDA) tables are read from LDXPCKOD and MW tables from LDXOD, each
+                        // only if that source table exists. With no source query the table is
+                        // skipped without an error.
+                        if (_t._dic == TPDIC.PDA && exldxpckod != false)
                         {
                             //define processamento do dicionario do pacote
                             _sql = " SELECT FIELD AS FIELD, PREC AS PREC, SIZE AS SIZE, TAB AS TAB, TYPE AS TYPE  FROM LDXPCKOD WHERE TAB = '" + _tabela + "'";
