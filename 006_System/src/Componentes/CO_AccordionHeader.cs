@@ -5,6 +5,9 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
+/// <summary>
+/// Summary description for CO_AccordionHeader
+/// </summary>
 namespace Componentes
 {
     #region Planilha-de-implementação
@@ -32,6 +35,10 @@ namespace Componentes
 
         private System.ComponentModel.IContainer components;
 
+        /// <summary>
+        /// The control shown or hidden when the title or icon label is clicked; with none set,
+        /// clicks do nothing.
+        /// </summary>
         private Control _controlManipulated;
         private Image _headerImageCollapse;
         private Image _headerImageExpand;
@@ -56,6 +63,10 @@ namespace Componentes
         {
             // The getter reads the title label. The setter also sets base.Font, which keeps the
             // font that AutoScaleMode.Font scales by in step with the title.
+            // The getter reads the title label, so the value returned is the label's font, not the
+            // base font.
+            // Font and ForeColor read from the title label so the header and its text stay in
+            // step.
             get { return lbl_titulo.Font; }
             set { base.Font = value; lbl_titulo.Font = value; }
         }
@@ -81,10 +92,13 @@ namespace Componentes
         public Boolean ControlExpanded
         {
             get { return _controlExpanded; }
+            // Only stored here; it takes effect at Load or on the next click, not immediately.
             set { _controlExpanded = value; }
         }
         /// <summary>
         /// Defaults to true, so the manipulated control starts visible unless set otherwise.
+        /// Starts true, so the managed control is shown at load unless the designer sets
+        /// ControlExpanded to false.
         /// </summary>
         private bool _controlExpanded = true;
 
@@ -203,10 +217,16 @@ namespace Componentes
 
         #region +++  Código de initialização  +++
 
+        /// <summary>
+        /// Site is null outside the designer, so the initial show or hide runs only at run time and
+        /// never alters the managed control while designing.
+        /// </summary>
         private void AccordionHeader_Load(object sender, EventArgs e)
         {
             // Site is null outside the designer. So the start state, and the hiding of the target,
             // happens only at run time, and the form under design keeps the target visible.
+            // Site is null outside the designer, so the linked control is hidden or shown only at
+            // run time, not while editing the form.
             if (this.Site == null)
                 ChangeExpandControlStatus(true);
         }

@@ -30,6 +30,9 @@ namespace Componentes
         /// <summary>
         /// Stays true until the first paint, so the start state from ControlExpanded is applied
         /// once and later repaints do not reset it.
+        /// The initial state is applied on the first Paint rather than in the constructor. This
+        /// lets ControlManipulated and ControlExpanded, which are set after construction, be in
+        /// place first.
         /// </summary>
         private bool primeiroPaint = true;
 
@@ -98,6 +101,8 @@ namespace Componentes
         }
         /// <summary>
         /// Defaults to true, so the manipulated control starts visible unless set otherwise.
+        /// Holds the initial state until the first paint applies it. After that it tracks the
+        /// current state and flips on each click.
         /// </summary>
         private bool _controlExpanded = true;
 
@@ -122,6 +127,7 @@ namespace Componentes
             if (primeiroPaint)
             {
                 ChangeExpandControlStatus(true);
+                // Cleared so that later repaints do not reapply or reset the state.
                 primeiroPaint = false;
             }
         }
@@ -135,6 +141,8 @@ namespace Componentes
         /// </summary>
         private void ChangeExpandControlStatus(Boolean onLoad)
         {
+            // With no manipulated control, clicks and paints do nothing, and the expanded flag is
+            // not toggled.
             if (_controlManipulated != null)
             {
                 if (onLoad == false)

@@ -99,6 +99,7 @@ namespace System.Landix
         /// <summary>
         /// Button is the bottom position. The value names are part of the public API, so renaming
         /// them breaks callers and designer files.
+        /// Button means the bottom side, as the rodape comments show.
         /// </summary>
         public enum Align
         {
@@ -183,6 +184,8 @@ namespace System.Landix
         /// <summary>
         /// Setting this property disposes the previous bitmap before storing the new one, so
         /// callers must not keep a reference to the old one.
+        /// The bitmap is created lazily at the current client size. The setter disposes the
+        /// previous bitmap, so assigning is the only way it is replaced.
         /// </summary>
         private Bitmap DoubleBufferImage
         {
@@ -427,6 +430,10 @@ namespace System.Landix
 
         /// <summary>
         ///     Controle geral
+        /// Paint order is background, then border, then image and caption, so the border is never
+        /// covered by the fill but the image and text can overlap the border. A pushed button uses
+        /// SelBackColor, or the gradient with its colors swapped. An unpushed one uses the
+        /// gradient, FocusColor (only while focused with FocusEnabled on) or BackColor.
         /// </summary>
         /// <param name="e"></param>
         protected override void OnPaint(PaintEventArgs e)
@@ -519,6 +526,11 @@ namespace System.Landix
             #endregion desenho
         }
 
+        /// <summary>
+        /// Offset (2) is the inner margin and ImgOffset (3) the gap between image and text. Layout
+        /// uses ImageAlign, but falls back to TextAlign when there is no image. Text rectangles are
+        /// sized only when Text has non-whitespace characters; otherwise they stay 0x0.
+        /// </summary>
         private void DrawImageUnificado(Graphics _Graph)
         {
             //*********************************************************************
@@ -538,6 +550,8 @@ namespace System.Landix
             Align _textaligndraw = ImageAlign;
             // When there is no image, the text follows TextAlign. When there is an image, the text
             // takes ImageAlign and TextAlign is ignored.
+            // With no image, the text alignment decides the layout branch, so text alone follows
+            // TextAlign.
             if (Image == null)
             {
                 _textaligndraw = TextAlign;
@@ -846,6 +860,7 @@ namespace System.Landix
         ///     Controle de tamanho da area de desenho do objeto
         /// </summary>
         /// <param name="e"></param>
+        //Eventos redesenhar o bitmap caso de redimensionamento
         protected override void OnResize(EventArgs e)
         {
             if (FillGradiente)
@@ -866,6 +881,8 @@ namespace System.Landix
         {
             if (_focusenabled)
             {
+                // When FocusEnabled is false, the base focus handlers are not called, so GotFocus
+                // and LostFocus are not raised.
                 base.OnGotFocus(e);
                 Invalidate();
             }
@@ -976,6 +993,11 @@ namespace System.Landix
             return image.Height*(Convert.ToInt32((AutoScaleDimensions.Height/96)));
         }
 
+        /// <summary>
+        /// The rectangle starts at BorderWidth but keeps the full Width and Height, so right and
+        /// bottom alignments reach past the border by BorderWidth. WordRap swaps NoWrap for NoClip,
+        /// which lets text wrap and draw outside the rectangle.
+        /// </summary>
         private RectangleF TextArea(Graphics _Graph, ref StringFormat _strformat)
         {
             _strformat.FormatFlags = StringFormatFlags.NoWrap;
@@ -1052,6 +1074,11 @@ namespace System.Landix
             return new RectangleF(_X+1, _Y+1, Width, Height);
         }
 
+        /// <summary>
+        /// The gradient is drawn into the cached DoubleBufferImage and then copied to the screen at
+        /// 0,0. Pressing swaps start and end colors. The offsets narrow the fill along the fill
+        /// axis only. Example: width 98, start 4, end 6 fills x 4 to 92, width 88.
+        /// </summary>
         private void DrawButton(Graphics gr, bool pressed)
         {
             // The gradient is drawn into the buffer and then copied to the screen in one DrawImage

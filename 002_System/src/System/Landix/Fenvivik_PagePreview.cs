@@ -7,6 +7,8 @@ namespace System.Landix
     #region TPreViewCollection
     /// <summary>
     /// Typed list of report pages for preview.
+    /// Typed wrapper over CollectionBase. The indexer casts, so a non-TPage stored through the
+    /// untyped list fails on read.
     /// </summary>
     public class TPagesCollection : CollectionBase
     {
@@ -33,6 +35,9 @@ namespace System.Landix
             }
         }
 
+        /// <summary>
+        /// The typed enumerator lets foreach yield TPage without a cast at each use.
+        /// </summary>
         public TPageEnumerator GetEnumerator()
         {
             return new TPageEnumerator(this);
@@ -84,6 +89,9 @@ namespace System.Landix
     #endregion
 
     #region Preview
+    /// <summary>
+    /// One rendered page, made of bands drawn in collection order.
+    /// </summary>
     public class TPage
     {
         private BandCollection items = null;
@@ -91,6 +99,7 @@ namespace System.Landix
 
         /// <summary>
         /// Page height is the sum of the heights of its bands, used to size the off-screen bitmap.
+        /// Sum of band heights: bands of 40, 300 and 20 give 360. With no bands it is 0.
         /// </summary>
         internal int PageHeight()
         {

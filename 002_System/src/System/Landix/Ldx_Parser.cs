@@ -55,6 +55,8 @@ namespace System.Landix
         /// <summary>
         /// A value that contains another key's %...% can be replaced again by a key later in the
         /// list.
+        /// Keys are replaced in the order added, so a value holding another %key% is replaced again
+        /// by a later entry. With A=x added first, "%A%-%A%" becomes "x-x".
         /// </summary>
         public string Parser(string _str)
         {

@@ -7,6 +7,9 @@ namespace System.Landix
     /// <summary>
     /// Keeps the LDXPCKOD table, which records for each table the column definitions that schema
     /// upgrades compare against.
+    /// Keeps the table LDXPCKOD, one row per table and field with type, size, precision, null flag,
+    /// default, primary-key flag and auto-increment flag. Each new instance runs the existence
+    /// checks and creates whatever is missing.
     /// </summary>
     public class Ldx_PckOD
     {
@@ -179,6 +182,8 @@ namespace System.Landix
         /// <returns></returns>
         public Boolean DropTable(String TableName)
         {
+            // The real table is dropped only if it exists. Its LDXPCKOD rows are deleted either
+            // way, and the method always returns true.
             if (Cn.ExistTable(TableName))
             {
                 // The table name is put into the SQL without quoting or escaping, so it must be a

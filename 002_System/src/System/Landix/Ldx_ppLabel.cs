@@ -140,6 +140,7 @@ namespace System.Landix {
     /// <summary>
     /// Holds the largest Bottom seen across SetValueField calls. It only ever grows, and it ignores
     /// labels whose height is zero.
+    /// Tracks the largest Bottom seen so far among sized labels; it only grows, never shrinks
     /// </summary>
     internal int MaxButton;
 

@@ -8,6 +8,8 @@ namespace System.Landix
     /// <summary>
     /// Page cursor over the generated pages. Every move repaints the owning report, and each method
     /// returns false when the move is not possible, leaving Position unchanged.
+    /// Tracks the current page of a ppReport. Each successful move repaints the report. A move with
+    /// nowhere to go returns false and leaves both the position and the report untouched.
     /// </summary>
     public class TPages
     {
