@@ -20,7 +20,8 @@ namespace System.Landix
             _stringconex = stringconex;
             _databasetype = TDataBaseType.FIREBIRD;
             _cn = new FbConnection(stringconex);
-            _parser.Add("$CONCAT", "+");
+            // Firebird joins strings with "||", as ConcatenaCampos says.
+            _parser.Add("$CONCAT", "||");
         }
 
         /// <summary>
@@ -97,6 +98,12 @@ namespace System.Landix
             return Select(_sql);
         }
 
+        public override bool ExistIndex(string IndexName)
+        {
+            var _sql = " SELECT RDB$INDEX_NAME FROM RDB$INDICES WHERE RDB$INDEX_NAME = '" + QuoteLiteral(IndexName) + "'";
+            return Select(_sql);
+        }
+
         public override string ConcatenaCampos()
         {
             return "||";
@@ -130,9 +137,41 @@ namespace System.Landix
         {
             return "cast( '" + _datetime.ToString("MM/dd/yyyy HH:mm:ss", Globalization.CultureInfo.InvariantCulture) + "' as TIMESTAMP)";
         }
+        public override string DateTimeUnixToDate(string field)
+        {
+            return "cast( " + field + " as DATE)";
+        }
+
+        /// <summary>
+        /// Adding a number to a TIMESTAMP adds days; sendias goes into the SQL as is.
+        /// </summary>
+        public override string DateTimeUnixToDateTimeAddDias(string field, string sendias)
+        {
+            return "(" + DateTimeUnixToDateTime(field) + " + (" + sendias + "))";
+        }
+
+        public override string DateTimeUnixToDateTimeAddDias(string field, int ndias)
+        {
+            return DateTimeUnixToDateTimeAddDias(field, ndias.ToString());
+        }
+
+        public override string DecimalToPadrao(decimal _vl)
+        {
+            return new Fenvivik_Object(_vl).DecimalFormat().Coma2Point().AsString;
+        }
+
+        public override string DecimalToPadrao(string _vl)
+        {
+            return new Fenvivik_Object(_vl).Coma2Point().AsString;
+        }
         //********************************************************
         // FUNCOES PADRAO DE DATA E HORA
         //========================================================
+
+        public override string DateTimeUnixToDateTimePadrao(string field)
+        {
+            return "cast( " + field + " as TIMESTAMP)";
+        }
 
         public override string DateTimeUnixToDatePadrao(string field)
         {
@@ -156,6 +195,16 @@ namespace System.Landix
             // In Firebird, adding an integer to a TIMESTAMP adds whole days. A negative value
             // moves back in time.
             return " (CURRENT_TIMESTAMP + (" + adddias + ")) ";
+        }
+
+        public override string DateNowDataBase()
+        {
+            return " cast(CURRENT_DATE as TIMESTAMP) ";
+        }
+
+        public override string DateNowDataBase(int adddias)
+        {
+            return " cast((CURRENT_DATE + (" + adddias + ")) as TIMESTAMP) ";
         }
 
         /// <summary>

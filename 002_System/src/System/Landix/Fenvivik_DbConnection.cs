@@ -292,7 +292,7 @@ namespace System.Landix
 
 		/// <summary>
 		/// Adds one parameter typed for the engine in Persistencia.Conexao._banco. When that is
-		/// null, nothing is added, and PostgreSQL also adds nothing. Input parameters carry a
+		/// null, nothing is added. Input parameters carry a
 		/// value; output parameters carry only a size.
 		/// </summary>
 		private void CriaParametro(DbCommand cmd, Parametro parametro, TPParametro tp)
@@ -310,6 +310,20 @@ namespace System.Landix
 			switch (valorBanco)
 			{
 			case Fenvivik_Enum.BANCO.POSTGRESQL:
+				obj = ((NpgsqlCommand)cmd).CreateParameter();
+				((NpgsqlParameter)obj).NpgsqlDbType = (NpgsqlTypes.NpgsqlDbType)GetDbTypeValorAtributo(parametro.tipo);
+				if (tp == TPParametro.ENTRADA)
+				{
+					((NpgsqlParameter)obj).Direction = ParameterDirection.Input;
+					((NpgsqlParameter)obj).Value = parametro.valor;
+				}
+				else
+				{
+					((NpgsqlParameter)obj).Direction = ParameterDirection.Output;
+					((NpgsqlParameter)obj).Size = parametro.tamanho;
+				}
+				((NpgsqlParameter)obj).ParameterName = parametro.nome;
+				((NpgsqlCommand)cmd).Parameters.Add((NpgsqlParameter)obj);
 				break;
 			case Fenvivik_Enum.BANCO.FIREBIRD:
 				// This cast assumes _cn is a Firebird connection; if the global engine differs

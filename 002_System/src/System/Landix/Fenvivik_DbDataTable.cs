@@ -256,9 +256,9 @@ namespace System.Landix
 		public bool Locate(String sentenca, String sort)
 		{
 			this.Position = -1;
-			// Under a row filter the search runs on a copy of the filtered rows, so the index
-			// found matches positions in the filtered view.
-			if (_reader.DefaultView.RowFilter.Trim().Length > 0)
+			// Under a row filter or a sort the search runs on a copy of the view's rows in view
+			// order, so the index found matches positions in the view.
+			if (_reader.DefaultView.RowFilter.Trim().Length > 0 || _reader.DefaultView.Sort.Trim().Length > 0)
 				this._dtableview = _reader.DefaultView.ToTable();
 			else
 				this._dtableview = this._reader;

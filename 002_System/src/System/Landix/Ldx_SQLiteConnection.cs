@@ -77,6 +77,16 @@ namespace System.Landix
         {
             return " STRFTIME('%d/%m/%Y',DATETIME(" + field + ", 'unixepoch'))";
         }
+        public override string DateTimeUnixToTimePadrao(string field)
+        {
+            return " STRFTIME('%H:%M',DATETIME(" + field + ", 'unixepoch'))";
+        }
+
+        public override string ConcatenaCampos()
+        {
+            return "||";
+        }
+
         /// <summary>
         /// Transforma uma String de uma data e time no formato unix
         /// 'yyyy-MM-dd HH:mm:ss'
@@ -87,7 +97,7 @@ namespace System.Landix
         {
             // STRFTIME('%s') reads the text as UTC, so 2024-01-02 03:04:05 becomes 1704164645 with
             // no local offset applied.
-            return "STRFTIME('%s', '" + _datetime.ToString("yyyy-MM-dd HH:mm:ss") + "')";
+            return "STRFTIME('%s', '" + _datetime.ToString("yyyy-MM-dd HH:mm:ss", Globalization.CultureInfo.InvariantCulture) + "')";
         }
 
         /// <summary>
@@ -116,6 +126,19 @@ namespace System.Landix
         {
             string sql = "select name from sqlite_master where type = 'index' " +
                  "and name = '" + (IndexName == null ? null : IndexName.Replace("'", "''")) + "'";
+            return Select(sql);
+        }
+
+        public override bool ExistPrimaryKey(string TableName)
+        {
+            string sql = "select name from pragma_table_info('" + (TableName == null ? null : TableName.Replace("'", "''")) + "') where pk > 0";
+            return Select(sql);
+        }
+
+        public override bool ExistForeignKey(string ChildTableName, string FatherTableName)
+        {
+            string sql = "select id from pragma_foreign_key_list('" + (ChildTableName == null ? null : ChildTableName.Replace("'", "''")) + "') " +
+                         "where upper(\"table\") = upper('" + (FatherTableName == null ? null : FatherTableName.Replace("'", "''")) + "')";
             return Select(sql);
         }
 
