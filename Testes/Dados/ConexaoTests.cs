@@ -68,5 +68,63 @@ namespace Testes.Dados
             Assert.Equal("Data Source=" + _arquivo + ";Pooling=false;Version=3;", Conexao.Connection.Connection.ConnectionString);
             Conexao.SQLiteStringConnection.Password = "";
         }
+
+        [Fact]
+        public void ConexaoCompartilhadaSoSeRefazQuandoAnulada()
+        {
+            Conexao._banco = Fenvivik_Enum.BANCO.POSTGRESQL;
+            Conexao.PostgreSQLStringConnection.Server = "127.0.0.1";
+            Conexao.PostgreSQLStringConnection.Port = 5432;
+            Conexao.PostgreSQLStringConnection.Database = "loja";
+            Conexao.PostgreSQLStringConnection.UserId = "ana";
+            Conexao.PostgreSQLStringConnection.Pooling = false;
+            Conexao.Connection = null;
+            Fenvivik_DbConnection pg = Conexao.Connection;
+            Assert.IsType<Fenvivik_PostgreSQLConnection>(pg);
+            Assert.Equal("Database=loja;Pooling=false;Port=5432;Server=127.0.0.1;User Id=ana;", pg.Connection.ConnectionString);
+            Conexao._banco = Fenvivik_Enum.BANCO.FIREBIRD;
+            Assert.Same(pg, Conexao.Connection);
+
+            Conexao.FirebirdStringConnection.DataSource = "127.0.0.1";
+            Conexao.FirebirdStringConnection.Database = "/dados/loja.fdb";
+            Conexao.FirebirdStringConnection.Dialect = 4;
+            Conexao.FirebirdStringConnection.User = "SYSDBA";
+            Conexao.FirebirdStringConnection.Port = 3050;
+            Conexao.Connection = null;
+            Assert.IsType<Ldx_FirebirdConnection>(Conexao.Connection);
+            Assert.Equal("Database=/dados/loja.fdb;DataSource=127.0.0.1;Port=3050;User=SYSDBA;", Conexao.Connection.Connection.ConnectionString);
+            Conexao.FirebirdStringConnection.Dialect = null;
+        }
+
+        [Fact]
+        public void OracleESqlServerMontamStringEFragmentos()
+        {
+            Conexao._banco = Fenvivik_Enum.BANCO.ORACLE;
+            Conexao.OracleStringConnection.DataSource = "XE";
+            Conexao.OracleStringConnection.UserID = "loja";
+            Conexao.OracleStringConnection.Password = "segredo";
+            Conexao.OracleStringConnection.MaxPoolSize = 5;
+            Conexao.Connection = null;
+            Fenvivik_DbConnection ora = Conexao.Connection;
+            Assert.IsType<Ldx_OracleConnection>(ora);
+            Assert.Equal("Data Source=XE;Max Pool Size =5;Password=segredo;User ID=loja;", ora.Connection.ConnectionString);
+            Assert.Equal("TO_CHAR(DT, 'dd/mm/yyyy hh24:mi:ss')", ora.DateTimeUnixToDateTimePadrao("DT"));
+            Assert.Equal("DT + (2)", ora.DateTimeUnixToDateTimeAddDias("DT", 2));
+            Assert.StartsWith("TO_NUMBER('1.5',", ora.DecimalToPadrao(1.5m));
+
+            Conexao._banco = Fenvivik_Enum.BANCO.SQL_SERVER;
+            Conexao.SQLServerStringConnection.DataSource = "127.0.0.1";
+            Conexao.SQLServerStringConnection.InitialCatalog = "loja";
+            Conexao.SQLServerStringConnection.IntegratedSecurity = false;
+            Conexao.Connection = null;
+            Fenvivik_DbConnection sql = Conexao.Connection;
+            Assert.IsType<Fenvivik_SQLServerConnection>(sql);
+            Assert.Equal("Data Source=127.0.0.1;Initial Catalog=loja;Integrated Security=false;", sql.Connection.ConnectionString);
+            Assert.Equal("CONVERT(DATETIME, '2024-03-05 14:07:09', 120)", sql.DateTimeToDateTimeUnix(new DateTime(2024, 3, 5, 14, 7, 9)));
+            Assert.Equal("DATEADD(DAY, 2, DT)", sql.DateTimeUnixToDateTimeAddDias("DT", 2));
+            Assert.Equal("CONVERT(VARCHAR(5), DT, 108)", sql.DateTimeUnixToTimePadrao("DT"));
+            Conexao.Connection = null;
+            Conexao._banco = Fenvivik_Enum.BANCO.SQLITE;
+        }
     }
 }
