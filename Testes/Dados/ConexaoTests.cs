@@ -90,6 +90,8 @@ namespace Testes.Dados
             Conexao.FirebirdStringConnection.Dialect = 4;
             Conexao.FirebirdStringConnection.User = "SYSDBA";
             Conexao.FirebirdStringConnection.Port = 3050;
+            Conexao.FirebirdStringConnection.Charset = Conexao.FirebirdStringConnection.Password = "";
+            Conexao.FirebirdStringConnection.Pooling = null;
             Conexao.Connection = null;
             Assert.IsType<Ldx_FirebirdConnection>(Conexao.Connection);
             Assert.Equal("Database=/dados/loja.fdb;DataSource=127.0.0.1;Port=3050;User=SYSDBA;", Conexao.Connection.Connection.ConnectionString);

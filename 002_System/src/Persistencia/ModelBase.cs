@@ -151,7 +151,7 @@ namespace Persistencia
                 else if (_type.Equals(typeof(Int32)))
                     return NpgsqlTypes.NpgsqlDbType.Integer;
                 else if (_type.Equals(typeof(DateTime)))
-                    return NpgsqlTypes.NpgsqlDbType.Date;
+                    return NpgsqlTypes.NpgsqlDbType.Timestamp;
                 else if (_type.Equals(typeof(Decimal)))
                     return NpgsqlTypes.NpgsqlDbType.Numeric;
                 else if (_type.Equals(typeof(byte[])))
@@ -563,7 +563,9 @@ namespace Persistencia
                     field_type = field_clean.FieldType;
                     SQLClean3.Append(" AND " + Item.Field + " = " +
                                         (field_type.Equals(typeof(String)) ? "'" : "") +
-                                        (field_type.Equals(typeof(String)) ? Convert.ToString(GetSQLValorAtributo(Item.Atributo)).Replace("'", "''") : GetSQLValorAtributo(Item.Atributo)) +
+                                        (field_type.Equals(typeof(String)) ? Convert.ToString(GetSQLValorAtributo(Item.Atributo)).Replace("'", "''") :
+                                         field_type.Equals(typeof(DateTime)) ? _conexao.DateTimeToDateTimeUnix((DateTime)GetValorAtributo(Item.Atributo)) :
+                                         field_type.Equals(typeof(Decimal)) ? _conexao.DecimalToPadrao((decimal)GetValorAtributo(Item.Atributo)) : GetSQLValorAtributo(Item.Atributo)) +
                                         (field_type.Equals(typeof(String)) ? "'" : "")
                                     );
                 }
@@ -629,7 +631,7 @@ namespace Persistencia
             {
                 if (fieldInfo_value != null)
                 {
-                    return Convert.ToString(fieldInfo_value);
+                    return fieldInfo_value;
                 }
 
                 return null;
