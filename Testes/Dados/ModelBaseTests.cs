@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Landix;
+using System.Threading;
 using Persistencia;
 using Xunit;
 
@@ -173,10 +175,20 @@ namespace Testes.Dados
             Fenvivik_DbConnection cn = Motor.Abre(motor);
             Motor.Tabela(cn, "COT_M", "VALOR NUMERIC(10,2), DIA " + (motor == "SQLITE" ? "INTEGER" : "TIMESTAMP") + ", NOTA VARCHAR(20)");
             Assert.Equal(1, new Cotacao(cn) { Valor = 5.25m, Dia = Quando, Nota = "alta" }.Insert());
-            Cotacao c = new Cotacao(cn) { Valor = 5.25m, Dia = Quando };
-            Assert.True(c.Load());
-            Assert.Equal("alta", c.Nota);
-            Assert.False(new Cotacao(cn) { Valor = 5.25m, Dia = Quando.AddDays(1) }.Load());
+            CultureInfo antes = Thread.CurrentThread.CurrentCulture;
+            // The key goes into the WHERE as a literal: a decimal comma must not reach the SQL.
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                Cotacao c = new Cotacao(cn) { Valor = 5.25m, Dia = Quando };
+                Assert.True(c.Load());
+                Assert.Equal("alta", c.Nota);
+                Assert.False(new Cotacao(cn) { Valor = 5.25m, Dia = Quando.AddDays(1) }.Load());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = antes;
+            }
         }
     }
 }

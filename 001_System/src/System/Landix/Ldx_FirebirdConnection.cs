@@ -137,6 +137,7 @@ namespace System.Landix
         {
             return "cast( '" + _datetime.ToString("MM/dd/yyyy HH:mm:ss", Globalization.CultureInfo.InvariantCulture) + "' as TIMESTAMP)";
         }
+
         public override string DateTimeUnixToDate(string field)
         {
             return "cast( " + field + " as DATE)";
