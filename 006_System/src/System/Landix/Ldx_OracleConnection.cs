@@ -204,6 +204,8 @@ namespace System.Landix
         public override string DateNowDataBase()
         {
             // Formatting only the date part and parsing it back gives today at 00:00:00.
+            // Round trip through text drops the time, giving today at 00:00:00 by the server
+            // clock.
             return " (TO_DATE(TO_CHAR(SYSDATE, 'yyyy/mm/dd'), 'yyyy/mm/dd hh24:mi:ss')) ";
         }
 
