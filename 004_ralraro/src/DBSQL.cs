@@ -172,6 +172,8 @@ namespace ralraro
             string s,ss;
 			int i,j;
 			
+			// undoes LdxPadChars before the fields are cut at their positions
+			line = System.Text.RegularExpressions.Regex.Replace(line, @"\\(.)", m => m.Groups[1].Value == "\\" ? "\\" : ((char)(m.Groups[1].Value[0] - '@')).ToString());
 			ssql = "insert into " + stabela + " values (";
 			for (i = 0; i < frec.Length; i ++ ) {
 				s = "";
@@ -227,6 +229,7 @@ namespace ralraro
         public static void ImpExtrairTabelas(DbConnection dbc, string FileName, bool debugon) {
             int ii;
             string ss;
+            System.Exception erro = null;
 
             ldebug = debugon;
             if (debugon) {
@@ -271,11 +274,15 @@ namespace ralraro
 
                 } catch (System.Exception e) { 
 					MessageBox.Show("ImpExtrairTabelas: Linha(" + ii.ToString() + ") Erro: " + e.Message);
+					erro = e;
 				}
                 ZFX.close(zfxe);
                 ldbcmd.Dispose();
                 if (ldebug) {
                     TextFile.close(ftxt);
+                }
+                if (erro != null) {
+                    throw erro;     // ExtractZFX then puts its backup back
                 }
             }
         }
