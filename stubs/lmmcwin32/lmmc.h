@@ -24,4 +24,10 @@ int       linhas_fim(Linhas *a);
 int       linhas_escreve(Linhas *a, const uint16_t *linha);
 uint16_t *linhas_le(Linhas *a);
 
+/* lme.c, used by pack_extract (upgrade.c) */
+int lme_resetw(int *h, const uint16_t *nome);
+void lme_closew(int *h);
+int lme_obj_countw(int *h);
+int lme_obj_extract_allw(int *h, const uint16_t *pasta);
+
 #endif
