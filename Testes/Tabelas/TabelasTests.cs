@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Landix;
+using ralraro;
 using Xunit;
 
 namespace Testes.Tabelas
@@ -138,6 +139,39 @@ namespace Testes.Tabelas
             Assert.True(ed.DeleteTable("VENDA"));
             Assert.False(_cn.Select("SELECT TAB FROM LDXED WHERE TAB = 'VENDA'"));
             Assert.True(_cn.Select("SELECT TAB FROM LDXED WHERE TAB = 'ROTA'"));
+        }
+
+        [Fact]
+        public void PckEdAnexaUmaTabelaDaListaAoPacoteAberto()
+        {
+            Assert.True(Atualiza("VENDA", Codigo(), new Fenvivik_Field("DESCR", Fenvivik_Enum.DataTypes.String, 20, 0, false),
+                                 new Fenvivik_Field("VALOR", Fenvivik_Enum.DataTypes.Decimal, 10, 2, false)));
+            _cn.Execute("INSERT INTO VENDA (DESCR, VALOR) VALUES ('Caneta', 2.5)");
+            _cn.Execute("INSERT INTO VENDA (DESCR, VALOR) VALUES ('Lapis', 1)");
+            Ldx_PckEd ed = new Ldx_PckEd(_cn);
+            ed.AddTable("VENDA", TPDIC.PDA);
+            Assert.True(ed.ProcessaDicionario());
+
+            string pacote = Path.ChangeExtension(_arquivo, ".zfx");
+            string outro = Path.ChangeExtension(_arquivo, ".destino.db");
+            Assert.True(DBSQL.ExpCriar(pacote));
+            Assert.True(ed.ExpAnexarTabela("VENDA"));
+            DBSQL.ExpFechar();
+
+            using (Fenvivik_DbConnection destino = new Ldx_SQLiteConnection("Data Source=" + outro + ";Pooling=false", outro))
+            {
+                destino.Open();
+                DBSQL.ImpExtrairTabelas(destino.Connection, pacote, false);
+                Fenvivik_DbDataTable dt = destino.SelectTable("SELECT * FROM VENDA ORDER BY CODIGO");
+                Assert.Equal(2, dt.RecordCount);
+                Assert.Equal("Caneta", dt.FieldByName("DESCR").AsString);
+                Assert.True(dt.Next());
+                Assert.Equal(2, dt.FieldByName("CODIGO").AsInteger);
+                Assert.Equal(1m, dt.FieldByName("VALOR").AsDecimal);
+                dt.Dispose();
+            }
+            File.Delete(pacote);
+            File.Delete(outro);
         }
 
         [Fact]
