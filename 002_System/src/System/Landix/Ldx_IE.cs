@@ -705,11 +705,11 @@ namespace System.Landix {
 
       if (i > 0) {
         // This reduces to 10 - (sum mod 10). With sum 43 the digit is 7. A sum that ends in 0
-        // yields 10, which never matches a single digit.
+        // yields 0.
         _dig = (soma - i + 10) - soma;
       }
       else {
-        _dig = 10;
+        _dig = 0;
       }
 
       if (_dig != _primeiroDigito) {
