@@ -112,10 +112,10 @@ namespace ralraro {
 			}
 		}
 		public static string RC4StrCrypt(string Key, string Buffer) {
-			byte[] bytes	= System.Text.Encoding.Default.GetBytes(Buffer);
-			byte[] keyb		= System.Text.Encoding.Default.GetBytes(Key);
+			byte[] bytes	= System.Text.Encoding.GetEncoding(1252).GetBytes(Buffer);
+			byte[] keyb		= System.Text.Encoding.GetEncoding(1252).GetBytes(Key);
 			RC4Byte(ref bytes, keyb);
-			return(System.Text.Encoding.Default.GetString(bytes, 0, bytes.Length));
+			return(System.Text.Encoding.GetEncoding(1252).GetString(bytes, 0, bytes.Length));
 		}			
 	}
 	public class LME
