@@ -12,6 +12,7 @@ namespace Persistencia
         /// Connection, or that read returns null.
         /// </summary>
         public static Fenvivik_Enum.BANCO? _banco = null;
+        public static Fenvivik_Enum.BANCO? IdfBanco { get { return _banco; } set { _banco = value; } }
         /// <summary>
         /// This is handed unchanged to whichever connection is created, and it is read only at the
         /// moment of creation.

@@ -218,7 +218,7 @@ namespace Visao
         public void AtualizaValoresTela(string texto,int quantidadeExecutados)
         {
             _dqtExecutados += quantidadeExecutados;
-            AtualizaAndamentoExecucao(texto, ((_dqtExecutados + quantidadeExecutados)/_qtdExecutar)*100);
+            AtualizaAndamentoExecucao(texto, (_dqtExecutados/_qtdExecutar)*100);
         }
         
         /// <summary>

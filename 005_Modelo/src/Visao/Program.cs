@@ -65,72 +65,78 @@ namespace Visao
             return true;
         }
 
+        /// <summary>
+        /// Reads ldxbd.cfg into Conexao; FO_ConfigBanco calls it again after writing the file.
+        /// </summary>
+        internal static void LeConfiguracao()
+        {
+            Ini.IniFile iniFile =
+                    new Ini.IniFile(MD_GlobalVars.PathAplicacao + "ldxbd.cfg");
+
+            //1 - Banco
+            string sBanco = iniFile.IniReadValue("Banco", "BANCO");
+            // The file spells SQL Server as "SQLSERVER" and Firebird as "INTERBASE". Any other
+            // value leaves IdfBanco as it was.
+            if (sBanco == "ORACLE")
+                Conexao.IdfBanco = BANCO.ORACLE;
+            else if (sBanco == "SQLSERVER")
+                Conexao.IdfBanco = BANCO.SQL_SERVER;
+            else if (sBanco == "SQLITE")
+                Conexao.IdfBanco = BANCO.SQLITE;
+            else if (sBanco == "INTERBASE")
+                Conexao.IdfBanco = BANCO.FIREBIRD;
+            
+            string server =  iniFile.IniReadValue("Config", "Server");
+            string database = iniFile.IniReadValue("Config", "Database");
+            string usuario = iniFile.IniReadValue("Config", "Usuario");
+            string senha = "";
+            senha = ralraro.Utils.ldxstrdecrypt(10, ralraro.Utils.Hex2Str(iniFile.IniReadValue("Config", "Senha")));
+            string dialect = iniFile.IniReadValue("Config", "Dialeto");    
+            switch (Conexao.IdfBanco)
+            {
+                case BANCO.FIREBIRD:
+                    Conexao.FirebirdStringConnection.Database = (database);
+                    Conexao.FirebirdStringConnection.User = (usuario);
+                    Conexao.FirebirdStringConnection.Password = (senha);
+                    Conexao.FirebirdStringConnection.Server = (server);
+                    // The character set is fixed to WIN1252 whatever the file says.
+                    Conexao.FirebirdStringConnection.Charset = ("WIN1252");
+                    // Convert.ToInt32 throws FormatException when Dialeto is empty or not
+                    // numeric, so only Firebird needs this key.
+                    Conexao.FirebirdStringConnection.Dialect = (Convert.ToInt32(dialect));
+                    break;
+                case BANCO.ORACLE:
+                    Conexao.OracleStringConnection.DataSource = (database);
+                    Conexao.OracleStringConnection.UserID = (usuario);
+                    Conexao.OracleStringConnection.Password = (senha);
+                    Conexao.OracleStringConnection.Server = (server);
+                    break;
+                case BANCO.POSTGRESQL:
+                    Conexao.PostgreSQLStringConnection.Database = (database);
+                    Conexao.PostgreSQLStringConnection.UserId = (usuario);
+                    Conexao.PostgreSQLStringConnection.Password = (senha);
+                    Conexao.PostgreSQLStringConnection.Server = (server);
+                    break;
+                case BANCO.SQL_SERVER:
+                    Conexao.SQLServerStringConnection.Database = (database);
+                    Conexao.SQLServerStringConnection.UserID = (usuario);
+                    Conexao.SQLServerStringConnection.Password = (senha);
+                    Conexao.SQLServerStringConnection.Server = (server);
+                    break;
+                case BANCO.SQLITE:
+                    // SQLite uses only Database, as the data source; server, user and password
+                    // are not applied.
+                    Conexao.SQLiteStringConnection.DataSource = database;
+                    break;
+            }                
+        }
+
         private static bool ConectarBancoDados()
         {
             bool retorno = false;
             // Settings are read from ldxbd.cfg only while no connection object exists.
             if (Conexao.Connection == null)
-            {
-                Ini.IniFile iniFile =
-                        new Ini.IniFile(MD_GlobalVars.PathAplicacao + "ldxbd.cfg");
-
-                //1 - Banco
-                string sBanco = iniFile.IniReadValue("Banco", "BANCO");
-                // The file spells SQL Server as "SQLSERVER" and Firebird as "INTERBASE". Any other
-                // value leaves IdfBanco as it was.
-                if (sBanco == "ORACLE")
-                    Conexao.IdfBanco = BANCO.ORACLE;
-                else if (sBanco == "SQLSERVER")
-                    Conexao.IdfBanco = BANCO.SQL_SERVER;
-                else if (sBanco == "SQLITE")
-                    Conexao.IdfBanco = BANCO.SQLITE;
-                else if (sBanco == "INTERBASE")
-                    Conexao.IdfBanco = BANCO.FIREBIRD;
-                
-                string server =  iniFile.IniReadValue("Config", "Server");
-                string database = iniFile.IniReadValue("Config", "Database");
-                string usuario = iniFile.IniReadValue("Config", "Usuario");
-                string senha = "";
-                senha = ralraro.Utils.ldxstrdecrypt(10, ralraro.Utils.Hex2Str(iniFile.IniReadValue("Config", "Senha")));
-                string dialect = iniFile.IniReadValue("Config", "Dialeto");    
-                switch (Conexao.IdfBanco)
-                {
-                    case BANCO.FIREBIRD:
-                        Conexao.FirebirdStringConnection.Database = (database);
-                        Conexao.FirebirdStringConnection.User = (usuario);
-                        Conexao.FirebirdStringConnection.Password = (senha);
-                        Conexao.FirebirdStringConnection.Server = (server);
-                        // The character set is fixed to WIN1252 whatever the file says.
-                        Conexao.FirebirdStringConnection.Charset = ("WIN1252");
-                        // Convert.ToInt32 throws FormatException when Dialeto is empty or not
-                        // numeric, so only Firebird needs this key.
-                        Conexao.FirebirdStringConnection.Dialect = (Convert.ToInt32(dialect));
-                        break;
-                    case BANCO.ORACLE:
-                        Conexao.OracleStringConnection.DataSource = (database);
-                        Conexao.OracleStringConnection.UserID = (usuario);
-                        Conexao.OracleStringConnection.Password = (senha);
-                        Conexao.OracleStringConnection.Server = (server);
-                        break;
-                    case BANCO.POSTGRESQL:
-                        Conexao.PostgreSQLStringConnection.Database = (database);
-                        Conexao.PostgreSQLStringConnection.UserId = (usuario);
-                        Conexao.PostgreSQLStringConnection.Password = (senha);
-                        Conexao.PostgreSQLStringConnection.Server = (server);
-                        break;
-                    case BANCO.SQL_SERVER:
-                        Conexao.SQLServerStringConnection.Database = (database);
-                        Conexao.SQLServerStringConnection.UserID = (usuario);
-                        Conexao.SQLServerStringConnection.Password = (senha);
-                        Conexao.SQLServerStringConnection.Server = (server);
-                        break;
-                    case BANCO.SQLITE:
-                        // SQLite uses only Database, as the data source; server, user and password
-                        // are not applied.
-                        Conexao.SQLiteStringConnection.DataSource = database;
-                        break;
-                }                
-            }
+                LeConfiguracao();
             try
             {
                 Conexao.Connection.Open();
