@@ -17,5 +17,25 @@ namespace System.Landix
         {
             get { return Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator[0]; }
         }
+
+        /// <summary>
+        /// Inicia o programa com os argumentos e volta sem esperar por ele; mostraJanela false o
+        /// inicia com a janela escondida. Devolve false quando o programa nao pode ser iniciado.
+        /// </summary>
+        public static bool ShellExecute(string file, string args, bool mostraJanela)
+        {
+            Diagnostics.ProcessStartInfo info = new Diagnostics.ProcessStartInfo(file, args);
+            info.UseShellExecute = false;
+            info.WindowStyle = mostraJanela ? Diagnostics.ProcessWindowStyle.Normal : Diagnostics.ProcessWindowStyle.Hidden;
+            try
+            {
+                Diagnostics.Process.Start(info);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
     }
 }
