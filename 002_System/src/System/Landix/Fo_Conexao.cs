@@ -289,15 +289,15 @@ namespace System.Landix
       // 
       this.ckb_rede.Location = new System.Drawing.Point(2, 40);
       this.ckb_rede.Name = "ckb_rede";
-      this.ckb_rede.Size = new System.Drawing.Size(115, 15);
+      this.ckb_rede.Size = new System.Drawing.Size(128, 15);
       this.ckb_rede.TabIndex = 1;
       this.ckb_rede.Text = "Rede sempre ativa";
       // 
       // ckb_smartfone
       // 
-      this.ckb_smartfone.Location = new System.Drawing.Point(122, 40);
+      this.ckb_smartfone.Location = new System.Drawing.Point(132, 40);
       this.ckb_smartfone.Name = "ckb_smartfone";
-      this.ckb_smartfone.Size = new System.Drawing.Size(115, 15);
+      this.ckb_smartfone.Size = new System.Drawing.Size(105, 15);
       this.ckb_smartfone.TabIndex = 2;
       this.ckb_smartfone.Text = "Smartphone";
       // 
