@@ -15,8 +15,13 @@ namespace Testes.LmmcScript
         private readonly string _arquivo = Path.Combine(Path.GetTempPath(), "lmmc_" + Guid.NewGuid().ToString("N") + ".db");
         private readonly Fenvivik_DbConnection _cn;
 
+        private const string Script = @"\temp\script.lms";
+        private const string Log = @"\temp\log.txt";
+
         public LmmcScriptTests()
         {
+            // LmmcScript writes its script under \temp of the current drive, as on the device.
+            Directory.CreateDirectory(@"\temp");
             _cn = new Ldx_SQLiteConnection("Data Source=" + _arquivo + ";Pooling=false", _arquivo);
             _cn.Open();
         }
@@ -235,6 +240,153 @@ namespace Testes.LmmcScript
             });
             Assert.Equal(new[] { "Alerta...", "Alerta...", "Alerta..." }, titulos);
             Assert.Equal(" ", Linhas("SELECT PRVD, PORTA FROM DBLMMC"));
+        }
+
+        /// <summary>
+        /// Saves the typed settings, writes the script and starts the transfer program (Conectar),
+        /// and returns the script written.
+        /// </summary>
+        private static string[] Conecta(Fo_Conexao f)
+        {
+            File.Delete(Script);
+            Clica(f.btn_ok);
+            return File.ReadAllLines(Script);
+        }
+
+        private static string[] Retornos(Fo_Conexao f)
+        {
+            return new[] { "LogFile " + Log,
+                           "OnFail " + f.btn_lmmc_Fail.Handle.ToInt32() + " 245",
+                           "OnSuccess " + f.btn_lmmc_ok.Handle.ToInt32() + " 245",
+                           "OnCancel " + f.btn_lmmc_Cancel.Handle.ToInt32() + " 245" };
+        }
+
+        [Fact]
+        public void ScriptDeCargaEDescargaDiscaEEnviaAntesDeBuscar()
+        {
+            Lmmc lmmc = new Lmmc(_cn);
+            lmmc.TpConex = Lmmc.TpConexao.CargaDescarga;
+            lmmc.ComplementoLoginProvedor = "@prov";
+            lmmc.PathCarga = @"\dados\";
+            lmmc.FileCarga = "carga.txt";
+            lmmc.PathDescarga = @"\envio\";
+            lmmc.FileDescarga = "descarga.txt";
+            Mostra(lmmc, null, f =>
+            {
+                Preenche(f);
+                List<string> esperado = new List<string>(Retornos(f));
+                esperado.AddRange(new[] { "LMMProfile 2", "RASPHONENUMBER 033334444", "RASUSERNAME discador@prov", "RASPASSWORD senhadisc", "RasDial",
+                                          "LMMConnect ACME 127.0.0.1 9000 segredo ana senha", "LMMTimeSync",
+                                          @"LMMSend \envio\descarga.txt UPLOAD: descarga.txt",
+                                          @"LMMGetIfExists DOWNLOAD: carga.txt \dados\carga.txt",
+                                          "LMMDel DOWNLOAD: carga.txt", "LMMQUIT", "RasDisconnect" });
+                Assert.Equal(esperado, Conecta(f));
+            });
+        }
+
+        [Fact]
+        public void ScriptDeExecucaoComARedeSempreAtivaNaoDisca()
+        {
+            Lmmc lmmc = new Lmmc(_cn);
+            lmmc.TpConex = Lmmc.TpConexao.Execucao;
+            lmmc.Liberacheckrede = true;
+            lmmc.Flag = 7;
+            lmmc.Alias = "PEDIDOS";
+            lmmc.PathImput = @"\in\";
+            lmmc.FileImput = "entrada.txt";
+            lmmc.PathOutput = @"\out\";
+            lmmc.Fileoutput = "saida.txt";
+            Mostra(lmmc, null, f =>
+            {
+                Preenche(f);
+                f.ckb_rede.Checked = true;
+                List<string> esperado = new List<string>(Retornos(f));
+                esperado.AddRange(new[] { "LMMConnect ACME 127.0.0.1 9000 segredo ana senha", "LMMTimeSync",
+                                          @"LMMEXEC 7 PEDIDOS \in\entrada.txt \out\saida.txt", "LMMQUIT" });
+                Assert.Equal(esperado, Conecta(f));
+            });
+        }
+
+        [Fact]
+        public void CadaModoEscreveOsSeusComandos()
+        {
+            Lmmc lmmc = new Lmmc(_cn);
+            lmmc.CargaAtualizacao = true;
+            lmmc.PathCarga = @"\dados\";
+            lmmc.FileCarga = "carga.txt";
+            lmmc.PathCargaAtualiza = @"\atual\";
+            lmmc.FileCargaAtualiza = "parcial.txt";
+            lmmc.PathDescarga = @"\envio\";
+            lmmc.FileDescarga = "descarga.txt";
+            lmmc.FileUpgrade = "sistema.cab";
+            List<string> titulos = new List<string>();
+            Mostra(lmmc, null, f =>
+            {
+                Preenche(f);
+                // Through a smartphone only the profile and RasDial are written for the dial-up.
+                f.ckb_smartfone.Checked = true;
+                f.rdb_atualizacao.Checked = true;
+                lmmc.TpConex = Lmmc.TpConexao.Carga;
+                string[] linhas = Conecta(f);
+                Assert.Equal(new[] { "LMMProfile 2", "RasDial" }, new[] { linhas[4], linhas[5] });
+                Assert.Equal(new[] { @"LMMGetIfExists DOWNLOAD: parcial.txt \atual\parcial.txt", "LMMDel DOWNLOAD: parcial.txt", "LMMQUIT" },
+                             new[] { linhas[8], linhas[9], linhas[10] });
+
+                lmmc.TpConex = Lmmc.TpConexao.Descarga;
+                Assert.Equal(@"LMMSend \envio\descarga.txt UPLOAD: descarga.txt", Conecta(f)[8]);
+                lmmc.TpConex = Lmmc.TpConexao.Atualizacao;
+                Assert.Equal("LMMGetUpgrade DOWNLOAD: sistema.cab", Conecta(f)[8]);
+
+                // An unknown mode stops the script after the time sync, with an error.
+                lmmc.TpConex = Lmmc.TpConexao.None;
+                Responde(titulos, DialogResult.OK);
+                linhas = Conecta(f);
+                Assert.Equal("LMMTimeSync", linhas[linhas.Length - 1]);
+            });
+            Assert.Equal(new[] { "Erro..." }, titulos);
+        }
+
+        [Fact]
+        public void ConectarIniciaOProgramaDeTransferencia()
+        {
+            Lmmc lmmc = new Lmmc(_cn);
+            lmmc.TpConex = Lmmc.TpConexao.Atualizacao;
+            lmmc.FileUpgrade = "sistema.cab";
+            File.Delete(Log);
+            string[] script = null;
+            Mostra(lmmc, null, f =>
+            {
+                Preenche(f);
+                script = Conecta(f);
+            });
+            // The stand-in reads the script it is given and copies it to the script's LogFile.
+            for (int i = 0; i < 200 && !(File.Exists(Log) && File.ReadAllLines(Log).Length == script.Length); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.Equal(script, File.ReadAllLines(Log));
+        }
+
+        [Fact]
+        public void SemOProgramaDeTransferenciaAvisaONaoIniciado()
+        {
+            Lmmc lmmc = new Lmmc(_cn);
+            lmmc.TpConex = Lmmc.TpConexao.Atualizacao;
+            string programa = Path.Combine(Path.GetDirectoryName(typeof(Lmmc).Assembly.Location), "lmmcscrnet.exe");
+            List<string> titulos = new List<string>();
+            File.Move(programa, programa + ".fora");
+            try
+            {
+                Mostra(lmmc, null, f =>
+                {
+                    Preenche(f);
+                    Responde(titulos, DialogResult.OK);
+                    Clica(f.btn_ok);
+                });
+            }
+            finally
+            {
+                File.Move(programa + ".fora", programa);
+            }
+            Assert.Equal(new[] { "Erro..." }, titulos);
         }
 
         private class Registra : Lmmc
