@@ -17,10 +17,11 @@ trap finaliza EXIT
 # First port from $1 up that nothing on 127.0.0.1 listens on.
 porta_livre() { local p=$1; while (exec 3<>"/dev/tcp/127.0.0.1/$p") 2>/dev/null; do p=$((p+1)); done; echo "$p"; }
 if [ -z "${DISPLAY:-}" ]; then
-    export DISPLAY=:99
-    Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+    # Xvfb picks a free display and writes its number once it accepts connections.
+    Xvfb -displayfd 5 -screen 0 1280x1024x24 -nolisten tcp 5>"$TMPSRV/display" >/dev/null 2>&1 &
     PIDS="$PIDS $!"
-    sleep 1
+    for i in $(seq 100); do [ -s "$TMPSRV/display" ] && break; sleep 0.1; done
+    export DISPLAY=":$(tr -d '[:space:]' < "$TMPSRV/display")"
 fi
 # PostgreSQL 15: a throwaway cluster in $TMPSRV/pg, on 127.0.0.1, trust authentication, database "teste".
 export TESTE_PG_HOST=127.0.0.1 TESTE_PG_PORT=$(porta_livre 54320) TESTE_PG_DB=teste TESTE_PG_USER=postgres
