@@ -5,6 +5,9 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
+/// <summary>
+/// Summary description for CO_AccordionHeader
+/// </summary>
 namespace Componentes
 {
     #region Planilha-de-implementação
@@ -22,12 +25,20 @@ namespace Componentes
     //CO_AccordionHeader - HeaderImageExpandCollapseAlign - ContentAlignment R/W
     #endregion
 
+    /// <summary>
+    /// Clickable header that toggles the visibility of ControlManipulated and swaps its title image
+    /// between the collapse and expand pictures.
+    /// </summary>
     public class CO_AccordionHeader : UserControl
     {
         #region +++  Declaração de variáveis  +++
 
         private System.ComponentModel.IContainer components;
 
+        /// <summary>
+        /// The control shown or hidden when the title or icon label is clicked; with none set,
+        /// clicks do nothing.
+        /// </summary>
         private Control _controlManipulated;
         private Image _headerImageCollapse;
         private Image _headerImageExpand;
@@ -52,6 +63,10 @@ namespace Componentes
         {
             // The getter reads the title label. The setter also sets base.Font, which keeps the
             // font that AutoScaleMode.Font scales by in step with the title.
+            // The getter reads the title label, so the value returned is the label's font, not the
+            // base font.
+            // Font and ForeColor read from the title label so the header and its text stay in
+            // step.
             get { return lbl_titulo.Font; }
             set { base.Font = value; lbl_titulo.Font = value; }
         }
@@ -67,16 +82,23 @@ namespace Componentes
             set { base.ForeColor = value; lbl_titulo.ForeColor = value; }
         }
 
+        /// <summary>
+        /// Only the starting state: each click flips this field, so after clicks it reports the
+        /// current state. Only stored here; it takes effect at Load or on the next click.
+        /// </summary>
         [Browsable(true)]
         [Description("Indica se o control manipulado pelo Accordion Header iniciará expandido")]
         [Category("AccordionHeader")]
         public Boolean ControlExpanded
         {
             get { return _controlExpanded; }
+            // Only stored here; it takes effect at Load or on the next click, not immediately.
             set { _controlExpanded = value; }
         }
         /// <summary>
         /// Defaults to true, so the manipulated control starts visible unless set otherwise.
+        /// Starts true, so the managed control is shown at load unless the designer sets
+        /// ControlExpanded to false.
         /// </summary>
         private bool _controlExpanded = true;
 
@@ -170,6 +192,8 @@ namespace Componentes
         [Category("AccordionHeader")]
         public Image HeaderImageExpand
         {
+            // Only stored here; it reaches the title label when a click or the load step collapses
+            // the managed control.
             set { _headerImageExpand = value; }
             get { return _headerImageExpand; }
         }
@@ -193,10 +217,16 @@ namespace Componentes
 
         #region +++  Código de initialização  +++
 
+        /// <summary>
+        /// Site is null outside the designer, so the initial show or hide runs only at run time and
+        /// never alters the managed control while designing.
+        /// </summary>
         private void AccordionHeader_Load(object sender, EventArgs e)
         {
             // Site is null outside the designer. So the start state, and the hiding of the target,
             // happens only at run time, and the form under design keeps the target visible.
+            // Site is null outside the designer, so the linked control is hidden or shown only at
+            // run time, not while editing the form.
             if (this.Site == null)
                 ChangeExpandControlStatus(true);
         }

@@ -3,8 +3,6 @@ using System.Data;
 using System.Drawing;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using lmmcnet;
-using lmmcnet.ErrorDialog;
 
 namespace System.Landix {
   /// <summary>
@@ -142,6 +140,7 @@ namespace System.Landix {
     /// <summary>
     /// Holds the largest Bottom seen across SetValueField calls. It only ever grows, and it ignores
     /// labels whose height is zero.
+    /// Tracks the largest Bottom seen so far among sized labels; it only grows, never shrinks
     /// </summary>
     internal int MaxButton;
 
@@ -153,6 +152,7 @@ namespace System.Landix {
       base.OnResize(e);
     }
 
+    // Empty here; subclasses supply the behaviour.
     internal virtual void CalcField() {
     }
 

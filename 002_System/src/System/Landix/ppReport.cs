@@ -8,6 +8,8 @@ namespace System.Landix
     /// <summary>
     /// Page cursor over the generated pages. Every move repaints the owning report, and each method
     /// returns false when the move is not possible, leaving Position unchanged.
+    /// Tracks the current page of a ppReport. Each successful move repaints the report. A move with
+    /// nowhere to go returns false and leaves both the position and the report untouched.
     /// </summary>
     public class TPages
     {
@@ -17,6 +19,7 @@ namespace System.Landix
 
         public int Position
         {
+            // The setter is not checked against Items.Count and does not repaint.
             get { return _position; }
             set { _position = value; }
         }
@@ -357,9 +360,8 @@ namespace System.Landix
                     || cPPBandBase.GetType() == typeof(ppBandGrupoRodape) || cPPBandBase.GetType() == typeof(ppBandGrupo))
                 {
                     ppBandBase _ppbandb = (ppBandBase)cPPBandBase;
-                    // The bound Count - 1 leaves the last control of each band untouched. The cast
-                    // assumes every control is a ppLabelBase.
-                    for (int i = 0; i < _ppbandb.Controles.Count - 1; i++)
+                    // The cast assumes every control is a ppLabelBase.
+                    for (int i = 0; i < _ppbandb.Controles.Count; i++)
                         ((ppLabelBase)_ppbandb.Controles[i]).EsvaziaValorField();
                 }
             }
@@ -532,7 +534,9 @@ namespace System.Landix
 
                             if (_objppbandgrupo.PPGrupoRodape != null) // existe rodapé
                             {
-                                if (!_objppbandgrupo.PPGrupoRodape.BandaImpressa)
+                                // Once the group header is on a page, the footer it re-armed is
+                                // left for the end of the group, also after a page break.
+                                if (!_objppbandgrupo.PPGrupoRodape.BandaImpressa && !_objppbandgrupo.BandaImpressa)
                                 {
                                     if (_objppbandgrupo.PPGrupoRodape.Print) // imprime rodape
                                     {
