@@ -13,8 +13,10 @@ namespace Modelo
     /// </summary>
     public static class MD_GlobalVars
     {
-        // The code joins file names to these folders directly, so each ends with a separator.
-        public static string PathAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\', '/') + "\\";
+        // The code joins file names to these folders directly, so each ends with a backslash (on
+        // Linux after the '/': MONO_IOMAP maps it, and Mono's split of ConfigBD.exe's arguments,
+        // which drops a lone backslash, then still leaves the path whole).
+        public static string PathAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\') + "\\";
         public static string PathHist { get { return PathAplicacao + "Historico\\"; } }
         public static string PathLog { get { return PathAplicacao + "Log\\"; } }
         public static Mutex mutex;

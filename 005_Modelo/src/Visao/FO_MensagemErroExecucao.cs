@@ -36,6 +36,7 @@ namespace Visao
             btn_sim = new Button { Name = "btn_sim", Text = "Sim", Location = new Point(378, 298), Size = new Size(80, 26), DialogResult = DialogResult.Yes };
             btn_nao = new Button { Name = "btn_nao", Text = "Não", Location = new Point(468, 298), Size = new Size(80, 26), DialogResult = DialogResult.No };
             Controls.AddRange(new Control[] { lbl_mensagem, txt_erros, btn_sim, btn_nao });
+            ActiveControl = btn_nao;
             CancelButton = btn_nao;
             ClientSize = new Size(560, 336);
             ControlBox = false;
