@@ -20,6 +20,15 @@ namespace Testes.Roteiro
         protected readonly string _pasta = Path.Combine(Path.GetTempPath(), "roteiro_" + Guid.NewGuid().ToString("N")) + "/";
         private readonly string _pathAplicacao = MD_GlobalVars.PathAplicacao;
 
+        static Ambiente()
+        {
+            // In full runs the first connection to the display failed now and then (a collection
+            // during it, it seems); it is made here, right after one, the way Main starts.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Application.EnableVisualStyles();
+        }
+
         protected Ambiente()
         {
             Directory.CreateDirectory(_pasta);
