@@ -152,6 +152,11 @@ namespace System.Landix
                     Form.cbx_funcao.SelectedValue = 9998;
                 else Form.cbx_funcao.SelectedValue = _mensagem.CodigoFuncao;
             }
+            // Mono's ComboBox matches SelectedValue with Equals, so an int never finds the Int64
+            // codes SQLite returns (.NET's DataView.Find converts the key): the saved role is then
+            // looked up in DTFUNCAO and selected by its position.
+            if (DTFUNCAO.RecordCount > 1 && Form.cbx_funcao.SelectedIndex < 0 && DTFUNCAO.Locate("CDFNC = " + (_mensagem.IdentificadorFuncao == "U" ? 9999 : _mensagem.IdentificadorFuncao == "E" ? 9998 : _mensagem.CodigoFuncao)))
+                Form.cbx_funcao.SelectedIndex = DTFUNCAO.Position;
 
             // The lock is released before the call, because ChangeComboFuncao returns at once
             // while it is set.

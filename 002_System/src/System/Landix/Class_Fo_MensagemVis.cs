@@ -6,6 +6,9 @@ namespace System.Landix
     {
         #region Propriedades
 
+        /// <summary>
+        /// Shared by every caller; Form must be set before InicalizaForm runs.
+        /// </summary>
         private static Fo_MensagemVis _form;
         internal static Fo_MensagemVis Form
         {

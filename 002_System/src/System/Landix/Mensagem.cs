@@ -88,7 +88,7 @@ namespace System.Landix
 
         private TPFiltro _tpfiltro;
 
-        internal enum TPCommand { INCLUIR, EDITAR, EXCLUIR };
+        internal enum TPCommand { CRIAR, EDITAR, EXCLUIR };
 
         private int _codigomensagem;
 

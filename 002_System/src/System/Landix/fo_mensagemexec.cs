@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using System.Grafix.Control;
-using System.Grafix.Interfaces;
 using System.Landix;
-using System.Reports;
 using System.Drawing;
-using System.Grafix;
 
 namespace System.Landix
 {
