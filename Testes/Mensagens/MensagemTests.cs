@@ -286,7 +286,25 @@ namespace Testes.Mensagens
             Assert.Equal("CDMSG I 10", dt.FieldByName("FIELD").AsString + " " + dt.FieldByName("TYPE").AsString + " " + dt.FieldByName("SIZE").AsInteger);
             dt.Dispose();
 
-            GravaSaida("0", "0", "UMA");
+            // The outbox goes into the package the caller opened; an empty outbox adds nothing.
+            string pacote = _arquivo + ".zfx";
+            Assert.True(ralraro.DBSQL.ExpCriar(pacote));
+            Assert.True(_msg.GeraArquivoDescargaMensagemSaida());
+            GravaSaida("1", "55", "LEVAR CATALOGO");
+            Assert.True(_msg.GeraArquivoDescargaMensagemSaida());
+            ralraro.DBSQL.ExpFechar();
+            string destino = _arquivo + ".destino.db";
+            using (Fenvivik_DbConnection cn = new Ldx_SQLiteConnection("Data Source=" + destino + ";Pooling=false", destino))
+            {
+                cn.Open();
+                ralraro.DBSQL.ImpExtrairTabelas(cn.Connection, pacote, false);
+                dt = cn.SelectTable("SELECT CDCL, DSMSG, DSUSU FROM DBMSGSD");
+                Assert.Equal("1 55 LEVAR CATALOGO BRUNO", dt.RecordCount + " " + dt.FieldByName("CDCL").AsString + " " + dt.FieldByName("DSMSG").AsString + " " + dt.FieldByName("DSUSU").AsString);
+                dt.Dispose();
+            }
+            File.Delete(pacote);
+            File.Delete(destino);
+
             _msg.ExcluiMensagemSaida();
             Assert.False(_msg.ExisteMensagemSaida());
             _msg.DropTableMensagemSaida();
