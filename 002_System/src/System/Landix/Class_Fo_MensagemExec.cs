@@ -146,17 +146,15 @@ namespace System.Landix
             // applied only when there is more than one row.
             if (DTFUNCAO.RecordCount > 1)
             {
+                // Mono's combo matches the value with Equals, so it is given in the column's own
+                // type (Int64 on SQLite).
+                Type _tipo = DTFUNCAO.DataSource.Columns["CDFNC"].DataType;
                 if (_mensagem.IdentificadorFuncao == "U")
-                    Form.cbx_funcao.SelectedValue = 9999;
+                    Form.cbx_funcao.SelectedValue = Convert.ChangeType(9999, _tipo);
                 else if (_mensagem.IdentificadorFuncao == "E")
-                    Form.cbx_funcao.SelectedValue = 9998;
-                else Form.cbx_funcao.SelectedValue = _mensagem.CodigoFuncao;
+                    Form.cbx_funcao.SelectedValue = Convert.ChangeType(9998, _tipo);
+                else Form.cbx_funcao.SelectedValue = Convert.ChangeType(_mensagem.CodigoFuncao, _tipo);
             }
-            // Mono's ComboBox matches SelectedValue with Equals, so an int never finds the Int64
-            // codes SQLite returns (.NET's DataView.Find converts the key): the saved role is then
-            // looked up in DTFUNCAO and selected by its position.
-            if (DTFUNCAO.RecordCount > 1 && Form.cbx_funcao.SelectedIndex < 0 && DTFUNCAO.Locate("CDFNC = " + (_mensagem.IdentificadorFuncao == "U" ? 9999 : _mensagem.IdentificadorFuncao == "E" ? 9998 : _mensagem.CodigoFuncao)))
-                Form.cbx_funcao.SelectedIndex = DTFUNCAO.Position;
 
             // The lock is released before the call, because ChangeComboFuncao returns at once
             // while it is set.

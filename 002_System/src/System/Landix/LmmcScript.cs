@@ -464,7 +464,6 @@ namespace System.Landix
             _foconex.cbx_conex.DataSource = DTCONEX.DataSource;
             // The stored default connection is preselected. If that code is not in the list,
             // nothing is selected.
-            _foconex.cbx_conex.SelectedValue = GetCodLmmcCfg();
             // Mono's combo matches the value with Equals, so it is given in the column's own type
             // (Int64 on SQLite).
             _foconex.cbx_conex.SelectedValue = Convert.ChangeType(GetCodLmmcCfg(), DTCONEX.DataSource.Columns[DBCONEX_CDCNX].DataType);
