@@ -1,4 +1,4 @@
-// The README's example, compiled by the build so that it can't rot (ConexaoTests runs it).
+// The README's example, compiled by the build so that it can't rot (ConexaoTests runs it, and runs Exemplo.exe).
 using System.Landix;
 using Persistencia;
 
@@ -19,6 +19,17 @@ namespace Testes
             string nome = tabela.FieldByName("NOME").AsString;
             cn.Close();
             return nome;
+        }
+
+        // The example as a program (Exemplo.exe): the connection is then dropped, as the comment
+        // above invites, and the process must still exit cleanly.
+        public static void Main(string[] args)
+        {
+            string nome = Executa(args[0]);
+            Conexao.Connection = null;
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
+            System.Console.WriteLine(nome);
         }
     }
 }

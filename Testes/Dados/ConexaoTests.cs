@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Landix;
 using Persistencia;
@@ -25,6 +26,25 @@ namespace Testes.Dados
         {
             Assert.Equal("Ana", ExemploReadme.Executa(_arquivo));
             Assert.True(File.Exists(_arquivo));
+            // As a program of its own it must exit cleanly every time: the finalizers that run at
+            // the end must not touch a SQLite connection the runtime has already finalized.
+            for (int i = 0; i < 8; i++)
+            {
+                File.Delete(_arquivo);
+                ProcessStartInfo info = new ProcessStartInfo("mono", "Exemplo.exe \"" + _arquivo + "\"");
+                info.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                info.UseShellExecute = false;
+                info.RedirectStandardOutput = true;
+                info.RedirectStandardError = true;
+                using (Process programa = Process.Start(info))
+                {
+                    string saida = programa.StandardOutput.ReadToEnd();
+                    string erro = programa.StandardError.ReadToEnd();
+                    programa.WaitForExit();
+                    Assert.True(programa.ExitCode == 0, erro);
+                    Assert.Equal("Ana", saida.Trim());
+                }
+            }
         }
 
         [Fact]

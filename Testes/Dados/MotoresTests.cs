@@ -109,6 +109,17 @@ namespace Testes.Dados
             Assert.Equal(42, Convert.ToInt32(valores[0]));
         }
 
+        [Fact]
+        public void ExecuteProcedureNoPostgreSqlMantemAHoraDaData()
+        {
+            Fenvivik_DbConnection cn = Motor.Abre("POSTGRESQL");
+            cn.Execute("CREATE OR REPLACE FUNCTION HORA_P(D TIMESTAMP, OUT R TIMESTAMP) AS $$ SELECT D $$ LANGUAGE SQL");
+            DateTime data = new DateTime(2024, 2, 29, 23, 59, 1);
+            Fenvivik_DbConnection.Parametro[] entrada = { new Fenvivik_DbConnection.Parametro { nome = "d", tipo = typeof(DateTime), valor = data } };
+            Fenvivik_DbConnection.Parametro[] saida = { new Fenvivik_DbConnection.Parametro { nome = "r", tipo = typeof(DateTime) } };
+            Assert.Equal(data, Convert.ToDateTime(cn.ExecuteProcedure("HORA_P", entrada, saida)[0]));
+        }
+
         [Theory]
         [InlineData("SQLITE")]
         [InlineData("POSTGRESQL")]

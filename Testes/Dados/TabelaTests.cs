@@ -101,6 +101,28 @@ namespace Testes.Dados
         }
 
         [Fact]
+        public void ScriptDeDecimaisRefeitoSobPtBrDaAMesmaSoma()
+        {
+            Fenvivik_DbConnection cn = Motor.Abre("SQLITE");
+            cn.Execute("CREATE TABLE PRECO (VALOR NUMERIC(10,2))");
+            cn.Execute("INSERT INTO PRECO VALUES (7.25)");
+            cn.Execute("INSERT INTO PRECO VALUES (13.99)");
+            CultureInfo antes = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                Assert.True(cn.ExtrairTabela("PRECO", _script, true));
+                Fenvivik_DbConnection novo = Motor.Abre("SQLITE");
+                Assert.True(novo.ExecutarScript(_script));
+                Assert.Equal(21.24m, novo.SelectReader("SELECT SUM(VALOR) AS TOTAL FROM PRECO").FieldByName("TOTAL").AsDecimal);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = antes;
+            }
+        }
+
+        [Fact]
         public void LiteraisDeDataNaoDependemDaCultura()
         {
             Fenvivik_DbConnection cn = Motor.Abre("SQLITE");

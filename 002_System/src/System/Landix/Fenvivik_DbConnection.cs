@@ -97,8 +97,8 @@ namespace System.Landix
 		}
 
 		/// <summary>
-		/// The finalizer passes false, but Dispose(bool) ignores the flag and still closes and
-		/// disposes _cn.
+		/// The finalizer passes false, so Dispose(bool) leaves _cn alone: the runtime may already
+		/// have finalized it.
 		/// </summary>
 		~Fenvivik_DbConnection()
 		{
@@ -275,7 +275,7 @@ namespace System.Landix
 				}
 				if (_type.Equals(typeof(DateTime)))
 				{
-					return NpgsqlTypes.NpgsqlDbType.Date;
+					return NpgsqlTypes.NpgsqlDbType.Timestamp;
 				}
 				if (_type.Equals(typeof(decimal)))
 				{
@@ -752,7 +752,7 @@ namespace System.Landix
 		/// </summary>
 		private void Dispose(bool disposing)
 		{
-			if (!disposed && _cn != null)
+			if (disposing && !disposed && _cn != null)
 			{
 				if (IsOpen)
 				{
@@ -838,8 +838,11 @@ namespace System.Landix
 						{
 							// Every value is written as a quoted string with quotes doubled, and
 							// null is written as an empty string, so NULLs and types are not kept
-							// on rebuild.
-							text3 = text3 + ",'" + (fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsString ?? "").Replace("'", "''") + "'";
+							// on rebuild. Decimals are written with '.', whatever the culture, so the
+							// script gives back the same numbers.
+							object valor = fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsObject;
+							string textoValor = valor is decimal || valor is double || valor is float ? Convert.ToString(valor, Globalization.CultureInfo.InvariantCulture) : fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsString;
+							text3 = text3 + ",'" + (textoValor ?? "").Replace("'", "''") + "'";
 						}
 						text3 = text3.Substring(1);
 						// The INSERT uses the raw table name without quoting, unlike the SELECT
