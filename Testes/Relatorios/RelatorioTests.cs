@@ -114,6 +114,24 @@ namespace Testes.Relatorios
             if (erro != null) throw erro;
         }
 
+        // Runs the action while a second timer answers the message box it opens; true if one opened.
+        private static bool ComAlerta(Action acao)
+        {
+            bool visto = false;
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form caixa = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "Alerta" && x.Visible);
+                if (caixa == null) return;
+                visto = true;
+                caixa.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            acao();
+            timer.Dispose();
+            return visto;
+        }
+
         private static void Clica(Control botao)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(botao, new object[] { EventArgs.Empty });
@@ -257,6 +275,35 @@ namespace Testes.Relatorios
             Assert.Equal(new[] { "n2", "2" }, marcados);
             // fechar a busca desfaz as marcas.
             Assert.DoesNotContain(Rotulos(r, 2), l => (bool)Interno(l, "Select"));
+        }
+
+        [Fact]
+        public void IrParaEBuscaSaoDescartadasAoFechar()
+        {
+            ppReport r = Simples();
+            List<Form> caixas = new List<Form>();
+            ComDialogo("Fo_IrPara", f =>
+            {
+                caixas.Add(f);
+                f.Controls["txt_pos"].Text = "9";
+                Assert.True(ComAlerta(() => Clica(f.Controls["btn_ir"]))); // "Página inexistente!"
+                f.Controls["txt_pos"].Text = "3";
+                Clica(f.Controls["btn_ir"]);
+            }, r.IrPara);
+            ComDialogo("Fo_Busca", f =>
+            {
+                caixas.Add(f);
+                f.Controls["txt_busca"].Text = "zzz";
+                Assert.True(ComAlerta(() => Clica(f.Controls["btn_busca"]))); // "Texto não encontrado!"
+                f.Controls["txt_busca"].Text = "2";
+                Clica(f.Controls["btn_busca"]);
+                Clica(f.Controls["btn_close"]);
+            }, r.Find);
+            // Left to the finalizer, a box's Form.Dispose could kill the process under Mono.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(2, caixas.Count);
+            Assert.All(caixas, c => Assert.True(c.IsDisposed));
         }
 
         [Fact]

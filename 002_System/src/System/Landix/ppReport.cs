@@ -374,6 +374,7 @@ namespace System.Landix
             Fo_IrPara _f_irpara = new Fo_IrPara();
             _f_irpara.InicializaForm(this);
             _f_irpara.ShowDialog();
+            _f_irpara.Dispose();
         }
 
         public void Find()
@@ -381,6 +382,7 @@ namespace System.Landix
             Fo_Busca _f_irpara = new Fo_Busca();
             _f_irpara.InicializaForm(this);
             _f_irpara.ShowDialog();
+            _f_irpara.Dispose();
         }
 
         /// <summary>
