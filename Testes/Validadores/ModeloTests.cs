@@ -46,6 +46,15 @@ namespace Testes.Validadores
         }
 
         [Fact]
+        public void Encryption64UsaACodePage1252NaChaveENoTexto()
+        {
+            // "Conexão1" has 8 letters, so 8 bytes in code page 1252 (a valid DES key), and the
+            // bytes enciphered are the same as on Windows.
+            Assert.Equal("Pão de açúcar", MD_Encryption64.Decrypt(MD_Encryption64.Encrypt("Pão de açúcar", "Conexão1"), "Conexão1"));
+            Assert.Equal("Kj34hrxsevs=", MD_Encryption64.Encrypt("ção", "12345678"));
+        }
+
+        [Fact]
         public void AssemblyInformationDaMontagemQueChama()
         {
             Assert.Equal("Testes do Sistema", MDN_AssemblyInformation.Title);

@@ -20,9 +20,9 @@ namespace Modelo
         {
             try
             {
-                key = System.Text.Encoding.Default.GetBytes(sEncryptionKey.Substring(0, 8));
+                key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncryptionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
-                byte[] inputByteArray = System.Text.Encoding.Default.GetBytes(stringToEncrypt);
+                byte[] inputByteArray = System.Text.Encoding.GetEncoding(1252).GetBytes(stringToEncrypt);
                 MemoryStream ms = new System.IO.MemoryStream();
                 CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(key, IV), System.Security.Cryptography.CryptoStreamMode.Write);
                 cs.Write(inputByteArray, 0, inputByteArray.Length);
@@ -40,14 +40,14 @@ namespace Modelo
             byte[] inputByteArray = new byte[stringToDecrypt.Length];
             try
             {
-                key = System.Text.Encoding.Default.GetBytes(sEncrytionKey.Substring(0, 8));
+                key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncrytionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 inputByteArray = Convert.FromBase64String(stringToDecrypt.Replace(" ", "+"));
                 MemoryStream ms = new System.IO.MemoryStream();
                 CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(key, IV), CryptoStreamMode.Write);
                 cs.Write(inputByteArray, 0, inputByteArray.Length);
                 cs.FlushFinalBlock();
-                return System.Text.Encoding.Default.GetString(ms.ToArray());
+                return System.Text.Encoding.GetEncoding(1252).GetString(ms.ToArray());
             }
             catch (System.Exception e)
             {
