@@ -37,10 +37,28 @@ namespace Testes.Graficos
         /// <summary>The smallest rectangle holding every pixel of the colour (empty when none).</summary>
         public static Rectangle Caixa(Bitmap bmp, Color cor)
         {
+            return Caixa(bmp, (x, y) => bmp.GetPixel(x, y).ToArgb() == cor.ToArgb());
+        }
+
+        /// <summary>
+        /// Where the text whose colour cor sets is drawn: the pixels that change when that colour
+        /// does, so it holds however the machine's fonts are rendered (antialiased or not).
+        /// </summary>
+        public static Rectangle Texto(ChartControl c, System.Action<Color> cor)
+        {
+            cor(Color.Black);
+            Bitmap a = Desenha(c);
+            cor(Color.Red);
+            Bitmap b = Desenha(c);
+            return Caixa(a, (x, y) => a.GetPixel(x, y) != b.GetPixel(x, y));
+        }
+
+        private static Rectangle Caixa(Bitmap bmp, System.Func<int, int, bool> marca)
+        {
             int x0 = int.MaxValue, y0 = int.MaxValue, x1 = -1, y1 = -1;
             for (int y = 0; y < bmp.Height; y++)
                 for (int x = 0; x < bmp.Width; x++)
-                    if (bmp.GetPixel(x, y).ToArgb() == cor.ToArgb())
+                    if (marca(x, y))
                     {
                         x0 = System.Math.Min(x0, x); y0 = System.Math.Min(y0, y);
                         x1 = System.Math.Max(x1, x); y1 = System.Math.Max(y1, y);

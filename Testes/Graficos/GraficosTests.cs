@@ -105,15 +105,13 @@ namespace Testes.Graficos
             ChartTitles t = c.Chart.Titles;
             t.Text = "Vendas";
             t.BackColor = Color.Khaki;
-            t.ForeColor = Color.DarkRed;
             t.Font = new Font(FontFamily.GenericSansSerif, 8, FontStyle.Bold);
             int pequena = Caixa(Desenha(c), Color.Khaki).Height;
             t.Font = new Font(FontFamily.GenericSansSerif, 20, FontStyle.Bold);
             foreach (AlignTitle a in Enum.GetValues(typeof(AlignTitle)))
             {
                 t.Align = a;
-                Bitmap b = Desenha(c);
-                Rectangle faixa = Caixa(b, Color.Khaki), texto = Caixa(b, Color.DarkRed);
+                Rectangle faixa = Caixa(Desenha(c), Color.Khaki), texto = Texto(c, cor => t.ForeColor = cor);
                 Assert.Equal(new Rectangle(0, 0, 400, faixa.Height), faixa);
                 Assert.True(faixa.Contains(texto), a.ToString());
                 if (a == AlignTitle.alLeft) Assert.True(texto.Left < 20);
@@ -133,13 +131,12 @@ namespace Testes.Graficos
             c.Chart.Grid.BackColor = Color.LightCyan;
             ChartXAxis x = c.Chart.XAxis;
             ChartYAxis y = c.Chart.YAxis;
-            x.Label = "Mes"; x.LabelColor = Color.DarkGreen; x.TickLabelColor = Color.DarkBlue;
-            y.Label = "Valor"; y.LabelColor = Color.DarkOrange; y.TickLabelColor = Color.DarkMagenta;
+            x.Label = "Mes";
+            y.Label = "Valor";
             y.MajorTickCount = 3;
-            Bitmap b = Desenha(c);
-            Rectangle grade = Caixa(b, Color.LightCyan);
-            Rectangle tituloX = Caixa(b, Color.DarkGreen), rotulosX = Caixa(b, Color.DarkBlue);
-            Rectangle tituloY = Caixa(b, Color.DarkOrange), rotulosY = Caixa(b, Color.DarkMagenta);
+            Rectangle grade = Caixa(Desenha(c), Color.LightCyan);
+            Rectangle tituloX = Texto(c, cor => x.LabelColor = cor), rotulosX = Texto(c, cor => x.TickLabelColor = cor);
+            Rectangle tituloY = Texto(c, cor => y.LabelColor = cor), rotulosY = Texto(c, cor => y.TickLabelColor = cor);
             Assert.True(grade.Bottom < rotulosX.Top && rotulosX.Bottom <= tituloX.Top);
             Assert.True(tituloY.Right <= rotulosY.Left && rotulosY.Right < grade.Left);
             Assert.True(tituloY.Height > 4 * tituloY.Width);   // one letter per line
