@@ -840,8 +840,9 @@ namespace System.Landix
 							// null is written as an empty string, so NULLs and types are not kept
 							// on rebuild. Decimals are written with '.', whatever the culture, so the
 							// script gives back the same numbers.
-							object valor = fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsObject;
-							string textoValor = valor is decimal || valor is double || valor is float ? Convert.ToString(valor, Globalization.CultureInfo.InvariantCulture) : fenvivik_DbDataReader.FieldByName(list[j].ToString()).AsString;
+							Fenvivik_Object campo = fenvivik_DbDataReader.FieldByName(list[j].ToString());
+							object valor = campo.AsObject;
+							string textoValor = valor is decimal || valor is double || valor is float ? Convert.ToString(valor, Globalization.CultureInfo.InvariantCulture) : campo.AsString;
 							text3 = text3 + ",'" + (textoValor ?? "").Replace("'", "''") + "'";
 						}
 						text3 = text3.Substring(1);
