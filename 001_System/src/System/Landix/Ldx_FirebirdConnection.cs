@@ -100,8 +100,7 @@ namespace System.Landix
 
         public override bool ExistIndex(string IndexName)
         {
-            var _sql = " SELECT RDB$INDEX_NAME FROM RDB$INDICES WHERE RDB$INDEX_NAME = '" + QuoteLiteral(IndexName) + "'";
-            return Select(_sql);
+            return Select(" SELECT RDB$INDEX_NAME FROM RDB$INDICES WHERE RDB$INDEX_NAME = @p0", IndexName);
         }
 
         public override string ConcatenaCampos()

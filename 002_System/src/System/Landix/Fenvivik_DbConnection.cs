@@ -439,6 +439,30 @@ namespace System.Landix
 		}
 
 		/// <summary>
+		/// Select with the values bound, in their order, to the parameters @p0, @p1, ... of the
+		/// sentence; a null value is bound as an empty string.
+		/// </summary>
+		protected bool Select(string sentenca, params string[] valores)
+		{
+			using (DbCommand dbCommand = _cn.CreateCommand())
+			{
+				dbCommand.Transaction = _trans;
+				dbCommand.CommandText = _parser.Parser(sentenca);
+				for (int i = 0; i < valores.Length; i++)
+				{
+					DbParameter parametro = dbCommand.CreateParameter();
+					parametro.ParameterName = "@p" + i;
+					parametro.Value = valores[i] ?? "";
+					dbCommand.Parameters.Add(parametro);
+				}
+				using (DbDataReader leitor = dbCommand.ExecuteReader())
+				{
+					return leitor.Read();
+				}
+			}
+		}
+
+		/// <summary>
 		/// Reads the first row at once, so IsEmpty is known and the reader already sits on row one.
 		/// Callers must read before calling Next, as the do/while loops in GerarSQL do.
 		/// </summary>

@@ -28,11 +28,6 @@ namespace System.Landix
             return true;
         }        
 
-        private static string TrataAspas(string valor)
-        {
-            return valor == null ? null : valor.Replace("'", "''");
-        }
-
         protected override DbDataAdapter NewDataAdapter(DbCommand _cmd)
         {
             return new NpgsqlDataAdapter((NpgsqlCommand)_cmd);
@@ -45,38 +40,38 @@ namespace System.Landix
         public override bool ExistTable(string TableName)
         {
             return Select("SELECT table_name FROM information_schema.tables WHERE table_type = 'BASE TABLE' " +
-                          "AND table_schema = ANY (current_schemas(false)) AND LOWER(table_name) = LOWER('" + TrataAspas(TableName) + "')");
+                          "AND table_schema = ANY (current_schemas(false)) AND LOWER(table_name) = LOWER(@p0)", TableName);
         }
 
         public override bool ExistView(string viewName)
         {
             return Select("SELECT table_name FROM information_schema.views WHERE table_schema = ANY (current_schemas(false)) " +
-                          "AND LOWER(table_name) = LOWER('" + TrataAspas(viewName) + "')");
+                          "AND LOWER(table_name) = LOWER(@p0)", viewName);
         }
 
         public override bool ExistIndex(string IndexName)
         {
             return Select("SELECT indexname FROM pg_catalog.pg_indexes WHERE schemaname = ANY (current_schemas(false)) " +
-                          "AND LOWER(indexname) = LOWER('" + TrataAspas(IndexName) + "')");
+                          "AND LOWER(indexname) = LOWER(@p0)", IndexName);
         }
 
         public override bool ExisteField(string table, string field)
         {
             return Select("SELECT column_name FROM information_schema.columns WHERE table_schema = ANY (current_schemas(false)) " +
-                          "AND LOWER(table_name) = LOWER('" + TrataAspas(table) + "') AND LOWER(column_name) = LOWER('" + TrataAspas(field) + "')");
+                          "AND LOWER(table_name) = LOWER(@p0) AND LOWER(column_name) = LOWER(@p1)", table, field);
         }
 
         public override bool ExistPrimaryKey(string TableName)
         {
             return Select("SELECT constraint_name FROM information_schema.table_constraints WHERE constraint_type = 'PRIMARY KEY' " +
-                          "AND table_schema = ANY (current_schemas(false)) AND LOWER(table_name) = LOWER('" + TrataAspas(TableName) + "')");
+                          "AND table_schema = ANY (current_schemas(false)) AND LOWER(table_name) = LOWER(@p0)", TableName);
         }
 
         public override bool ExistForeignKey(string ChildTableName, string FatherTableName)
         {
             return Select("SELECT c.conname FROM pg_catalog.pg_constraint c WHERE c.contype = 'f' " +
-                          "AND LOWER(c.conrelid::regclass::text) = LOWER('" + TrataAspas(ChildTableName) + "') " +
-                          "AND LOWER(c.confrelid::regclass::text) = LOWER('" + TrataAspas(FatherTableName) + "')");
+                          "AND LOWER(c.conrelid::regclass::text) = LOWER(@p0) AND LOWER(c.confrelid::regclass::text) = LOWER(@p1)",
+                          ChildTableName, FatherTableName);
         }
 
         public override string ConcatenaCampos()

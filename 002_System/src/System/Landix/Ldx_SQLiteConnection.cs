@@ -131,15 +131,12 @@ namespace System.Landix
 
         public override bool ExistPrimaryKey(string TableName)
         {
-            string sql = "select name from pragma_table_info('" + (TableName == null ? null : TableName.Replace("'", "''")) + "') where pk > 0";
-            return Select(sql);
+            return Select("select name from pragma_table_info(@p0) where pk > 0", TableName);
         }
 
         public override bool ExistForeignKey(string ChildTableName, string FatherTableName)
         {
-            string sql = "select id from pragma_foreign_key_list('" + (ChildTableName == null ? null : ChildTableName.Replace("'", "''")) + "') " +
-                         "where upper(\"table\") = upper('" + (FatherTableName == null ? null : FatherTableName.Replace("'", "''")) + "')";
-            return Select(sql);
+            return Select("select id from pragma_foreign_key_list(@p0) where upper(\"table\") = upper(@p1)", ChildTableName, FatherTableName);
         }
 
         /// <summary>
