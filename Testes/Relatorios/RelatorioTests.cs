@@ -96,14 +96,15 @@ namespace Testes.Relatorios
                 Banda(new ppBandRodape(), 20, Calc(DcCalc.dcSum)));
         }
 
-        // Roda o diálogo modal que a ação abre e o conduz de um timer.
+        // Roda o diálogo modal que a ação abre (pelo nome, ou pelo título de uma caixa de mensagem)
+        // e o conduz de um timer.
         private static void ComDialogo(string nome, Action<Form> conduz, Action abre)
         {
             Exception erro = null;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Name == nome && x.Visible);
+                Form f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => (x.Name == nome || x.Text == nome) && x.Visible);
                 if (f == null) return;
                 timer.Stop();
                 try { conduz(f); } catch (Exception e) { erro = e; } finally { if (!f.IsDisposed) f.Close(); }
@@ -112,24 +113,6 @@ namespace Testes.Relatorios
             abre();
             timer.Dispose();
             if (erro != null) throw erro;
-        }
-
-        // Runs the action while a second timer answers the message box it opens; true if one opened.
-        private static bool ComAlerta(Action acao)
-        {
-            bool visto = false;
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                Form caixa = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "Alerta" && x.Visible);
-                if (caixa == null) return;
-                visto = true;
-                caixa.DialogResult = DialogResult.OK;
-            };
-            timer.Start();
-            acao();
-            timer.Dispose();
-            return visto;
         }
 
         private static void Clica(Control botao)
@@ -282,11 +265,12 @@ namespace Testes.Relatorios
         {
             ppReport r = Simples();
             List<Form> caixas = new List<Form>();
+            int alertas = 0;
             ComDialogo("Fo_IrPara", f =>
             {
                 caixas.Add(f);
                 f.Controls["txt_pos"].Text = "9";
-                Assert.True(ComAlerta(() => Clica(f.Controls["btn_ir"]))); // "Página inexistente!"
+                ComDialogo("Alerta", a => alertas++, () => Clica(f.Controls["btn_ir"])); // "Página inexistente!"
                 f.Controls["txt_pos"].Text = "3";
                 Clica(f.Controls["btn_ir"]);
             }, r.IrPara);
@@ -294,7 +278,7 @@ namespace Testes.Relatorios
             {
                 caixas.Add(f);
                 f.Controls["txt_busca"].Text = "zzz";
-                Assert.True(ComAlerta(() => Clica(f.Controls["btn_busca"]))); // "Texto não encontrado!"
+                ComDialogo("Alerta", a => alertas++, () => Clica(f.Controls["btn_busca"])); // "Texto não encontrado!"
                 f.Controls["txt_busca"].Text = "2";
                 Clica(f.Controls["btn_busca"]);
                 Clica(f.Controls["btn_close"]);
@@ -303,6 +287,7 @@ namespace Testes.Relatorios
             GC.Collect();
             GC.WaitForPendingFinalizers();
             Assert.Equal(2, caixas.Count);
+            Assert.Equal(2, alertas);
             Assert.All(caixas, c => Assert.True(c.IsDisposed));
         }
 
