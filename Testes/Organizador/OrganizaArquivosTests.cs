@@ -87,6 +87,21 @@ namespace Testes.Organizador
         }
 
         [Fact]
+        public void UmArquivoQueNaoEImagemELogadoEAImportacaoSegue()
+        {
+            Directory.CreateDirectory(Path.Combine(Origem, "AND"));
+            File.WriteAllText(Path.Combine(Origem, "AND", "al1.jpg"), "texto");
+            Jpeg(Path.Combine(Origem, "AND"), "al2.jpg", 1, 1);
+            Jpeg(Path.Combine(Origem, "WIN"), "wm3.jpg", 1, 1);
+
+            MD_OrganizaArquivos organiza = Separa();
+
+            Assert.Equal(2, organiza.TotalImagensCopiadas);
+            Assert.Equal(1, organiza.TotalImagensForaResolucao);
+            Assert.Contains("Android           : Arquivo " + Path.Combine(Origem, "AND", "al1.jpg") + ". Erro: Arquivo de imagem inválido.", File.ReadAllText(Log));
+        }
+
+        [Fact]
         public void CadaPlataformaAceitaSoSeusTiposDeArquivo()
         {
             foreach (string plataforma in new[] { "AND", "WIN", "WHH" })

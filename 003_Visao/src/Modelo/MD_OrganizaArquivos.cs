@@ -279,8 +279,17 @@ namespace Modelo
         private bool VerificaResolucao(string nomePlataforma, FileInfo arquivoImagem, ref string mensagemRetorno)
         {
             // Image.FromFile keeps the file locked until it is disposed, so the image is released
-            // once the checks are done.
-            Image imagem = Image.FromFile(arquivoImagem.FullName);
+            // once the checks are done. A file that is no image is rejected like the others.
+            Image imagem;
+            try
+            {
+                imagem = Image.FromFile(arquivoImagem.FullName);
+            }
+            catch (Exception ex)
+            {
+                mensagemRetorno = "Arquivo de imagem inválido. " + ex.Message;
+                return false;
+            }
             bool resolucaoValida;
 
             switch (nomePlataforma)
