@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -65,6 +66,29 @@ namespace Testes.Roteiro
             Assert.True(conectou);
             Assert.True(Conexao.Connection.IsOpen);
             Assert.Contains("Database=" + _pasta + "banco.db", File.ReadAllText(_pasta + "ldxbd.cfg"));
+        }
+
+        [Fact]
+        public void ConexaoQueFalhaDeNovoDepoisDaConfiguracaoAvisaEPerguntaDeNovo()
+        {
+            EscreveCfg("SQLITE", _pasta + "naoexiste/banco.db");
+            Respostas respostas = new Respostas(Respostas.Clica("OK"), Respostas.Clica("Yes"), Respostas.Clica("OK"), Respostas.Clica("OK"), Respostas.Clica("No"));
+            bool conectou = (bool)ChamaProgram("ConectarBancoDados");
+            respostas.Dispose();
+            Assert.Equal(new[] { "Erro...", "Confirma...", "Configuração do Banco de Dados", "Erro...", "Confirma..." }, respostas.Titulos);
+            Assert.False(conectou);
+        }
+
+        [Fact]
+        public void SemCfgOConfigBDRecebeOCaminhoDoArquivoInteiroMesmoComEspacos()
+        {
+            MD_GlobalVars.PathAplicacao = _pasta + "com espaco/";
+            Directory.CreateDirectory(MD_GlobalVars.PathAplicacao);
+            // a ConfigBD.exe that writes its arguments one per line and cancels
+            File.WriteAllText(MD_GlobalVars.PathAplicacao + "ConfigBD.exe", "#!/bin/sh\nprintf '%s\\n' \"$@\" > \"$(dirname \"$0\")/argumentos\"\nexit 1\n");
+            Process.Start("chmod", "+x \"" + MD_GlobalVars.PathAplicacao + "ConfigBD.exe\"").WaitForExit();
+            Assert.False((bool)ChamaProgram("VerificaConfiguracao"));
+            Assert.Equal(new[] { "/na", MD_GlobalVars.PathAplicacao + "ldxbd.cfg" }, File.ReadAllLines(MD_GlobalVars.PathAplicacao + "argumentos"));
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace ConfigBD
             Application.EnableVisualStyles();
             FO_ConfigBanco configBanco = new FO_ConfigBanco(MD_Enumerator.TPAcaoConfigBanco.CADASTRAR);
             if (args.Length > 1 && args[0] == "/na")
-                configBanco.ArquivoConfiguracao = string.Join(" ", args, 1, args.Length - 1);
+                configBanco.ArquivoConfiguracao = args[1];
             DialogResult resultado = configBanco.ShowDialog();
             configBanco.Fechar();
             return resultado == DialogResult.OK ? 0 : 1;

@@ -279,7 +279,8 @@ namespace Modelo
         private bool VerificaResolucao(string nomePlataforma, FileInfo arquivoImagem, ref string mensagemRetorno)
         {
             // Image.FromFile keeps the file locked until it is disposed, so the image is released
-            // once the checks are done. A file that is no image is rejected like the others.
+            // once the checks are done.
+            // A file that is no image is rejected like the others.
             Image imagem;
             try
             {

@@ -59,7 +59,7 @@ namespace Modelo
                             return title.Title;
                         }
                 }
-                return Path.GetFileNameWithoutExtension(Assembly.GetExecutingAssembly().FullName);
+                return Path.GetFileNameWithoutExtension(Assembly.GetCallingAssembly().CodeBase);
             }
         }
         public static string Trademark{

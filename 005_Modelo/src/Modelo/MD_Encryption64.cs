@@ -20,7 +20,7 @@ namespace Modelo
         {
             try
             {
-                key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncryptionKey.Substring(0, 8));
+                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncryptionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 byte[] inputByteArray = System.Text.Encoding.GetEncoding(1252).GetBytes(stringToEncrypt);
                 MemoryStream ms = new System.IO.MemoryStream();
@@ -40,7 +40,7 @@ namespace Modelo
             byte[] inputByteArray = new byte[stringToDecrypt.Length];
             try
             {
-                key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncrytionKey.Substring(0, 8));
+                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncrytionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 inputByteArray = Convert.FromBase64String(stringToDecrypt.Replace(" ", "+"));
                 MemoryStream ms = new System.IO.MemoryStream();

@@ -55,12 +55,15 @@ namespace Visao
                     Ldx_MBox.Alerta("O aplicativo LdxConfigBD não existe no diretório do sistema");
                     return false;
                 }
-                Process p =Process.Start(nomeArqConf,"/na " + MD_GlobalVars.PathAplicacao + "ldxbd.cfg");
-                p.WaitForExit();
-                if (p.ExitCode != 0)
-                {                   
-                    return false;
-                }                                    
+                // The file's path is quoted, so a folder with spaces reaches ConfigBD.exe whole.
+                using (Process p = Process.Start(nomeArqConf, "/na \"" + MD_GlobalVars.PathAplicacao + "ldxbd.cfg\""))
+                {
+                    p.WaitForExit();
+                    if (p.ExitCode != 0)
+                    {                   
+                        return false;
+                    }                                    
+                }
             }
             return true;
         }
@@ -156,8 +159,8 @@ namespace Visao
                     }
                     ConfigBanco.Fechar();
 
-                    Conexao.Connection.Open();
-                    retorno = true;
+                    // Tried again as at first: a failure is reported and the dialog offered again.
+                    retorno = ConectarBancoDados();
                 }
                 else
                 {

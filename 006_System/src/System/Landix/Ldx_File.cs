@@ -63,6 +63,7 @@ namespace System.Landix
                 // fails at Save. Both end in the catch block.
                 System.Drawing.Bitmap imagem = (System.Drawing.Bitmap)resources.GetObject(nomeResource);
                 imagem.Save(caminhoArquivoSaida, formato);
+                imagem.Dispose();
                 return true;
             }
             catch (Exception e)
