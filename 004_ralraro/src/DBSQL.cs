@@ -53,6 +53,7 @@ namespace ralraro
                 if (ldebug) {
                     TextFile.writeln(ftxt, "Executando: " + cmd + " Erro: " + e.Message);
                 }
+                throw;
             }
 		}
         //SQLRestore part
@@ -60,6 +61,7 @@ namespace ralraro
             string[] w = line.Split(FIS.ToCharArray());
 			stabela = w[0];
             Trans = ldbc.BeginTransaction();
+            ldbcmd.Transaction = Trans;
 			sprimary = "";
 			ssql = "drop table if exists " + stabela;
 			sqlexec(ssql);
@@ -167,6 +169,7 @@ namespace ralraro
 		private static void do_end(string line) {
 			do_index_commands(false);
             Trans.Commit();
+            Trans = null;
 		}
 		private static void do_record(string line) {
             string s,ss;
@@ -273,6 +276,7 @@ namespace ralraro
                     }
 
                 } catch (System.Exception e) { 
+                    if (Trans != null) { Trans.Rollback(); Trans = null; }
 					MessageBox.Show("ImpExtrairTabelas: Linha(" + ii.ToString() + ") Erro: " + e.Message);
 					erro = e;
 				}

@@ -122,6 +122,31 @@ namespace Testes.Pacotes
         }
 
         [Fact]
+        public void ImportacaoComInsertQueFalhaAcusaOErro()
+        {
+            // The second record repeats the primary key: its insert fails and the import must say so.
+            string pacote = Path.Combine(_pasta, "repetido.zfx");
+            IntPtr z = ZFX.rewrite(pacote);
+            foreach (string linha in new string[] { "!!0", "011CLIENTE:01:0:", "01201:P:ID:*:", "013ID:I:11:0:1;NOME:C:20:0:0;",
+                "01400000000007Ana                 ", "01400000000007Bia                 ", "015", "zz9" })
+            {
+                ZFX.writeln(z, linha);
+            }
+            ZFX.close(z);
+            Fenvivik_DbConnection destino = Banco("destino.db");
+            Timer timer = new Timer();
+            timer.Interval = 300;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms) { f.Close(); break; }
+            };
+            timer.Start();
+            Assert.ThrowsAny<Exception>(() => DBSQL.ImpExtrairTabelas(destino.Connection, pacote, false));
+            timer.Dispose();
+            destino.Close();
+        }
+
+        [Fact]
         public void TextFileEscreveAcrescentaELeAteOFim()
         {
             string arquivo = Path.Combine(_pasta, "linhas.txt");
