@@ -293,6 +293,7 @@ namespace ralraro {
 		);
 
 		static DateTime AAMMDDHHMMSSToDateTime(string AMDHMS) {
+			if (AMDHMS.Length == 0) { return(DateTime.MinValue); }     // no date set
 			return(new DateTime(
 				Convert.ToInt32(AMDHMS.Substring(0, 4)), 
 				Convert.ToInt32(AMDHMS.Substring(4, 2)), 

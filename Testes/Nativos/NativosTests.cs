@@ -62,6 +62,20 @@ namespace Testes.Nativos
         }
 
         [Fact]
+        public void LmeSemDatasDaDataVazia()
+        {
+            // An envelope of the stand-in's format with a subject only: the library gives no dates.
+            string envelope = Path.Combine(_pasta, "semdata.lme");
+            File.WriteAllText(envelope, "#LME lmmcwin32-stand-in 1\nS 6\npedido\n");
+            int h = 0;
+            Assert.True(LME.lme_reset(ref h, envelope));
+            Assert.Equal("pedido", LME.lme_get_subject(ref h));
+            Assert.Equal(DateTime.MinValue, LME.lme_get_create_date(ref h));
+            Assert.Equal(DateTime.MinValue, LME.lme_get_ttl_date(ref h));
+            LME.lme_close(ref h);
+        }
+
+        [Fact]
         public void MmcEnviaERecebeArquivoPelaPastaRemota()
         {
             string remota = Path.Combine(_pasta, "servidor");
