@@ -48,7 +48,7 @@ namespace ralraro
   
 		public static string[] GetCommand(string line)
 		{
-			// At most 10 tokens can be stored.
+			// Room for 10 tokens at first; it grows when more are found.
 			string[] tokens	=new string[10];
 			int tokensNum	=0;
 			string token;
@@ -56,6 +56,8 @@ namespace ralraro
 			while (line.Length>0)
 			{
 				token=GetToken(ref line);
+				if (tokensNum==tokens.Length)
+					Array.Resize(ref tokens, tokensNum*2);
 				if (token.Length>0)
 					tokens[tokensNum++]=token;
 			}

@@ -28,6 +28,7 @@ namespace Testes.Validadores
             Assert.Equal("dois termos", Parser.GetToken(ref linha));
             Assert.Equal("resto da linha", linha);
             Assert.Equal(new[] { "a", "b" }, Parser.GetCommand("\"\" a b"));
+            Assert.Equal(12, Parser.GetCommand("1 2 3 4 5 6 7 8 9 10 11 12").Length);
 
             Assert.True(Parser.IsInteger("0123"));
             Assert.False(Parser.IsInteger("-1"));
