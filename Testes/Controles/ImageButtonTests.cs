@@ -76,6 +76,16 @@ namespace Testes.Controles
         }
 
         [Fact]
+        public void GradienteSobreviveALarguraZero()
+        {
+            ImageButton bt = new ImageButton();
+            bt.FillGradiente = true;
+            bt.Size = new Size(0, 23);
+            bt.Size = new Size(100, 24);
+            Assert.Equal(100, bt.ClientSize.Width);
+        }
+
+        [Fact]
         public void EnterSoClicaComFocusEnabled()
         {
             ImageButton bt = new ImageButton();

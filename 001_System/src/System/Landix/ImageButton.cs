@@ -271,6 +271,7 @@ namespace System.Landix
             set
             {
                 _fillgradiente = value;
+                DoubleBufferImage = null;
                 Invalidate();
             }
         }
@@ -509,6 +510,7 @@ namespace System.Landix
                     // shares a color with its subject loses those pixels too.
                     imgAttr.SetColorKey(BackgroundImageColor(), BackgroundImageColor());
                     g.DrawImage(Image, ImageArea(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imgAttr);
+                    imgAttr.Dispose();
                 }
 
                 // Text must not be null here. The setter accepts null, so a null Text throws at
@@ -519,6 +521,7 @@ namespace System.Landix
                     var strformat = new StringFormat();
                     RectangleF r = TextArea(g, ref strformat);
                     g.DrawString(Text, Font, new SolidBrush(ForeColor), r, strformat);
+                    strformat.Dispose();
                 }
             }
             base.OnPaint(e);
@@ -812,6 +815,7 @@ namespace System.Landix
                 var imgAttr = new ImageAttributes();
                 imgAttr.SetColorKey(BackgroundImageColor(), BackgroundImageColor());
                 _Graph.DrawImage(Image, _imagearea, 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imgAttr);
+                imgAttr.Dispose();
             }
 
             // Whitespace-only text still reaches DrawString. Its area was never sized in the
@@ -828,6 +832,7 @@ namespace System.Landix
                 }                
                 _Graph.DrawString(Text, Font, new SolidBrush(ForeColor), _textarea, strformat);
             }
+            strformat.Dispose();
         }
 
         /// <summary>
@@ -863,7 +868,7 @@ namespace System.Landix
         //Eventos redesenhar o bitmap caso de redimensionamento
         protected override void OnResize(EventArgs e)
         {
-            if (FillGradiente)
+            if (FillGradiente && ClientSize.Width > 0 && ClientSize.Height > 0)
             {
                 // The buffer is resized only while FillGradiente is on. Otherwise the bitmap
                 // created earlier keeps its old size.
@@ -929,13 +934,16 @@ namespace System.Landix
         #endregion Evento
 
         /// <summary>
-        /// Copies the whole image just to read one pixel. The copy is not disposed, and Image must
+        /// Copies the whole image just to read one pixel, and Image must
         /// not be null.
         /// </summary>
         private Color BackgroundImageColor()
         {
             var image = new Bitmap(Image);
-            return image.GetPixel(0, 0);
+            using (image)
+            {
+                return image.GetPixel(0, 0);
+            }
         }
 
         /// <summary>
