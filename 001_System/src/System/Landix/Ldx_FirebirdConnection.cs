@@ -215,14 +215,20 @@ namespace System.Landix
             var _now = DateTime.Now;
             const string _sql = " SELECT CURRENT_TIMESTAMP AS DATAHORA FROM RDB$DATABASE ";
             var _sqlreader = SelectReader(_sql);
-            if (!_sqlreader.IsEmpty)
+            try
             {
-                _now = _sqlreader.FieldByName("DATAHORA").AsDateTime;
+                if (!_sqlreader.IsEmpty)
+                {
+                    _now = _sqlreader.FieldByName("DATAHORA").AsDateTime;
+                }
             }
-            // The reader is closed and disposed on both paths. An exception from the query or the
-            // field read skips these steps.
-            _sqlreader.Close();
-            _sqlreader.Dispose();
+            finally
+            {
+                // The reader is closed and disposed on both paths. An exception from the query or the
+                // field read, once the reader is open, still reaches these steps.
+                _sqlreader.Close();
+                _sqlreader.Dispose();
+            }
             return _now;
         }
     }
