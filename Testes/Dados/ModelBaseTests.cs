@@ -1,6 +1,11 @@
 using System;
+using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
 using System.Globalization;
 using System.Landix;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Persistencia;
 using Xunit;
@@ -189,6 +194,26 @@ namespace Testes.Dados
             {
                 Thread.CurrentThread.CurrentCulture = antes;
             }
+        }
+
+        [Fact]
+        public void TextoLongoVaiComoTextoGrandeNoSqlServerENoOracle()
+        {
+            // No server: only the command is built (GetSQLCommand), not run.
+            MethodInfo monta = typeof(ModelBase).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic)
+                .First(m => m.Name == "GetSQLCommand" && m.GetParameters()[0].ParameterType.IsEnum);
+            object insert = Enum.Parse(monta.GetParameters()[0].ParameterType, "INSERT");
+            Conexao._banco = Fenvivik_Enum.BANCO.SQL_SERVER;
+            Conexao.Connection = null;
+            SqlCommand sql = (SqlCommand)monta.Invoke(new Cotacao(Conexao.Connection) { Nota = new string('x', 4001) }, new[] { insert });
+            Assert.Equal(SqlDbType.Text, sql.Parameters["NOTA"].SqlDbType);
+            Assert.Equal(SqlDbType.VarChar, ((SqlCommand)monta.Invoke(new Cotacao(Conexao.Connection) { Nota = "curta" }, new[] { insert })).Parameters["NOTA"].SqlDbType);
+            Conexao._banco = Fenvivik_Enum.BANCO.ORACLE;
+            Conexao.Connection = null;
+            DbParameter ora = ((DbCommand)monta.Invoke(new Cotacao(Conexao.Connection) { Nota = new string('x', 4001) }, new[] { insert })).Parameters["NOTA"];
+            Assert.Equal("Clob", ora.GetType().GetProperty("OracleType").GetValue(ora, null).ToString());
+            Conexao.Connection = null;
+            Conexao._banco = Fenvivik_Enum.BANCO.SQLITE;
         }
     }
 }

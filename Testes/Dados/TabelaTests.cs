@@ -51,6 +51,18 @@ namespace Testes.Dados
         }
 
         [Fact]
+        public void ComputeEntreSearchESearchNextNaoPerdeABusca()
+        {
+            Fenvivik_DbDataTable tabela = Clientes(Motor.Abre("SQLITE"));
+            tabela.Filter("CIDADE = 'Rio'");
+            Assert.True(tabela.Search("ID > 1"));
+            Assert.Equal(3, Convert.ToInt32(tabela.Compute("COUNT(ID)", "")));
+            Assert.True(tabela.SearchNext());
+            Assert.Equal(2, tabela.Position);
+            Assert.Equal("Davi", tabela.FieldByName("NOME").AsString);
+        }
+
+        [Fact]
         public void FiltraIncluiAlteraEExcluiLinhas()
         {
             Fenvivik_DbDataTable tabela = Clientes(Motor.Abre("SQLITE"));

@@ -122,6 +122,30 @@ namespace Testes.Pacotes
         }
 
         [Fact]
+        public void ExtractZfxNaoImportaSemBackup()
+        {
+            Fenvivik_DbConnection origem = BancoDeOrigem();
+            string pacote = Exporta(origem);
+            origem.Close();
+            string arquivo = Path.Combine(_pasta, "destino.db");
+            Fenvivik_DbConnection destino = Banco("destino.db");
+            // Folders where the backup goes: copying the database there throws, and the error box
+            // is closed by the timer.
+            Directory.CreateDirectory(Path.Combine(arquivo + ".bck", "destino.db"));
+            Timer timer = new Timer();
+            timer.Interval = 300;
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms) { f.Close(); break; }
+            };
+            timer.Start();
+            Assert.False(destino.ExtractZFX(pacote, false));
+            timer.Dispose();
+            Assert.False(destino.ExistTable("CLIENTE"));
+            destino.Close();
+        }
+
+        [Fact]
         public void TextFileEscreveAcrescentaELeAteOFim()
         {
             string arquivo = Path.Combine(_pasta, "linhas.txt");

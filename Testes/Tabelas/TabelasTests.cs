@@ -86,6 +86,16 @@ namespace Testes.Tabelas
         }
 
         [Fact]
+        public void CampoDataTemTipoDeDataForaDoSqlite()
+        {
+            Fenvivik_Field data = new Fenvivik_Field("DTMSG", Fenvivik_Enum.DataTypes.DateTime, 10, 0, false);
+            new Ldx_EngineTable(new Fenvivik_SQLServerConnection("", ""), "MSG").AddField(data);
+            Assert.Equal("DATETIME", data.TypeValue);
+            new Ldx_EngineTable(_cn, "MSG").AddField(data);
+            Assert.Equal("INTEGER", data.TypeValue);
+        }
+
+        [Fact]
         public void EngineTableRetornaFalseQuandoOSqlFalha()
         {
             Assert.False(Atualiza("TAB ERRADA", new Fenvivik_Field("QTD", Fenvivik_Enum.DataTypes.Integer, 10, 0, false)));

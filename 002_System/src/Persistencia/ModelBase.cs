@@ -207,7 +207,7 @@ namespace Persistencia
                             {
                                 SQLClean3.Append(" AND " + Item.Field + " = :" + Item.Field);
                                 DBParameter = ((System.Data.OracleClient.OracleCommand)DBCommand).CreateParameter();
-                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_clean.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_clean.FieldType));
+                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_clean.FieldType.Equals(typeof(String)) && Convert.ToString(value_field).Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_clean.FieldType));
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Value = value_field;
@@ -217,7 +217,7 @@ namespace Persistencia
                             {
                                 SQLClean3.Append(" AND " + Item.Field + " = @" + Item.Field);
                                 DBParameter = ((System.Data.SqlClient.SqlCommand)DBCommand).CreateParameter();
-                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_clean.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_clean.FieldType));
+                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_clean.FieldType.Equals(typeof(String)) && Convert.ToString(value_field).Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_clean.FieldType));
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Value = value_field;
@@ -289,7 +289,7 @@ namespace Persistencia
                                     SQLClean3.Append(" AND " + Item.Field + " = :" + Item.Field);
                                 }
                                 DBParameter = ((System.Data.OracleClient.OracleCommand)DBCommand).CreateParameter();
-                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_clean2.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_clean2.FieldType));
+                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_clean2.FieldType.Equals(typeof(String)) && Convert.ToString(value_field2).Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_clean2.FieldType));
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Value = value_field2;
@@ -314,7 +314,7 @@ namespace Persistencia
                                     SQLClean3.Append(" AND " + Item.Field + " = @" + Item.Field);
                                 }
                                 DBParameter = ((System.Data.SqlClient.SqlCommand)DBCommand).CreateParameter();
-                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_clean2.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_clean2.FieldType));
+                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_clean2.FieldType.Equals(typeof(String)) && Convert.ToString(value_field2).Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_clean2.FieldType));
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Value = value_field2;
@@ -421,7 +421,7 @@ namespace Persistencia
                             {
                                 SQLClean4.Append(":" + Item.Field);
                                 DBParameter = ((System.Data.OracleClient.OracleCommand)DBCommand).CreateParameter();
-                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_info.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_info.FieldType));
+                                ((System.Data.OracleClient.OracleParameter)DBParameter).OracleType = (field_info.FieldType.Equals(typeof(String)) && Convert.ToString(field_info_value).Length > 4000 ? System.Data.OracleClient.OracleType.Clob : (System.Data.OracleClient.OracleType)GetDbTypeValorAtributo(field_info.FieldType));
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.OracleClient.OracleParameter)DBParameter).Value = field_info_value;
@@ -431,7 +431,7 @@ namespace Persistencia
                             {
                                 SQLClean4.Append("@" + Item.Field);
                                 DBParameter = ((System.Data.SqlClient.SqlCommand)DBCommand).CreateParameter();
-                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_info.FieldType.Equals(typeof(String)) && Item.Field.Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_info.FieldType));
+                                ((System.Data.SqlClient.SqlParameter)DBParameter).SqlDbType = (field_info.FieldType.Equals(typeof(String)) && Convert.ToString(field_info_value).Length > 4000 ? System.Data.SqlDbType.Text : (System.Data.SqlDbType)GetDbTypeValorAtributo(field_info.FieldType));
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Direction = ParameterDirection.Input;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).ParameterName = Item.Field;
                                 ((System.Data.SqlClient.SqlParameter)DBParameter).Value = field_info_value;

@@ -566,8 +566,9 @@ namespace System.Landix
 				}
 				catch (Exception ex)
 				{
-					// An IOException while backing up is not shown to the user, but backupOk stays
-					// true, so the import still runs without a fresh backup.
+					// An IOException while backing up is not shown to the user; either way there is
+					// no backup, so nothing is imported.
+					backupOk = false;
 					if (ex.GetType() != typeof(IOException))
 					{
 						Ldx_MBox.Erro("Erro ao realizar backup do banco de dados do sistema!");

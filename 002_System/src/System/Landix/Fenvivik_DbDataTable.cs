@@ -362,13 +362,15 @@ namespace System.Landix
 		
 		public object Compute(String expressao, String filtro)
 		{
+			// A table of its own, so the rows of the last Search stay in _dtableview for SearchNext.
+			DataTable _tabela;
 			if (_reader.DefaultView.RowFilter.Trim().Length > 0)
-				this._dtableview = _reader.DefaultView.ToTable();
+				_tabela = _reader.DefaultView.ToTable();
 			else
-				this._dtableview = this._reader;
+				_tabela = this._reader;
 			// Filters in the same way as Locate before computing, so the aggregate covers only
 			// rows visible in the view.
-			return this._dtableview.Compute(expressao, filtro);
+			return _tabela.Compute(expressao, filtro);
 		}
 		
 		public void Sort(String _sort)

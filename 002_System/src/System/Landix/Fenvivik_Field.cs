@@ -145,6 +145,9 @@ namespace System.Landix
           // give NUMERIC(10,2).
           return "NUMERIC(" + SizeValue.ToString() + "," + PrecisaoValue.ToString() + ")";
         }          
+        // SQLite keeps a DateTime as INTEGER seconds since 1970; elsewhere it is a DATETIME column.
+        if (type == Fenvivik_Enum.DataTypes.DateTime && _typeconex != Fenvivik_DbConnection.TDataBaseType.SQLITE)
+          return "DATETIME";
         // Boolean and any type not listed above all map to INTEGER.
         if(type == Fenvivik_Enum.DataTypes.Boolean)
           return "INTEGER";
