@@ -1,5 +1,6 @@
 using System.Landix;
 using System.Linq;
+using System.Threading;
 using Xunit;
 
 namespace Testes.Validadores
@@ -155,6 +156,19 @@ namespace Testes.Validadores
             Assert.False(Ldx_IE.Valida(Gera("AL", "25000004"), "AL"));
             Assert.False(Ldx_IE.Valida(Gera("CE", "06000001"), "XX"));
             Assert.False(Ldx_IE.Valida("1", "RJ"));
+        }
+
+        [Fact]
+        public void IEEmDuasThreadsAoMesmoTempo()
+        {
+            string mg = Gera("MG", "06223213800"), ac = Gera("AC", "01004823001");
+            int erros = 0;
+            Thread outra = new Thread(() => { for (int i = 0; i < 20000; i++) if (!Ldx_IE.Valida(ac, "AC")) Interlocked.Increment(ref erros); });
+            outra.Start();
+            for (int i = 0; i < 20000; i++)
+                if (!Ldx_IE.Valida(mg, "MG")) Interlocked.Increment(ref erros);
+            outra.Join();
+            Assert.Equal(0, erros);
         }
     }
 }

@@ -800,6 +800,8 @@ namespace System.Landix
 		/// </summary>
 		private bool GerarSQL(string tabela, string arquivo)
 		{
+			Ldx_DbDataReader fenvivik_DbDataReader = null;
+			StreamWriter streamWriter = null;
 			try
 			{
 				string text = "";
@@ -808,14 +810,14 @@ namespace System.Landix
 				string tabelaLiteral = tabela.Replace("'", "''");
 				string tabelaIdentificador = "\"" + tabela.Replace("\"", "\"\"") + "\"";
 				string sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'table'  AND NAME = '" + tabelaLiteral + "' ";
-				Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+				fenvivik_DbDataReader = SelectReader(sentenca);
 				if (!fenvivik_DbDataReader.IsEmpty)
 				{
 					text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
 				}
 				fenvivik_DbDataReader.Close();
 				fenvivik_DbDataReader.Dispose();
-				StreamWriter streamWriter = new StreamWriter(arquivo, append: true);
+				streamWriter = new StreamWriter(arquivo, append: true);
 				streamWriter.WriteLine(text);
 				// Indexes with empty SQL are skipped; those have no CREATE statement to copy.
 				sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'index'  AND TBL_NAME = '" + tabelaLiteral + "'  AND SQL <> '' ";
@@ -888,6 +890,10 @@ namespace System.Landix
 			}
 			catch (Exception)
 			{
+				if (fenvivik_DbDataReader != null)
+					fenvivik_DbDataReader.Dispose();
+				if (streamWriter != null)
+					streamWriter.Close();
 				return false;
 			}
 		}

@@ -4,6 +4,7 @@ namespace System.Landix
 {
     public static class Ldx_CPF
     {
+        [ThreadStatic]
         private static string _nucpf = "";
 
         private static bool CaracteresValidos()
@@ -12,7 +13,7 @@ namespace System.Landix
             if (_nucpf.Length <= 0)
                 return false;
             foreach (char _chr in _nucpf)
-                if (!Char.IsNumber(_chr))
+                if (_chr < '0' || _chr > '9')
                     return false;
             return true;
         }

@@ -4,13 +4,15 @@ namespace System.Landix {
   /// <summary>
   /// Validates a state tax registration number (IE) against the check-digit rules of the state
   /// given by its two-letter code. All working state lives in static fields, so calls from more
-  /// than one thread at once can overwrite each other's values.
+  /// than one thread at once would overwrite each other's values, were they not [ThreadStatic].
   /// </summary>
   public static class Ldx_IE {
 
     #region Fields
 
+    [ThreadStatic]
     static int _primeiroDigito;
+    [ThreadStatic]
     static int _segundoDigito;
 
     /// <summary>
@@ -18,9 +20,13 @@ namespace System.Landix {
     /// checked the same way.
     /// </summary>
     static char[] caracteresInvalidos = { '-', '.', ' ', '/' };
+    [ThreadStatic]
     private static string _nuie = "";
+    [ThreadStatic]
     private static string _dsuf = "";
+    [ThreadStatic]
     private static string _ie = "";
+    [ThreadStatic]
     private static int _dig;
     #endregion
 

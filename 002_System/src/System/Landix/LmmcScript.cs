@@ -1109,6 +1109,7 @@ namespace System.Landix
                     // the file. The partly written script stays on disk.
                     default:
                         Ldx_MBox.Erro("Modo de transmissão não pode ser interpretado!");
+                        tb.Dispose();
                         TextFile.close(hndl);
                         return false;
                 }
