@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
 using System.Landix;
 using System.Linq;
 using System.Reflection;
@@ -303,6 +304,27 @@ namespace Testes.Relatorios
             Assert.Equal(antes, Paginas(r));
         }
 
+        [Fact]
+        public void BandaMaiorQueAPaginaNaoMontaNemPinta()
+        {
+            // o título não cabe na 1ª página; o detalhe não caberia em página nenhuma.
+            foreach (ppBandBase banda in new ppBandBase[] { new ppBandTitulo(), new ppBandDetalhe() })
+            {
+                ppReport r = new ppReport();
+                r.SetBounds(0, 0, 300, 100);
+                r.DataSource = new Fenvivik_DbDataTable(Numerada(2));
+                r.Controls.Add(Banda(banda, 120, Texto("X")));
+                bool montou = true;
+                ComDialogo("Erro...", f => { }, () => montou = r.ShowReport());
+                Assert.False(montou);
+                Assert.Null(r.Pages);
+                using (Bitmap bmp = new Bitmap(300, 100))
+                using (Graphics g = Graphics.FromImage(bmp))
+                    typeof(ppReport).GetMethod("OnPaint", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(r, new object[] { new PaintEventArgs(g, new Rectangle(0, 0, 300, 100)) });
+            }
+        }
+
         // ---- as regras em que o relatório se apoia ----
 
         [Fact]
@@ -319,6 +341,32 @@ namespace Testes.Relatorios
 
             // cabeçalho: calculado sobre o grupo inteiro; rodapé: acumulado registro a registro.
             Assert.Equal(new[] { "3|16|8|3", "3|16|8|3", "2|-9|-2|-7", "2|-9|-2|-7" }, Paginas(r)[0]);
+        }
+
+        [Fact]
+        public void CalculoNoGrupoPorDataOuDecimalEmQualquerCultura()
+        {
+            CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");   // decimais com vírgula
+            try
+            {
+                DataTable t = new DataTable("ITENS");
+                t.Columns.Add("DATA", typeof(DateTime));
+                t.Columns.Add("PRECO", typeof(decimal));
+                t.Columns.Add("VALOR", typeof(decimal));
+                t.Rows.Add(new DateTime(2024, 1, 31), 1.5m, 2m);
+                t.Rows.Add(new DateTime(2024, 1, 31), 1.5m, 3m);
+                t.Rows.Add(new DateTime(2024, 2, 1, 10, 30, 0), 2.25m, 7m);
+                foreach (string campo in new[] { "DATA", "PRECO" })
+                {
+                    ppReport r = Relatorio(500, t, Banda(new ppBandGrupo { Field = campo }, 20, Calc(DcCalc.dcSum, true)));
+                    Assert.Equal(new[] { "5", "7" }, Paginas(r)[0]);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+            }
         }
 
         [Fact]

@@ -6,6 +6,7 @@ namespace System.Landix
     using System.Data;
     using System.Drawing;
     using System.Drawing.Design;
+    using System.Globalization;
 
     [ToolboxBitmap(typeof(ppDBCalc)), DesignTimeVisible(true)]
     public class ppDBCalc : ppLabelBase
@@ -190,14 +191,14 @@ namespace System.Landix
                         {
                             // String columns are quoted and embedded quotes doubled, so a value
                             // O'Neil becomes 'O''Neil'; other types are written as they are, using
-                            // the current culture's ToString.
+                            // the invariant culture, dates between # (see Literal).
                             if (dataSource.Columns[fields[i].ToString()].DataType == Type.GetType("System.String"))
                             {
                                 filter = filter + " AND " + fields[i] + " = '" + Convert.ToString(values[i]).Replace("'", "''") + "'";
                             }
                             else
                             {
-                                filter = filter + " AND " + fields[i] + " = " + values[i];
+                                filter = filter + " AND " + fields[i] + " = " + Literal(values[i]);
                             }
                         }
                         // Drops the leading " AND" (4 characters), leaving one leading space,
@@ -233,7 +234,7 @@ namespace System.Landix
                             }
                             else
                             {
-                                filter = filter + " AND " + fields[i] + " = " + values[i];
+                                filter = filter + " AND " + fields[i] + " = " + Literal(values[i]);
                             }
                         }
                         filter = filter.Substring(4);
@@ -267,7 +268,7 @@ namespace System.Landix
                             }
                             else
                             {
-                                filter = filter + " AND " + fields[i] + " = " + values[i];
+                                filter = filter + " AND " + fields[i] + " = " + Literal(values[i]);
                             }
                         }
                         filter = filter.Substring(4);
@@ -301,7 +302,7 @@ namespace System.Landix
                             }
                             else
                             {
-                                filter = filter + " AND " + fields[i] + " = " + values[i];
+                                filter = filter + " AND " + fields[i] + " = " + Literal(values[i]);
                             }
                         }
                         filter = filter.Substring(4);
@@ -321,6 +322,16 @@ namespace System.Landix
             {
                 this.MaxButton = base.Bottom;
             }
+        }
+        /// <summary>
+        /// A group value as a filter literal: numbers in the invariant culture and dates between #,
+        /// as DataTable expressions read them whatever the current culture.
+        /// </summary>
+        private static string Literal(object valor)
+        {
+            if (valor is DateTime)
+                return "#" + ((DateTime)valor).ToString("yyyy-MM-dd HH:mm:ss.FFFFFFF", CultureInfo.InvariantCulture) + "#";
+            return Convert.ToString(valor, CultureInfo.InvariantCulture);
         }
         /// <summary>
         /// Clears the accumulator back to the seed of its TipoCalculo.

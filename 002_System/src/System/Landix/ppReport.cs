@@ -225,12 +225,13 @@ namespace System.Landix
 
             CreatePaginasReport();
 
-            _bdraw = true;
+            // A band too tall for the report leaves no pages (Pages is null): nothing to draw.
+            _bdraw = _tpages != null;
             this.Invalidate();
 
             Cursor.Hide();
             Cursor.Current = System.Windows.Forms.Cursors.Default;
-            return true;
+            return _bdraw;
         }
 
 
@@ -414,6 +415,9 @@ namespace System.Landix
 
             bool bNewPageActive = false;
 
+            // Bands on the current page before the bands of the record (title and header).
+            int iBandasInicio = 0;
+
             while (true)
             {
                 switch (Estado)
@@ -434,6 +438,14 @@ namespace System.Landix
                         }
                         break;
                     case 1:
+                        // A page opened by a break that breaks again before it takes a band of the
+                        // record: that band is taller than a page, and every new page would break.
+                        if (InicioPagina && _tpages.Items.Count > 1 && _tpageActual.Items.Count == iBandasInicio)
+                        {
+                            DestroyPaginasReport();
+                            MessageBox.Show("Não é possivel incluir banda tamanho do report insuficiente!", "Erro...", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            return false;
+                        }
                         _tpageActual = new TPage();
                         _tpages.Items.Add(_tpageActual);
 
@@ -518,6 +530,7 @@ namespace System.Landix
                         // Cleared here so that a later overflow on the same record must set it
                         // again through the detail path.
                         bFimCabecalho = false;
+                        iBandasInicio = _tpageActual.Items.Count;
                         //////////////////////////////////////////////////
                         // Verifica agrupamentos modificados            //
                         //////////////////////////////////////////////////
