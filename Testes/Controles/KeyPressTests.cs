@@ -126,6 +126,21 @@ namespace Testes.Controles
             Fenvivik_KeyPress.LowerCase((object)txt, e);
             Assert.Equal("Xy", txt.Text);
 
+            // Ctrl+C and Ctrl+V reach the box as control characters: left to the TextBox, the
+            // selection kept.
+            foreach (char ctrl in "\u0003\u0016")
+            {
+                txt = Caixa("abc");
+                txt.SelectAll();
+                e = new KeyPressEventArgs(ctrl);
+                Fenvivik_KeyPress.UpperCase(txt, e);
+                Assert.False(e.Handled);
+                e = new KeyPressEventArgs(ctrl);
+                Fenvivik_KeyPress.LowerCase(txt, e);
+                Assert.False(e.Handled);
+                Assert.Equal("abc", txt.Text);
+            }
+
             e = new KeyPressEventArgs(' ');
             Fenvivik_KeyPress.IsAlfaNSpace(ref e);
             Assert.True(e.Handled);

@@ -214,6 +214,9 @@ namespace System.Landix
           e.Handled = true;
           return;
         }
+      // Other control keys (Ctrl+C, Ctrl+V, Esc...) are left to the TextBox, which copies or pastes.
+      if (Char.IsControl(e.KeyChar) && e.KeyChar != (char)13)
+        return;
       int _start = _Text.SelectionStart;
       // The selection is removed before the length check, so typing over a selection still works
       // at MaxLength.
@@ -254,6 +257,8 @@ namespace System.Landix
           e.Handled = true;
           return;
         }
+      if (Char.IsControl(e.KeyChar) && e.KeyChar != (char)13)
+        return;
 
       int _start = _Text.SelectionStart;
       if (_Text.SelectedText.Length > 0)
