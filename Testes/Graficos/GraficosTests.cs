@@ -56,6 +56,34 @@ namespace Testes.Graficos
         }
 
         [Fact]
+        public void Tipos_RedesenhadosSoComAsFigurasNovas()
+        {
+            // the same renderer drawn again, smaller and in other colours: no figure of the first drawing
+            foreach (ChartTypes tipo in new[] { ChartTypes.Bar, ChartTypes.Line, ChartTypes.Pie })
+            {
+                ChartControl c = Vendas(tipo);
+                c.Chart.Legend.Visible = false;
+                c.Chart.Legend.Style = Style.Serie_Label;
+                ChartType t = tipo == ChartTypes.Bar ? new ChartTypeBar(c.Chart) : tipo == ChartTypes.Line ? (ChartType)new ChartTypeLine(c.Chart) : new ChartTypePie(c.Chart);
+                Func<int, Bitmap> desenha = largura =>
+                {
+                    Bitmap bmp = new Bitmap(400, 300);
+                    Rectangle r = new Rectangle(0, 0, largura, largura * 3 / 4);
+                    using (Graphics g = Graphics.FromImage(bmp))
+                        t.Draw(bmp.Size, g, ref r);
+                    return bmp;
+                };
+                desenha(400);
+                c.Chart.Series.Items[0].Color = Color.Crimson;
+                foreach (ChartValue v in c.Chart.Series.Items[0].Items)
+                    v.Color = Color.Crimson;
+                Bitmap b = desenha(200);
+                Assert.True(Conta(b, Color.Crimson) > 0, tipo.ToString());
+                Assert.Equal(0, Conta(b, Color.SeaGreen) + Conta(b, Color.Orange) + Conta(b, Color.Gold) + Conta(b, Color.Purple));
+            }
+        }
+
+        [Fact]
         public void Legenda_QuatroAlinhamentosEInvisivel()
         {
             ChartControl c = Vendas(ChartTypes.Bar);

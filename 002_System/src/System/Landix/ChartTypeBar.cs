@@ -66,6 +66,8 @@ namespace System.Landix
         /// </summary>
         protected override void Calculate(Graphics Graphic, ref Rectangle Rect)
         {
+            // Bars of an earlier Draw are dropped, so a redraw paints only the new layout.
+            bars.Clear();
             #region zerobase = NAO
             if (_parent.YAxis.ZeroBase == 0)
             {

@@ -61,6 +61,8 @@ namespace System.Landix
         /// </summary>
         protected override void Calculate(Graphics Graphic, ref Rectangle Rect)
         {
+            // Segments of an earlier Draw are dropped, so a redraw paints only the new layout.
+            lines.Clear();
             #region zerobase = NAO
             if (_parent.YAxis.ZeroBase == 0)
             {

@@ -26,8 +26,7 @@ namespace System.Landix
         public ChartTypePie(Chart Parent)
             : base(Parent)
         {
-            // Slices accumulate in this list across Calculate calls, because it is never cleared
-            // before new slices are added.
+            // Calculate empties this list before it adds the slices of each Draw.
             pies = new ArrayList();
         }
 
@@ -38,15 +37,19 @@ namespace System.Landix
 
         protected override void Calculate(Graphics Graphic, ref Rectangle Rect)
         {
+            pies.Clear();
             ChartSeries series = _parent.Series;
 
             if (series.Items.Count > 0)
             {
                 // Only the first series is drawn; any others are ignored.
                 ChartSerie ms = series.Items[0];
-                // The total is made positive, but values are summed with their signs, so mixed
-                // signs can make the slices add up to more than 360°.
-                float total = Math.Abs(ms.TotalValue());
+                // The total of the absolute values, as each slice takes its value's absolute size.
+                float total = 0;
+                foreach (ChartValue val in ms.Items)
+                    total += Math.Abs(val.Value);
+                // An empty or all-zero series has no slice to draw.
+                if (total == 0) return;
                 // Degrees per unit of value. For example, a total of 200 gives 1.8, so a value of
                 // 50 sweeps 90°. A total of 0 gives infinity.
                 float oneValue = (360 / total);
