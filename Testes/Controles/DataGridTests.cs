@@ -95,6 +95,17 @@ namespace Testes.Controles
         }
 
         [Fact]
+        public void ColunaVisivelOuNaoComoPedida()
+        {
+            DataGridView dgv = new DataGridView();
+            Fenvivik_DataGrid grade = new Fenvivik_DataGrid(dgv, new Fenvivik_DbDataTable(Clientes()));
+            grade.AddCollumn("Código", "ID", 20, true, false);
+            grade.AddCollumn("Nome", "NOME", 50, true, true);
+            Assert.False(dgv.Columns[0].Visible);
+            Assert.True(dgv.Columns[1].Visible);
+        }
+
+        [Fact]
         public void PintorDasCelulasEMudancaDeValor()
         {
             using (Form form = new Form())
@@ -116,6 +127,14 @@ namespace Testes.Controles
                 Rectangle linha1 = dgv.GetCellDisplayRectangle(0, 1, false);
                 Assert.Equal(Color.FromArgb(255, 255, 153).ToArgb(), bmp.GetPixel(linha0.Right - 3, linha0.Top + 3).ToArgb());
                 Assert.Equal(dgv.DefaultCellStyle.BackColor.ToArgb(), bmp.GetPixel(linha1.Right - 3, linha1.Top + 3).ToArgb());
+
+                // Every paint hands the cells the same copy of the font, not a new one each time.
+                System.Collections.Generic.List<Font> fontes = new System.Collections.Generic.List<Font>();
+                dgv.CellPainting += (o, ev) => { if (ev.RowIndex >= 0 && ev.ColumnIndex >= 0) fontes.Add(ev.CellStyle.Font); };
+                Eventos.Desenha(dgv);
+                Eventos.Desenha(dgv);
+                Assert.True(fontes.Count > 4);
+                Assert.All(fontes, f => Assert.Same(fontes[0], f));
 
                 int coluna = -1, linha = -1;
                 grade.GridCellChangeValue += delegate(object sender, GridCellEventArgs e)

@@ -31,6 +31,8 @@ namespace System.Landix
 		private bool _lockchange = false;
 		private bool _paintgrid = false;
 		private bool _invecolor = false;
+		// The copy of the painters' font that the cells paint with, kept while it stays the same.
+		private Font _fontcelula;
 		Fenvivik_DataGridDrawRows DataGridDrawRows;
 		Fenvivik_DataGridDrawRowsImage DataGridDrawRowsImage;
 		Fenvivik_CollumnmHeaderClick _collumnmheaderclick;
@@ -123,6 +125,9 @@ namespace System.Landix
 			if(!PaintGrid) return;
 			if(_row%2==0)
 			{
+				// The brushes handed in are replaced, so they are disposed here.
+				BackColorCell.Dispose();
+				ForeColorCell.Dispose();
 				BackColorCell = new SolidBrush(System.Drawing.Color.FromArgb(255,255,153));
 				ForeColorCell = new SolidBrush(System.Drawing.Color.Black);
 			}
@@ -361,6 +366,7 @@ namespace System.Landix
 		public void AddCollumn(string _caption, string _field, int _percsize, bool _sort, bool _visible)
 		{
 			AddCollumn(_caption, _field, _percsize, "", "", HorizontalAlignment.Left, _sort);
+			_dtg.Columns[_dtg.Columns.Count - 1].Visible = _visible;
 		}
 		/// <summary>
 		/// Método para adicionar uma coluna.
@@ -767,7 +773,13 @@ namespace System.Landix
 					// This cast throws if the painter returned a brush that is not a SolidBrush.
 					e.CellStyle.BackColor = ((SolidBrush)BackColorCell).Color;
 					e.CellStyle.ForeColor = ((SolidBrush)ForeColorCell).Color; 
-					e.CellStyle.Font = new Font( _font.Name,_font.Size,_font.Style);
+					if (_fontcelula == null || _fontcelula.Name != _font.Name || _fontcelula.Size != _font.Size || _fontcelula.Style != _font.Style)
+					{
+						if (_fontcelula != null)
+							_fontcelula.Dispose();
+						_fontcelula = new Font(_font.Name, _font.Size, _font.Style);
+					}
+					e.CellStyle.Font = _fontcelula;
 					BackColorCell.Dispose();
 					ForeColorCell.Dispose();
 					_font.Dispose();
@@ -798,6 +810,8 @@ namespace System.Landix
 				{
 					ClearAllGrid();
 					UnLinkEvents();
+					if (_fontcelula != null)
+						_fontcelula.Dispose();
 				}
 			}
 			disposed = true;
