@@ -192,6 +192,9 @@ namespace Componentes
             _button.Height = _buttonHeight;
             _button.BackColor = _buttonBackColor;
             _button.BorderStyle = _buttonBorderStyle;
+            _button.TextAlign = _buttonTextAlign;
+            _button.Font = _buttonFont;
+            _button.ForeColor = _buttonForeColor;
             // The height may not be final yet; OnResize and OnDockChanged recentre the button
             // later.
             _button.Location = new Point(0, (int)Decimal.Truncate(this.Size.Height / 2 - _buttonHeight / 2));
@@ -247,6 +250,8 @@ namespace Componentes
                 // Detaching the handler before disposal keeps the label from calling back into
                 // this control.
                 _button.Click -= new System.EventHandler(click_Button);
+                // Disposing the label does not dispose its image list.
+                _button.ImageList.Dispose();
                 _button.Dispose();
             }
         }

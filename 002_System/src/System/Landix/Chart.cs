@@ -177,7 +177,8 @@ namespace System.Landix
             Rectangle _rect = Parent != null ? Parent.ClientRectangle : new Rectangle(new Point(0, 0), size);
 
             if (Parent != null)
-                Graphic.FillRectangle(new SolidBrush(BackColor), _rect);
+                using (SolidBrush fundo = new SolidBrush(BackColor))
+                    Graphic.FillRectangle(fundo, _rect);
 
 
             if (Titles != null)

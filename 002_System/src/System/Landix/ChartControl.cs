@@ -72,7 +72,12 @@ namespace System.Landix
 
             set
             {
+                // The update handler moves to the new chart, so its changes repaint this control.
+                if (_chart != null)
+                    _chart.OnUpdate -= new EventHandler(Update);
                 _chart = value;
+                if (_chart != null)
+                    _chart.OnUpdate += new EventHandler(Update);
             }
         }
 
@@ -91,11 +96,12 @@ namespace System.Landix
         }
         /// <summary>
         /// Resizing repaints the whole chart so its layout fits the new size; base.OnResize is not
-        /// called.
+        /// skipped, so Resize still reaches its subscribers.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
             base.Invalidate();
+            base.OnResize(e);
         }
 
         public void Update( Object sender, EventArgs e)

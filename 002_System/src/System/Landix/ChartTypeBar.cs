@@ -53,7 +53,7 @@ namespace System.Landix
             public void Draw(Graphics Graphic)
             {
                 Graphic.FillRectangle(ChartType.CurrentBrush(color), new Rectangle((int)x, (int)y, (int)width, (int)height));
-                Graphic.DrawRectangle(new Pen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height));
+                Graphic.DrawRectangle(ChartType.CurrentPen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height));
             }
             #endregion
         }

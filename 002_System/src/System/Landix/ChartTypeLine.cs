@@ -48,7 +48,7 @@ namespace System.Landix
             #region Public Methods
             public void Draw(Graphics Graphic)
             {
-                Graphic.DrawLine(new Pen(color), _p1.X, _p1.Y, _p2.X, _p2.Y);
+                Graphic.DrawLine(ChartType.CurrentPen(color), _p1.X, _p1.Y, _p2.X, _p2.Y);
             }
             #endregion
         }

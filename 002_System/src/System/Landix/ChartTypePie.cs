@@ -129,7 +129,7 @@ namespace System.Landix
                 // here.
                 drawSup.FillPie(Graphic, CurrentBrush(color), new Rectangle((int)x, (int)y, (int)width, (int)height), startAngle, sweepAngle);
                 // Float coordinates are truncated to int for the rectangle.
-                drawSup.DrawPie(Graphic, new Pen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height), startAngle, sweepAngle);
+                drawSup.DrawPie(Graphic, CurrentPen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height), startAngle, sweepAngle);
             }
         }
 

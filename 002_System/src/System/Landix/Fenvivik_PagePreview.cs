@@ -125,6 +125,7 @@ namespace System.Landix
                 o.BandBase.draw(ga, ref _rec);
             }
             _graf.DrawImage(aux, 0, 0);
+            ga.Dispose();
             aux.Dispose();
             aux = null;
         }

@@ -96,7 +96,8 @@ namespace System.Landix
             // the band, then copied in one step.
             Bitmap bitmap = new Bitmap(_rec.Width, _bounds.Height);
             Graphics graphics = Graphics.FromImage(bitmap);
-            graphics.FillRectangle(new SolidBrush(this.BackColor), 0, 0, _rec.Width, _bounds.Height);
+            using (SolidBrush fundo = new SolidBrush(this.BackColor))
+                graphics.FillRectangle(fundo, 0, 0, _rec.Width, _bounds.Height);
 
             foreach (ppLabelBaseRunTime _ppLR in _arrcomponentes)
             {

@@ -166,7 +166,8 @@ namespace System.Landix
             if (_bdraw)
             {
                 Rectangle RectPrinter = new Rectangle(0, 0, this.ClientSize.Width, this.ClientSize.Height);
-                e.Graphics.FillRectangle(new SolidBrush(this.BackColor), RectPrinter);
+                using (SolidBrush fundo = new SolidBrush(this.BackColor))
+                    e.Graphics.FillRectangle(fundo, RectPrinter);
 
                 if (_tpages.Items.Count > 0)
                     _tpages.Items[_tpages.Position].draw(e.Graphics, RectPrinter);
