@@ -53,7 +53,7 @@ namespace System.Landix
             public void Draw(Graphics Graphic)
             {
                 Graphic.FillRectangle(ChartType.CurrentBrush(color), new Rectangle((int)x, (int)y, (int)width, (int)height));
-                Graphic.DrawRectangle(new Pen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height));
+                Graphic.DrawRectangle(ChartType.CurrentPen(Color.Black), new Rectangle((int)x, (int)y, (int)width, (int)height));
             }
             #endregion
         }
@@ -66,6 +66,8 @@ namespace System.Landix
         /// </summary>
         protected override void Calculate(Graphics Graphic, ref Rectangle Rect)
         {
+            // Bars of an earlier Draw are dropped, so a redraw paints only the new layout.
+            bars.Clear();
             #region zerobase = NAO
             if (_parent.YAxis.ZeroBase == 0)
             {

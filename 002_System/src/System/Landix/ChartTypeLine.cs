@@ -48,7 +48,7 @@ namespace System.Landix
             #region Public Methods
             public void Draw(Graphics Graphic)
             {
-                Graphic.DrawLine(new Pen(color), _p1.X, _p1.Y, _p2.X, _p2.Y);
+                Graphic.DrawLine(ChartType.CurrentPen(color), _p1.X, _p1.Y, _p2.X, _p2.Y);
             }
             #endregion
         }
@@ -61,6 +61,8 @@ namespace System.Landix
         /// </summary>
         protected override void Calculate(Graphics Graphic, ref Rectangle Rect)
         {
+            // Segments of an earlier Draw are dropped, so a redraw paints only the new layout.
+            lines.Clear();
             #region zerobase = NAO
             if (_parent.YAxis.ZeroBase == 0)
             {
