@@ -653,7 +653,8 @@ namespace System.Landix
                 }
 
                 // desenhar o retangulo
-                Graphic.FillRectangle( new SolidBrush( this.BackColor ), _rectlegend );
+                using (SolidBrush fundo = new SolidBrush( this.BackColor ))
+                    Graphic.FillRectangle( fundo, _rectlegend );
 
                 // desenhar a matriz de legenda
                 int _ipos = 0;
@@ -668,9 +669,14 @@ namespace System.Landix
                             LegendValue lv = (LegendValue) _lchartvalue[_ipos];
 
 
-                            Graphic.FillRectangle( new SolidBrush ( lv.Color ), (int)( margleft + _rectlegend.Left + _sizestr.Width * c ), (int)( margtop + _rectlegend.Top + _sizestr.Height * l ), widthleg, (int)( _sizestr.Height - margbutton ) );
-                            Graphic.DrawRectangle( new Pen( Color.Black ), (int)( margleft + _rectlegend.Left + _sizestr.Width * c ), (int)( margtop + _rectlegend.Top + _sizestr.Height * l ), widthleg, (int)( _sizestr.Height - margbutton ) );
-                            Graphic.DrawString( lv.Format, this.Font ,  new SolidBrush( this.ForeColor),  margleft + widthleg + _rectlegend.Left + _sizestr.Width * c, margtop + _rectlegend.Top + _sizestr.Height * l ); 
+                            using (SolidBrush cor = new SolidBrush( lv.Color ))
+                            using (Pen borda = new Pen( Color.Black ))
+                            using (SolidBrush texto = new SolidBrush( this.ForeColor ))
+                            {
+                                Graphic.FillRectangle( cor, (int)( margleft + _rectlegend.Left + _sizestr.Width * c ), (int)( margtop + _rectlegend.Top + _sizestr.Height * l ), widthleg, (int)( _sizestr.Height - margbutton ) );
+                                Graphic.DrawRectangle( borda, (int)( margleft + _rectlegend.Left + _sizestr.Width * c ), (int)( margtop + _rectlegend.Top + _sizestr.Height * l ), widthleg, (int)( _sizestr.Height - margbutton ) );
+                                Graphic.DrawString( lv.Format, this.Font, texto, margleft + widthleg + _rectlegend.Left + _sizestr.Width * c, margtop + _rectlegend.Top + _sizestr.Height * l ); 
+                            }
                             _ipos += 1;
                         }else
                         {

@@ -135,7 +135,8 @@ namespace System.Landix
                 Rectangle _recttitle = new Rectangle(0,0,this.Parent.Parent.Width,(int)(size.Height + 10));
                 Rec.Y += _recttitle.Height;
                 Rec.Height -= _recttitle.Height;
-                Graphic.FillRectangle(new SolidBrush(this.BackColor), _recttitle);
+                using (SolidBrush fundo = new SolidBrush(this.BackColor))
+                    Graphic.FillRectangle(fundo, _recttitle);
                 StringFormat _myStringFormat = new StringFormat(StringFormatFlags.NoClip);
                 _myStringFormat.Alignment = System.Drawing.StringAlignment.Center;
                 _myStringFormat.LineAlignment = System.Drawing.StringAlignment.Center;
@@ -152,7 +153,9 @@ namespace System.Landix
                     _myStringFormat.LineAlignment = System.Drawing.StringAlignment.Far;
                 }
 
-                Graphic.DrawString(this.Text, Font, new SolidBrush(this.ForeColor), _recttitle, _myStringFormat);
+                using (SolidBrush texto = new SolidBrush(this.ForeColor))
+                    Graphic.DrawString(this.Text, Font, texto, _recttitle, _myStringFormat);
+                _myStringFormat.Dispose();
             }
         }
         #endregion

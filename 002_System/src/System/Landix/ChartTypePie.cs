@@ -51,7 +51,7 @@ namespace System.Landix
                 // An empty or all-zero series has no slice to draw.
                 if (total == 0) return;
                 // Degrees per unit of value. For example, a total of 200 gives 1.8, so a value of
-                // 50 sweeps 90°. A total of 0 gives infinity.
+                // 50 sweeps 90°.
                 float oneValue = (360 / total);
                 float iterStart = 0;
                 int i = 0;
