@@ -108,6 +108,18 @@ namespace Testes.Pacotes
                 ZFX.writeln(z, linha);
             }
             ZFX.close(z);
+            Timer timer = FechaAsCaixas();
+            Assert.False(destino.ExtractZFX(ruim, false));
+            timer.Dispose();
+            destino.Close();
+            Assert.Equal(antes, File.ReadAllBytes(arquivo));
+        }
+
+        /// <summary>
+        /// A started timer that closes the error box the code under test opens.
+        /// </summary>
+        private static Timer FechaAsCaixas()
+        {
             Timer timer = new Timer();
             timer.Interval = 300;
             timer.Tick += delegate
@@ -115,10 +127,7 @@ namespace Testes.Pacotes
                 foreach (Form f in Application.OpenForms) { f.Close(); break; }
             };
             timer.Start();
-            Assert.False(destino.ExtractZFX(ruim, false));
-            timer.Dispose();
-            destino.Close();
-            Assert.Equal(antes, File.ReadAllBytes(arquivo));
+            return timer;
         }
 
         [Fact]
@@ -134,13 +143,7 @@ namespace Testes.Pacotes
             }
             ZFX.close(z);
             Fenvivik_DbConnection destino = Banco("destino.db");
-            Timer timer = new Timer();
-            timer.Interval = 300;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms) { f.Close(); break; }
-            };
-            timer.Start();
+            Timer timer = FechaAsCaixas();
             Assert.ThrowsAny<Exception>(() => DBSQL.ImpExtrairTabelas(destino.Connection, pacote, false));
             timer.Dispose();
             destino.Close();
@@ -157,13 +160,7 @@ namespace Testes.Pacotes
             // Folders where the backup goes: copying the database there throws, and the error box
             // is closed by the timer.
             Directory.CreateDirectory(Path.Combine(arquivo + ".bck", "destino.db"));
-            Timer timer = new Timer();
-            timer.Interval = 300;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms) { f.Close(); break; }
-            };
-            timer.Start();
+            Timer timer = FechaAsCaixas();
             Assert.False(destino.ExtractZFX(pacote, false));
             timer.Dispose();
             Assert.False(destino.ExistTable("CLIENTE"));
