@@ -508,7 +508,8 @@ namespace System.Landix
                     // colour drops out of the drawing.
                     // Every pixel of exactly that color is left undrawn, so an image whose corner
                     // shares a color with its subject loses those pixels too.
-                    imgAttr.SetColorKey(BackgroundImageColor(), BackgroundImageColor());
+                    Color fundo = BackgroundImageColor();
+                    imgAttr.SetColorKey(fundo, fundo);
                     g.DrawImage(Image, ImageArea(), 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imgAttr);
                     imgAttr.Dispose();
                 }
@@ -813,7 +814,8 @@ namespace System.Landix
                     _imagearea.Y += 1;
                 }
                 var imgAttr = new ImageAttributes();
-                imgAttr.SetColorKey(BackgroundImageColor(), BackgroundImageColor());
+                Color fundo = BackgroundImageColor();
+                imgAttr.SetColorKey(fundo, fundo);
                 _Graph.DrawImage(Image, _imagearea, 0, 0, Image.Width, Image.Height, GraphicsUnit.Pixel, imgAttr);
                 imgAttr.Dispose();
             }
@@ -934,13 +936,12 @@ namespace System.Landix
         #endregion Evento
 
         /// <summary>
-        /// Copies the whole image just to read one pixel, and Image must
+        /// Copies the whole image just to read one pixel, then disposes the copy; Image must
         /// not be null.
         /// </summary>
         private Color BackgroundImageColor()
         {
-            var image = new Bitmap(Image);
-            using (image)
+            using (var image = new Bitmap(Image))
             {
                 return image.GetPixel(0, 0);
             }
