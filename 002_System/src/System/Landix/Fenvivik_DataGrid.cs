@@ -758,7 +758,8 @@ namespace System.Landix
 		/// <summary>
 		/// Header cells (row -1) and row-header cells (column -1) are skipped. Brushes and the font
 		/// are copied from the cell style so the painter can replace them. The style receives a
-		/// fresh font copy, so disposing the painter's font afterwards does not affect the cell.
+		/// copy of the font that the grid keeps until the painter's font changes, so disposing the
+		/// painter's font afterwards does not affect the cell.
 		/// </summary>
 		void dtg_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
 		{
@@ -773,7 +774,7 @@ namespace System.Landix
 					// This cast throws if the painter returned a brush that is not a SolidBrush.
 					e.CellStyle.BackColor = ((SolidBrush)BackColorCell).Color;
 					e.CellStyle.ForeColor = ((SolidBrush)ForeColorCell).Color; 
-					if (_fontcelula == null || _fontcelula.Name != _font.Name || _fontcelula.Size != _font.Size || _fontcelula.Style != _font.Style)
+					if (!_font.Equals(_fontcelula))
 					{
 						if (_fontcelula != null)
 							_fontcelula.Dispose();
