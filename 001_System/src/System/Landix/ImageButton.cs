@@ -565,10 +565,10 @@ namespace System.Landix
             //=====================================================================
             var _imagearea = new Rectangle(0, 0, 0, 0);
             var _textarea = new Rectangle(0, 0, 0, 0);
-            // _offsetborda is the gap in pixels from the edge, and _offsetboll is the gap between
+            // _offsetborda is the gap in pixels from the edge, and _offsetimagem is the gap between
             // the image and the text.
             var _offsetborda = 2;
-            var _offsetboll = 3;
+            var _offsetimagem = 3;
 
             //*********************************************************************
             // Esquerda
@@ -598,14 +598,14 @@ namespace System.Landix
                     {
                         // Text starts 3 pixels to the right of the image. For example, with
                         // BorderWidth 1 and a 16-pixel image, X = 3+16+3 = 22.
-                        _textarea.X = (_imagearea.X + _imagearea.Width) + _offsetboll;
+                        _textarea.X = (_imagearea.X + _imagearea.Width) + _offsetimagem;
                     }
 
                     _textarea.Y = _offsetborda;
                     _textarea.Width = Width - (_offsetborda*2);
                     if (_imagearea.Width > 0)
                     {
-                        _textarea.Width = Width - _textarea.X - (_offsetboll*2);
+                        _textarea.Width = Width - _textarea.X - (_offsetimagem*2);
                     }
 
                     _textarea.Height = Height - (_offsetborda*2);                    
@@ -641,7 +641,7 @@ namespace System.Landix
                     {
                         // The text is right-aligned in a box that ends before the image, so it
                         // sits just to the left of the image.
-                        _textarea.Width = Width - (_imagearea.Width + _offsetboll + _offsetborda) - (_offsetborda*2);
+                        _textarea.Width = Width - (_imagearea.Width + _offsetimagem + _offsetborda) - (_offsetborda*2);
                     }
 
                     _textarea.Height = Height - (_offsetborda*2);
@@ -684,7 +684,7 @@ namespace System.Landix
                     {
                         // The text area ends above the image, and LineAlignment Far pushes the
                         // text down against it.
-                        _textarea.Height = Height - (_imagearea.Height + _offsetboll) - (_offsetborda*2);
+                        _textarea.Height = Height - (_imagearea.Height + _offsetimagem) - (_offsetborda*2);
                     }
 
                     _textarea.Width = Width - (_offsetborda*2);
@@ -724,7 +724,7 @@ namespace System.Landix
                     _textarea.Height = Height - (_offsetborda * 2);
                     if (_imagearea.Height > 0)
                     {
-                        _textarea.Height = Height - (_imagearea.Height + _offsetboll) - (_offsetborda * 2);
+                        _textarea.Height = Height - (_imagearea.Height + _offsetimagem) - (_offsetborda * 2);
                     }
 
                     _textarea.Width = Width - (_offsetborda * 2);
@@ -737,7 +737,7 @@ namespace System.Landix
                 if (_imagearea.Height > 0)
                 {
                     // The text starts below the image, with a 3-pixel gap between them.
-                    _textarea.Y = (_offsetborda) + (_imagearea.Height+ _offsetboll);
+                    _textarea.Y = (_offsetborda) + (_imagearea.Height+ _offsetimagem);
                 }
 
                 strformat.Alignment = StringAlignment.Center;
@@ -751,7 +751,7 @@ namespace System.Landix
             }
             else
             {
-                var szsize = new SizeF(0,0);
+                var _tamanhotexto = new SizeF(0,0);
                 //*********************************************************************
                 // Imagem
                 //=====================================================================
@@ -766,13 +766,13 @@ namespace System.Landix
                 //=====================================================================
                 if (Text.Trim().Length > 0)
                 {
-                    szsize = _Graph.MeasureString(Text, Font);
+                    _tamanhotexto = _Graph.MeasureString(Text, Font);
                     _textarea.Height = Height - (_offsetborda * 2);
                     
                 }
                 // Centres the image and text together as one group. For example, with Width 98,
                 // BorderWidth 1, a 16-pixel image and 40-pixel text, X = (97-(16+3+40))/2 = 19.
-                _imagearea.X = (int)((Width - BorderWidth - (_imagearea.Width+(szsize.Width>0 ? _offsetboll + szsize.Width : 0))) / 2);
+                _imagearea.X = (int)((Width - BorderWidth - (_imagearea.Width+(_tamanhotexto.Width>0 ? _offsetimagem + _tamanhotexto.Width : 0))) / 2);
                 // The X is clamped so that content wider than the button starts at the left gap
                 // instead of a negative position.
                 if (_imagearea.X<_offsetborda)
@@ -786,7 +786,7 @@ namespace System.Landix
 
                 if (_imagearea.Width>0)
                 {
-                    _textarea.X = _imagearea.X + _imagearea.Width + _offsetboll;
+                    _textarea.X = _imagearea.X + _imagearea.Width + _offsetimagem;
                     _textarea.Width = Width - _textarea.X - _offsetborda;
                 }
                 _textarea.Y = _offsetborda;
