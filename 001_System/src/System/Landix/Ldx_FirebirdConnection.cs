@@ -114,9 +114,9 @@ namespace System.Landix
         /// </summary>
         public override Fenvivik_DbDataTable ListaTodasTabelas()
         {
-            var _val =
+            var _sql =
                 "select rdb$relation_name AS NOME from rdb$relations where rdb$system_flag = 0";
-            return SelectTable(_val, "TMVSTABELAS");
+            return SelectTable(_sql, "TMVSTABELAS");
         }
 
         /// <summary>
