@@ -691,7 +691,7 @@ namespace System.Landix
                 }
                 _imagearea.X = (int) ((Width - BorderWidth - _imagearea.Width)/2);
                 // The image rests at the bottom edge, inside the border and a 2-pixel gap.
-                _imagearea.Y = (int) (Height - _imagearea.Height - BorderWidth - 2);
+                _imagearea.Y = (int) (Height - _imagearea.Height - BorderWidth - _offsetborda);
 
                 _textarea.X = _offsetborda;
                 _textarea.Y = _offsetborda;
