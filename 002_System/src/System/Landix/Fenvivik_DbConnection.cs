@@ -143,19 +143,19 @@ namespace System.Landix
 		/// </summary>
 		public int Execute(string sentenca, DbTransaction _trans)
 		{
-			int num = 0;
+			int linhasAfetadas = 0;
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandText = _parser.Parser(sentenca);
 			dbCommand.Transaction = _trans;
-			num = dbCommand.ExecuteNonQuery();
+			linhasAfetadas = dbCommand.ExecuteNonQuery();
 			// ExecuteNonQuery returns -1 for statements that change no rows, such as DDL; that is
 			// clamped to 0 so callers only see counts of zero or more.
-			if (num < 0)
+			if (linhasAfetadas < 0)
 			{
-				num = 0;
+				linhasAfetadas = 0;
 			}
 			dbCommand.Dispose();
-			return num;
+			return linhasAfetadas;
 		}
 
 		/// <summary>
@@ -297,7 +297,7 @@ namespace System.Landix
 		/// </summary>
 		private void CriaParametro(DbCommand cmd, Parametro parametro, TPParametro tp)
 		{
-			object obj = null;
+			object novoParametro = null;
 			Fenvivik_Enum.BANCO? banco = Persistencia.Conexao._banco;
 			Fenvivik_Enum.BANCO valorBanco = banco.GetValueOrDefault();
 			if (!banco.HasValue)
@@ -310,86 +310,86 @@ namespace System.Landix
 			switch (valorBanco)
 			{
 			case Fenvivik_Enum.BANCO.POSTGRESQL:
-				obj = ((NpgsqlCommand)cmd).CreateParameter();
-				((NpgsqlParameter)obj).NpgsqlDbType = (NpgsqlTypes.NpgsqlDbType)GetDbTypeValorAtributo(parametro.tipo);
+				novoParametro = ((NpgsqlCommand)cmd).CreateParameter();
+				((NpgsqlParameter)novoParametro).NpgsqlDbType = (NpgsqlTypes.NpgsqlDbType)GetDbTypeValorAtributo(parametro.tipo);
 				if (tp == TPParametro.ENTRADA)
 				{
-					((NpgsqlParameter)obj).Direction = ParameterDirection.Input;
-					((NpgsqlParameter)obj).Value = parametro.valor;
+					((NpgsqlParameter)novoParametro).Direction = ParameterDirection.Input;
+					((NpgsqlParameter)novoParametro).Value = parametro.valor;
 				}
 				else
 				{
-					((NpgsqlParameter)obj).Direction = ParameterDirection.Output;
-					((NpgsqlParameter)obj).Size = parametro.tamanho;
+					((NpgsqlParameter)novoParametro).Direction = ParameterDirection.Output;
+					((NpgsqlParameter)novoParametro).Size = parametro.tamanho;
 				}
-				((NpgsqlParameter)obj).ParameterName = parametro.nome;
-				((NpgsqlCommand)cmd).Parameters.Add((NpgsqlParameter)obj);
+				((NpgsqlParameter)novoParametro).ParameterName = parametro.nome;
+				((NpgsqlCommand)cmd).Parameters.Add((NpgsqlParameter)novoParametro);
 				break;
 			case Fenvivik_Enum.BANCO.FIREBIRD:
 				// This cast assumes _cn is a Firebird connection; if the global engine differs
 				// from this connection, the cast throws InvalidCastException.
-				obj = ((FbCommand)cmd).CreateParameter();
-				((FbParameter)obj).FbDbType = (FbDbType)GetDbTypeValorAtributo(parametro.tipo);
+				novoParametro = ((FbCommand)cmd).CreateParameter();
+				((FbParameter)novoParametro).FbDbType = (FbDbType)GetDbTypeValorAtributo(parametro.tipo);
 				if (tp == TPParametro.ENTRADA)
 				{
-					((FbParameter)obj).Direction = ParameterDirection.Input;
-					((FbParameter)obj).Value = parametro.valor;
+					((FbParameter)novoParametro).Direction = ParameterDirection.Input;
+					((FbParameter)novoParametro).Value = parametro.valor;
 				}
 				else
 				{
-					((FbParameter)obj).Direction = ParameterDirection.Output;
-					((FbParameter)obj).Size = parametro.tamanho;
+					((FbParameter)novoParametro).Direction = ParameterDirection.Output;
+					((FbParameter)novoParametro).Size = parametro.tamanho;
 				}
-				((FbParameter)obj).ParameterName = parametro.nome;
-				((FbCommand)cmd).Parameters.Add((FbParameter)obj);
+				((FbParameter)novoParametro).ParameterName = parametro.nome;
+				((FbCommand)cmd).Parameters.Add((FbParameter)novoParametro);
 				break;
 			case Fenvivik_Enum.BANCO.ORACLE:
-				obj = ((OracleCommand)cmd).CreateParameter();
-				((OracleParameter)obj).OracleType = (OracleType)(textoLongo ? OracleType.Clob : GetDbTypeValorAtributo(parametro.tipo));
+				novoParametro = ((OracleCommand)cmd).CreateParameter();
+				((OracleParameter)novoParametro).OracleType = (OracleType)(textoLongo ? OracleType.Clob : GetDbTypeValorAtributo(parametro.tipo));
 				if (tp == TPParametro.ENTRADA)
 				{
-					((OracleParameter)obj).Direction = ParameterDirection.Input;
-					((OracleParameter)obj).Value = parametro.valor;
+					((OracleParameter)novoParametro).Direction = ParameterDirection.Input;
+					((OracleParameter)novoParametro).Value = parametro.valor;
 				}
 				else
 				{
-					((OracleParameter)obj).Direction = ParameterDirection.Output;
-					((OracleParameter)obj).Size = parametro.tamanho;
+					((OracleParameter)novoParametro).Direction = ParameterDirection.Output;
+					((OracleParameter)novoParametro).Size = parametro.tamanho;
 				}
-				((OracleParameter)obj).ParameterName = parametro.nome;
-				((OracleCommand)cmd).Parameters.Add((OracleParameter)obj);
+				((OracleParameter)novoParametro).ParameterName = parametro.nome;
+				((OracleCommand)cmd).Parameters.Add((OracleParameter)novoParametro);
 				break;
 			case Fenvivik_Enum.BANCO.SQL_SERVER:
-				obj = ((SqlCommand)cmd).CreateParameter();
-				((SqlParameter)obj).SqlDbType = (SqlDbType)(textoLongo ? SqlDbType.Text : GetDbTypeValorAtributo(parametro.tipo));
+				novoParametro = ((SqlCommand)cmd).CreateParameter();
+				((SqlParameter)novoParametro).SqlDbType = (SqlDbType)(textoLongo ? SqlDbType.Text : GetDbTypeValorAtributo(parametro.tipo));
 				if (tp == TPParametro.ENTRADA)
 				{
-					((SqlParameter)obj).Direction = ParameterDirection.Input;
-					((SqlParameter)obj).Value = parametro.valor;
+					((SqlParameter)novoParametro).Direction = ParameterDirection.Input;
+					((SqlParameter)novoParametro).Value = parametro.valor;
 				}
 				else
 				{
-					((SqlParameter)obj).Direction = ParameterDirection.Output;
-					((SqlParameter)obj).Size = parametro.tamanho;
+					((SqlParameter)novoParametro).Direction = ParameterDirection.Output;
+					((SqlParameter)novoParametro).Size = parametro.tamanho;
 				}
-				((SqlParameter)obj).ParameterName = parametro.nome;
-				((SqlCommand)cmd).Parameters.Add((SqlParameter)obj);
+				((SqlParameter)novoParametro).ParameterName = parametro.nome;
+				((SqlCommand)cmd).Parameters.Add((SqlParameter)novoParametro);
 				break;
 			case Fenvivik_Enum.BANCO.SQLITE:
-				obj = ((System.Data.SQLite.SQLiteCommand)cmd).CreateParameter();
-				((System.Data.SQLite.SQLiteParameter)obj).DbType = (DbType)GetDbTypeValorAtributo(parametro.tipo);
+				novoParametro = ((System.Data.SQLite.SQLiteCommand)cmd).CreateParameter();
+				((System.Data.SQLite.SQLiteParameter)novoParametro).DbType = (DbType)GetDbTypeValorAtributo(parametro.tipo);
 				if (tp == TPParametro.ENTRADA)
 				{
-					((System.Data.SQLite.SQLiteParameter)obj).Direction = ParameterDirection.Input;
-					((System.Data.SQLite.SQLiteParameter)obj).Value = parametro.valor;
+					((System.Data.SQLite.SQLiteParameter)novoParametro).Direction = ParameterDirection.Input;
+					((System.Data.SQLite.SQLiteParameter)novoParametro).Value = parametro.valor;
 				}
 				else
 				{
-					((System.Data.SQLite.SQLiteParameter)obj).Direction = ParameterDirection.Output;
-					((System.Data.SQLite.SQLiteParameter)obj).Size = parametro.tamanho;
+					((System.Data.SQLite.SQLiteParameter)novoParametro).Direction = ParameterDirection.Output;
+					((System.Data.SQLite.SQLiteParameter)novoParametro).Size = parametro.tamanho;
 				}
-				((System.Data.SQLite.SQLiteParameter)obj).ParameterName = parametro.nome;
-				((System.Data.SQLite.SQLiteCommand)cmd).Parameters.Add((System.Data.SQLite.SQLiteParameter)obj);
+				((System.Data.SQLite.SQLiteParameter)novoParametro).ParameterName = parametro.nome;
+				((System.Data.SQLite.SQLiteCommand)cmd).Parameters.Add((System.Data.SQLite.SQLiteParameter)novoParametro);
 				break;
 			}
 		}
@@ -401,7 +401,7 @@ namespace System.Landix
 		/// </summary>
 		public object[] ExecuteProcedure(string nomeProcedure, Parametro[] entrada, Parametro[] saida)
 		{
-			object[] array = new object[saida.Length];
+			object[] valoresSaida = new object[saida.Length];
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandText = nomeProcedure;
 			dbCommand.CommandType = CommandType.StoredProcedure;
@@ -419,10 +419,10 @@ namespace System.Landix
 			dbCommand.ExecuteNonQuery();
 			for (int k = 0; k < saida.Length; k++)
 			{
-				array[k] = dbCommand.Parameters[saida[k].nome].Value;
+				valoresSaida[k] = dbCommand.Parameters[saida[k].nome].Value;
 			}
 			dbCommand.Dispose();
-			return array;
+			return valoresSaida;
 		}
 
 		public int Execute(string sentenca)
@@ -432,10 +432,10 @@ namespace System.Landix
 
 		public bool Select(string sentenca)
 		{
-			Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca, _trans);
-			bool result = !fenvivik_DbDataReader.IsEmpty;
-			fenvivik_DbDataReader.Dispose();
-			return result;
+			Ldx_DbDataReader leitor = SelectReader(sentenca, _trans);
+			bool encontrou = !leitor.IsEmpty;
+			leitor.Dispose();
+			return encontrou;
 		}
 
 		/// <summary>
@@ -468,14 +468,14 @@ namespace System.Landix
 		/// </summary>
 		public Ldx_DbDataReader SelectReader(string sentenca, DbTransaction _trans)
 		{
-			Ldx_DbDataReader fenvivik_DbDataReader = null;
+			Ldx_DbDataReader leitor = null;
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandType = CommandType.Text;
 			dbCommand.Transaction = _trans;
 			dbCommand.CommandText = _parser.Parser(sentenca);
-			fenvivik_DbDataReader = new Ldx_DbDataReader(dbCommand.ExecuteReader());
-			fenvivik_DbDataReader._isempty = !fenvivik_DbDataReader.Next();
-			return fenvivik_DbDataReader;
+			leitor = new Ldx_DbDataReader(dbCommand.ExecuteReader());
+			leitor._isempty = !leitor.Next();
+			return leitor;
 		}
 
 		public Ldx_DbDataReader SelectReader(string sentenca)
@@ -494,10 +494,10 @@ namespace System.Landix
 		/// </summary>
 		public Fenvivik_DbDataTable SelectTable(string sentenca, string TabName, AfterFillData _afterfill, DbTransaction _trans)
 		{
-			Fenvivik_DbDataTable fenvivik_DbDataTable = new Fenvivik_DbDataTable(new DataTable(TabName));
+			Fenvivik_DbDataTable tabela = new Fenvivik_DbDataTable(new DataTable(TabName));
 			if (_afterfill != null)
 			{
-				_afterfill(fenvivik_DbDataTable);
+				_afterfill(tabela);
 			}
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandType = CommandType.Text;
@@ -508,13 +508,13 @@ namespace System.Landix
 				DbDataAdapter adapter = NewDataAdapter(dbCommand);
 				// BeginLoadData and EndLoadData stop notifications and constraint checks while the
 				// rows load; ResetFieldsObject runs before EndLoadData.
-				fenvivik_DbDataTable.DataSource.BeginLoadData();
-				adapter.Fill(fenvivik_DbDataTable.DataSource);
-				fenvivik_DbDataTable.ResetFieldsObject();
-				fenvivik_DbDataTable.DataSource.EndLoadData();
-				if (fenvivik_DbDataTable.RecordCount > 0)
+				tabela.DataSource.BeginLoadData();
+				adapter.Fill(tabela.DataSource);
+				tabela.ResetFieldsObject();
+				tabela.DataSource.EndLoadData();
+				if (tabela.RecordCount > 0)
 				{
-					fenvivik_DbDataTable.First();
+					tabela.First();
 				}
 			}
 			catch (Exception ex)
@@ -522,14 +522,14 @@ namespace System.Landix
 				// On failure the command and the DataTable are disposed before the exception is
 				// rethrown, so nothing half-filled reaches the caller.
 				dbCommand.Dispose();
-				if (fenvivik_DbDataTable.DataSource != null)
+				if (tabela.DataSource != null)
 				{
-					fenvivik_DbDataTable.DataSource.Dispose();
+					tabela.DataSource.Dispose();
 				}
 				throw ex;
 			}
 			dbCommand.Dispose();
-			return fenvivik_DbDataTable;
+			return tabela;
 		}
 
 		public Fenvivik_DbDataTable SelectTable(string sentenca, string TabName, AfterFillData _afterfill)
@@ -800,98 +800,98 @@ namespace System.Landix
 		/// </summary>
 		private bool GerarSQL(string tabela, string arquivo)
 		{
-			Ldx_DbDataReader fenvivik_DbDataReader = null;
+			Ldx_DbDataReader leitor = null;
 			StreamWriter streamWriter = null;
 			try
 			{
-				string text = "";
+				string linha = "";
 				// Quotes are doubled so the name works inside a string literal, for example O'X
 				// becomes 'O''X', and as an identifier, for example a"b becomes "a""b".
 				string tabelaLiteral = tabela.Replace("'", "''");
 				string tabelaIdentificador = "\"" + tabela.Replace("\"", "\"\"") + "\"";
 				string sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'table'  AND NAME = '" + tabelaLiteral + "' ";
-				fenvivik_DbDataReader = SelectReader(sentenca);
-				if (!fenvivik_DbDataReader.IsEmpty)
+				leitor = SelectReader(sentenca);
+				if (!leitor.IsEmpty)
 				{
-					text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
+					linha = leitor.FieldByName("SQL").AsString + ";";
 				}
-				fenvivik_DbDataReader.Close();
-				fenvivik_DbDataReader.Dispose();
+				leitor.Close();
+				leitor.Dispose();
 				streamWriter = new StreamWriter(arquivo, append: true);
-				streamWriter.WriteLine(text);
+				streamWriter.WriteLine(linha);
 				// Indexes with empty SQL are skipped; those have no CREATE statement to copy.
 				sentenca = " SELECT SQL  FROM SQLITE_MASTER  WHERE TYPE = 'index'  AND TBL_NAME = '" + tabelaLiteral + "'  AND SQL <> '' ";
-				fenvivik_DbDataReader = SelectReader(sentenca);
-				if (!fenvivik_DbDataReader.IsEmpty)
+				leitor = SelectReader(sentenca);
+				if (!leitor.IsEmpty)
 				{
 					do
 					{
-						text = fenvivik_DbDataReader.FieldByName("SQL").AsString + ";";
-						streamWriter.WriteLine(text);
+						linha = leitor.FieldByName("SQL").AsString + ";";
+						streamWriter.WriteLine(linha);
 					}
-					while (fenvivik_DbDataReader.Next());
+					while (leitor.Next());
 				}
-				fenvivik_DbDataReader.Close();
-				fenvivik_DbDataReader.Dispose();
+				leitor.Close();
+				leitor.Dispose();
 				sentenca = "PRAGMA TABLE_INFO(" + tabelaIdentificador + ")";
-				fenvivik_DbDataReader = SelectReader(sentenca);
-				List<string> list = new List<string>();
-				if (!fenvivik_DbDataReader.IsEmpty)
+				leitor = SelectReader(sentenca);
+				List<string> nomesCampos = new List<string>();
+				if (!leitor.IsEmpty)
 				{
 					do
 					{
-						list.Add(fenvivik_DbDataReader.FieldByName("NAME").AsString);
+						nomesCampos.Add(leitor.FieldByName("NAME").AsString);
 					}
-					while (fenvivik_DbDataReader.Next());
+					while (leitor.Next());
 				}
-				fenvivik_DbDataReader.Close();
-				fenvivik_DbDataReader.Dispose();
-				string text2 = "";
-				for (int i = 0; i < list.Count; i++)
+				leitor.Close();
+				leitor.Dispose();
+				string listaCampos = "";
+				for (int i = 0; i < nomesCampos.Count; i++)
 				{
-					text2 = text2 + "," + list[i].ToString();
+					listaCampos = listaCampos + "," + nomesCampos[i].ToString();
 				}
 				// Removes the leading comma, so "a,b" comes from ",a,b". A table with no columns
 				// makes Substring(1) throw, and the method returns false.
-				text2 = text2.ToString().Substring(1);
-				sentenca = " SELECT " + text2 + " FROM " + tabelaIdentificador;
-				fenvivik_DbDataReader = SelectReader(sentenca);
-				string text3 = "";
-				if (!fenvivik_DbDataReader.IsEmpty)
+				listaCampos = listaCampos.ToString().Substring(1);
+				sentenca = " SELECT " + listaCampos + " FROM " + tabelaIdentificador;
+				leitor = SelectReader(sentenca);
+				string listaValores = "";
+				if (!leitor.IsEmpty)
 				{
 					do
 					{
-						for (int j = 0; j < list.Count; j++)
+						for (int j = 0; j < nomesCampos.Count; j++)
 						{
 							// Every value is written as a quoted string with quotes doubled, and
 							// null is written as an empty string, so NULLs and types are not kept
 							// on rebuild. Decimals are written with '.', whatever the culture, so the
 							// script gives back the same numbers.
-							Fenvivik_Object campo = fenvivik_DbDataReader.FieldByName(list[j].ToString());
+							Fenvivik_Object campo = leitor.FieldByName(nomesCampos[j].ToString());
 							object valor = campo.AsObject;
 							string textoValor = valor is decimal || valor is double || valor is float ? Convert.ToString(valor, Globalization.CultureInfo.InvariantCulture) : campo.AsString;
-							text3 = text3 + ",'" + (textoValor ?? "").Replace("'", "''") + "'";
+							listaValores = listaValores + ",'" + (textoValor ?? "").Replace("'", "''") + "'";
 						}
-						text3 = text3.Substring(1);
+						listaValores = listaValores.Substring(1);
 						// The INSERT uses the raw table name without quoting, unlike the SELECT
 						// above it.
-						text = "INSERT INTO " + tabela + "( " + text2 + " )  VALUES ( " + text3 + " ); ";
-						streamWriter.WriteLine(text);
-						text = "";
-						text3 = "";
+						linha = "INSERT INTO " + tabela + "( " + listaCampos + " )  VALUES ( " + listaValores + " ); ";
+						streamWriter.WriteLine(linha);
+						linha = "";
+						listaValores = "";
 					}
-					while (fenvivik_DbDataReader.Next());
+					while (leitor.Next());
 				}
-				fenvivik_DbDataReader.Close();
-				fenvivik_DbDataReader.Dispose();
+				leitor.Close();
+				leitor.Dispose();
 				streamWriter.Flush();
 				streamWriter.Close();
 				return true;
 			}
 			catch (Exception)
 			{
-				if (fenvivik_DbDataReader != null)
-					fenvivik_DbDataReader.Dispose();
+				if (leitor != null)
+					leitor.Dispose();
 				if (streamWriter != null)
 					streamWriter.Close();
 				return false;
@@ -931,24 +931,24 @@ namespace System.Landix
 				Ldx_File.Deleta(arquivo);
 			}
 			string sentenca = " SELECT NAME  FROM SQLITE_MASTER  WHERE TYPE = 'table' ";
-			Ldx_DbDataReader fenvivik_DbDataReader = SelectReader(sentenca);
+			Ldx_DbDataReader leitor = SelectReader(sentenca);
 			string tabela = "";
-			if (!fenvivik_DbDataReader.IsEmpty)
+			if (!leitor.IsEmpty)
 			{
 				do
 				{
-					tabela = fenvivik_DbDataReader.FieldByName("NAME").AsString;
+					tabela = leitor.FieldByName("NAME").AsString;
 					if (!GerarSQL(tabela, arquivo))
 					{
-						fenvivik_DbDataReader.Close();
-						fenvivik_DbDataReader.Dispose();
+						leitor.Close();
+						leitor.Dispose();
 						return false;
 					}
 				}
-				while (fenvivik_DbDataReader.Next());
+				while (leitor.Next());
 			}
-			fenvivik_DbDataReader.Close();
-			fenvivik_DbDataReader.Dispose();
+			leitor.Close();
+			leitor.Dispose();
 			return true;
 		}
 
@@ -970,15 +970,15 @@ namespace System.Landix
 		{
 			// The epoch has DateTimeKind.Unspecified, so no time zone conversion happens. For
 			// example, 86400 gives 1970-01-02.
-			DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-			return dateTime.AddSeconds(timestamp);
+			DateTime epoca = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+			return epoca.AddSeconds(timestamp);
 		}
 
 		private static double ConvertToUnixTimestamp(DateTime date)
 		{
-			DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
+			DateTime epoca = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 			// Floor drops fractions of a second; dates before 1970 give negative values.
-			return Math.Floor((date - dateTime).TotalSeconds);
+			return Math.Floor((date - epoca).TotalSeconds);
 		}
 
 		public virtual Fenvivik_DbDataTable ListaTodasTabelas()
