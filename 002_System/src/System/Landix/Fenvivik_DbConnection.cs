@@ -143,11 +143,10 @@ namespace System.Landix
 		/// </summary>
 		public int Execute(string sentenca, DbTransaction _trans)
 		{
-			int linhasAfetadas = 0;
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandText = _parser.Parser(sentenca);
 			dbCommand.Transaction = _trans;
-			linhasAfetadas = dbCommand.ExecuteNonQuery();
+			int linhasAfetadas = dbCommand.ExecuteNonQuery();
 			// ExecuteNonQuery returns -1 for statements that change no rows, such as DDL; that is
 			// clamped to 0 so callers only see counts of zero or more.
 			if (linhasAfetadas < 0)
@@ -299,7 +298,6 @@ namespace System.Landix
 		{
 			object novoParametro = null;
 			Fenvivik_Enum.BANCO? banco = Persistencia.Conexao._banco;
-			Fenvivik_Enum.BANCO valorBanco = banco.GetValueOrDefault();
 			if (!banco.HasValue)
 			{
 				return;
@@ -307,7 +305,7 @@ namespace System.Landix
 			// A string longer than 4000 characters is sent as Clob on Oracle and Text on SQL
 			// Server. A string of 4000 characters still uses the mapped VarChar type.
 			bool textoLongo = parametro.tipo.Equals(typeof(string)) && parametro.valor is string && ((string)parametro.valor).Length > 4000;
-			switch (valorBanco)
+			switch (banco)
 			{
 			case Fenvivik_Enum.BANCO.POSTGRESQL:
 				novoParametro = ((NpgsqlCommand)cmd).CreateParameter();
@@ -468,12 +466,11 @@ namespace System.Landix
 		/// </summary>
 		public Ldx_DbDataReader SelectReader(string sentenca, DbTransaction _trans)
 		{
-			Ldx_DbDataReader leitor = null;
 			DbCommand dbCommand = _cn.CreateCommand();
 			dbCommand.CommandType = CommandType.Text;
 			dbCommand.Transaction = _trans;
 			dbCommand.CommandText = _parser.Parser(sentenca);
-			leitor = new Ldx_DbDataReader(dbCommand.ExecuteReader());
+			Ldx_DbDataReader leitor = new Ldx_DbDataReader(dbCommand.ExecuteReader());
 			leitor._isempty = !leitor.Next();
 			return leitor;
 		}
@@ -849,11 +846,11 @@ namespace System.Landix
 				string listaCampos = "";
 				for (int i = 0; i < nomesCampos.Count; i++)
 				{
-					listaCampos = listaCampos + "," + nomesCampos[i].ToString();
+					listaCampos = listaCampos + "," + nomesCampos[i];
 				}
 				// Removes the leading comma, so "a,b" comes from ",a,b". A table with no columns
 				// makes Substring(1) throw, and the method returns false.
-				listaCampos = listaCampos.ToString().Substring(1);
+				listaCampos = listaCampos.Substring(1);
 				sentenca = " SELECT " + listaCampos + " FROM " + tabelaIdentificador;
 				leitor = SelectReader(sentenca);
 				string listaValores = "";
@@ -867,7 +864,7 @@ namespace System.Landix
 							// null is written as an empty string, so NULLs and types are not kept
 							// on rebuild. Decimals are written with '.', whatever the culture, so the
 							// script gives back the same numbers.
-							Fenvivik_Object campo = leitor.FieldByName(nomesCampos[j].ToString());
+							Fenvivik_Object campo = leitor.FieldByName(nomesCampos[j]);
 							object valor = campo.AsObject;
 							string textoValor = valor is decimal || valor is double || valor is float ? Convert.ToString(valor, Globalization.CultureInfo.InvariantCulture) : campo.AsString;
 							listaValores = listaValores + ",'" + (textoValor ?? "").Replace("'", "''") + "'";
