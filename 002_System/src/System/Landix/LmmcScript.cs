@@ -12,7 +12,7 @@ namespace System.Landix
         /// This message code is written into the script beside each button handle. The transfer
         /// program uses it to signal the form when it ends.
         /// </summary>
-        private const int WM_CLICK = 0x00F5;
+        private const int BM_CLICK = 0x00F5;
 
         /// <summary>
         /// This path is rooted at the current drive. The same path is deleted, rewritten and then
@@ -1028,11 +1028,11 @@ namespace System.Landix
             // OnSuccess or OnCancel. The form must stay open while the program runs, or these
             // handles no longer point at live windows.
             TextFile.writeln(hndl, "OnFail " + _foconex.btn_lmmc_Fail.Handle.ToInt32().ToString() + " " +
-                                     WM_CLICK.ToString());
+                                     BM_CLICK.ToString());
             TextFile.writeln(hndl, "OnSuccess " + _foconex.btn_lmmc_ok.Handle.ToInt32().ToString() + " " +
-                                     WM_CLICK.ToString());
+                                     BM_CLICK.ToString());
             TextFile.writeln(hndl, "OnCancel " + _foconex.btn_lmmc_Cancel.Handle.ToInt32().ToString() + " " +
-                                     WM_CLICK.ToString());
+                                     BM_CLICK.ToString());
 
             // The script always uses the connection stored as default in DBLMMCCFG, not the one
             // currently shown in the combo. Grava stores the shown one as default first, so save
