@@ -91,12 +91,12 @@ namespace System.Landix
         /// </summary>
         public Fenvivik_Object FieldByName(string _Field)
         {
-            int field_ = _reader.GetOrdinal(_Field);
-            Fenvivik_Object _ldx_object_ = (Fenvivik_Object)_ldx_object[field_];
+            int _ordinal = _reader.GetOrdinal(_Field);
+            Fenvivik_Object _ldx_object_ = (Fenvivik_Object)_ldx_object[_ordinal];
             // Reset first so that a DBNull value does not keep the previous row's value.
             _ldx_object_.AsObject = null;
-            if (!_reader.IsDBNull(field_))
-                _ldx_object_.AsObject = _reader.GetValue(field_);
+            if (!_reader.IsDBNull(_ordinal))
+                _ldx_object_.AsObject = _reader.GetValue(_ordinal);
             return _ldx_object_;
         }
 
