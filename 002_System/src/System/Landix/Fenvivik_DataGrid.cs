@@ -476,15 +476,15 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado.</returns>
 		public bool First() 
 		{
-			bool flag = _ldxdatatable.First();
-			if (flag) 
+			bool moveu = _ldxdatatable.First();
+			if (moveu) 
 			{
 				CurrentRowIndex = _ldxdatatable.Position;
 				// CurrentColIndex needs a current cell here. The setter on the line above has just
 				// made one.
 				SelectCell(_ldxdatatable.Position, CurrentColIndex);
 			}
-			return flag;
+			return moveu;
 		}
 		/// <summary>
 		/// Método para mover o cursor para o último registro da grid. 
@@ -492,13 +492,13 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado.</returns>
 		public bool Last() 
 		{
-			bool flag = _ldxdatatable.Last();
-			if (flag) 
+			bool moveu = _ldxdatatable.Last();
+			if (moveu) 
 			{
 				CurrentRowIndex = _ldxdatatable.Position;
 				SelectCell(_ldxdatatable.Position, CurrentColIndex);
 			}
-			return flag;
+			return moveu;
 		}
 		/// <summary>
 		/// Método para mover o cursor para o próximo registro da grid. 
@@ -506,13 +506,13 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado.</returns>
 		public bool Next() 
 		{
-			bool flag = _ldxdatatable.Next();
-			if (flag) 
+			bool moveu = _ldxdatatable.Next();
+			if (moveu) 
 			{
 				CurrentRowIndex = _ldxdatatable.Position;
 				SelectCell(_ldxdatatable.Position, CurrentColIndex);
 			}
-			return flag;
+			return moveu;
 		}
 		/// <summary>
 		/// Método para mover o cursor para o registro anterior da grid. 
@@ -520,13 +520,13 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado.</returns>
 		public bool Prior()
 		{
-			bool flag = _ldxdatatable.Prior();
-			if (flag) 
+			bool moveu = _ldxdatatable.Prior();
+			if (moveu) 
 			{
 				CurrentRowIndex = _ldxdatatable.Position;
 				SelectCell(_ldxdatatable.Position, CurrentColIndex);
 			}
-			return flag;
+			return moveu;
 		}
 		/// <summary>
 		/// Método para colocar a tabela em modo de edição..
@@ -593,11 +593,11 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado ao localizar.</returns>
 		public bool Locate(string sentenca) 
 		{
-			bool flag = _ldxdatatable.Locate(sentenca);
+			bool encontrou = _ldxdatatable.Locate(sentenca);
 			// After a successful locate or search, the grid jumps to the found row in column 0.
 			// The table is then re-synced to it.
-			if (flag) Select(_ldxdatatable.Position);
-			return flag;
+			if (encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 		
 		/// <summary>
@@ -608,9 +608,9 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado ao localizar.</returns>
 		public bool Locate(string sentenca, string sort)
 		{
-			bool flag = _ldxdatatable.Locate(sentenca, sort);
-			if (flag) Select(_ldxdatatable.Position);
-			return flag;
+			bool encontrou = _ldxdatatable.Locate(sentenca, sort);
+			if (encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 		/// <summary>
 		/// Método para procurar e mover para o registro que é determinade por parâmetros SQL.
@@ -619,27 +619,27 @@ namespace System.Landix
 		/// <returns>True caso tenha sucesso ou false caso tenha falhado ao localizar.</returns>
 		public bool Search(string sentenca) 
 		{
-			bool flag = _ldxdatatable.Search(sentenca);
-			if (flag) Select(_ldxdatatable.Position);
-			return flag;
+			bool encontrou = _ldxdatatable.Search(sentenca);
+			if (encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 		public bool Search(string sentenca, string sort)
 		{
-			bool flag = _ldxdatatable.Search(sentenca,sort);
-			if (flag) Select(_ldxdatatable.Position);
-			return flag;
+			bool encontrou = _ldxdatatable.Search(sentenca,sort);
+			if (encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 		public bool SearchNext()
 		{
-			bool flag = _ldxdatatable.SearchNext();
-			if(flag) Select(_ldxdatatable.Position);
-			return flag;
+			bool encontrou = _ldxdatatable.SearchNext();
+			if(encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 		public bool SearchPrior()
 		{
-			bool flag = _ldxdatatable.SearchPrior();
-			if(flag) Select(_ldxdatatable.Position);
-			return flag;
+			bool encontrou = _ldxdatatable.SearchPrior();
+			if(encontrou) Select(_ldxdatatable.Position);
+			return encontrou;
 		}
 
 		/// <summary>
@@ -800,7 +800,7 @@ namespace System.Landix
 	
 		
 		/// <summary>
-		/// The grid is cleared and unhooked only on an explicit Dispose. The flag is set in both
+		/// The grid is cleared and unhooked only on an explicit Dispose. The disposed field is set in both
 		/// paths, so later calls do nothing.
 		/// </summary>
 		private void Dispose(bool disposing) 
