@@ -1235,13 +1235,13 @@ namespace System.Landix
             _majortickvalues = new float[_majorTickCount + 1];
 
             int i;
-            using (Pen pScalel = new Pen(_majorTickColor))
+            using (Pen pMajor = new Pen(_majorTickColor))
             using (Pen pScale = new Pen(_minortickcolor))
             {
                 for (i = 0; i <= _majorTickCount; i++)
                 {
                     _majortickvalues[i] = x;
-                    g.DrawLine(pScalel, (int)x, (int)y, (int)x, (int)endY);
+                    g.DrawLine(pMajor, (int)x, (int)y, (int)x, (int)endY);
                     x += _ftickspacing;
                 }
 
@@ -1254,11 +1254,11 @@ namespace System.Landix
                 // Half the label width is shifted left so each label is centred on its tick.
                 x = rc.X - (maxLabelWidth / 2);
 
-                int labelStart = Math.Min(arr_labels.Count - 1, _majorTickCount);
+                int lastLabel = Math.Min(arr_labels.Count - 1, _majorTickCount);
 
                 using (SolidBrush brushTick = new SolidBrush(_ticklabelcolor))
                 {
-                    for (i = 0; i <= labelStart; i++)
+                    for (i = 0; i <= lastLabel; i++)
                     {
                         string label = arr_labels[i].ToString();
                         Rectangle rectText = new Rectangle((int)x, (int)y, (int)maxLabelWidth, txheigth);

@@ -92,9 +92,9 @@ namespace System.Landix
                         // Series bars sit side by side inside the slot of their item, shifted by
                         // one bar width per series index.
                         int barx = (int)Math.Round((double)(Rect.Left + (ParamItem * ParamXTickSpacing) + (ParamSerie * barwidth) + borderspacing));
-                        // barheight holds the top Y of the bar, not its height; the height passed
+                        // bary holds the top Y of the bar, not its height; the height passed
                         // on is ButtonZero minus this top.
-                        int barheight = (int)Math.Round((double)(_parent.YAxis.ButtonZero - (heightratio * (value - minvalue))));
+                        int bary = (int)Math.Round((double)(_parent.YAxis.ButtonZero - (heightratio * (value - minvalue))));
                         Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
                         // With a per-series legend the series colour overrides each value's own
@@ -104,7 +104,7 @@ namespace System.Landix
                             barcolor = _parent.Series.Items[ParamSerie].Color;
                         }
 
-                        bars.Add(new Bar(barcolor, barx, barheight, barwidth, _parent.YAxis.ButtonZero - barheight));
+                        bars.Add(new Bar(barcolor, barx, bary, barwidth, _parent.YAxis.ButtonZero - bary));
                     }
                 }
             }
@@ -131,7 +131,7 @@ namespace System.Landix
                                 // value reaches Rect.Top.
                                 float heightratio = (float)(_parent.YAxis.ButtonZero - Rect.Top) / (float)_parent.YAxis.MaxValue;
                                 int barx = (int)Math.Round((double)(Rect.Left + (ParamItem * ParamXTickSpacing) + (ParamSerie * barwidth) + borderspacing));
-                                int barheight = (int)Math.Round((double)(_parent.YAxis.ButtonZero - (heightratio * value)));
+                                int bary = (int)Math.Round((double)(_parent.YAxis.ButtonZero - (heightratio * value)));
                                 Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
                                 if (_parent.Legend.Style == Style.Serie_Label)
@@ -139,7 +139,7 @@ namespace System.Landix
                                     barcolor = _parent.Series.Items[ParamSerie].Color;
                                 }
 
-                                bars.Add(new Bar(barcolor, barx, barheight, barwidth, _parent.YAxis.ButtonZero - barheight));
+                                bars.Add(new Bar(barcolor, barx, bary, barwidth, _parent.YAxis.ButtonZero - bary));
                             }
                             else
                             {
@@ -147,7 +147,7 @@ namespace System.Landix
                                 // negative value gives a positive offset from Rect.Bottom.
                                 float heightratio = (float)(Rect.Bottom - _parent.YAxis.ButtonZero) / (float)_parent.YAxis.MinValue;
                                 int barx = (int)Math.Round((double)(Rect.Left + (ParamItem * ParamXTickSpacing) + (ParamSerie * barwidth) + borderspacing));
-                                int barheight = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
+                                int bary = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
                                 Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
                                 if (_parent.Legend.Style == Style.Serie_Label)
@@ -157,7 +157,7 @@ namespace System.Landix
 
                                 // Bars below zero start at ButtonZero and extend downward by
                                 // Rect.Bottom minus the computed Y.
-                                bars.Add(new Bar(barcolor, barx, _parent.YAxis.ButtonZero, barwidth, Rect.Bottom - barheight));
+                                bars.Add(new Bar(barcolor, barx, _parent.YAxis.ButtonZero, barwidth, Rect.Bottom - bary));
                             }
                         }
                     }
@@ -181,7 +181,7 @@ namespace System.Landix
                         {
                             float value = _parent.Series.Items[ParamSerie].Items[ParamItem].Value;
                             int barx = (int)Math.Round((double)(Rect.Left + (ParamItem * ParamXTickSpacing) + (ParamSerie * barwidth) + borderspacing));
-                            int barheight = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
+                            int bary = (int)Math.Round((double)(Rect.Bottom - (heightratio * value)));
                             Color barcolor = _parent.Series.Items[ParamSerie].Items[ParamItem].Color;
 
                             if (_parent.Legend.Style == Style.Serie_Label)
@@ -189,7 +189,7 @@ namespace System.Landix
                                 barcolor = _parent.Series.Items[ParamSerie].Color;
                             }
 
-                            bars.Add(new Bar(barcolor, barx, _parent.YAxis.ButtonZero, barwidth, Rect.Bottom - barheight));
+                            bars.Add(new Bar(barcolor, barx, _parent.YAxis.ButtonZero, barwidth, Rect.Bottom - bary));
                         }
                     }
                 }

@@ -87,9 +87,9 @@ namespace System.Landix
                         P2.X = (int)_parent.XAxis.MajorTickValues[ParamItem + 1];
                         P2.Y = (int)(_parent.YAxis.ButtonZero - (heightratio * (value - minvalue)));
 
-                        Color barcolor = _parent.Series.Items[ParamSerie].Color;
+                        Color linecolor = _parent.Series.Items[ParamSerie].Color;
 
-                        lines.Add(new Line(barcolor, P1, P2));
+                        lines.Add(new Line(linecolor, P1, P2));
                     }
                 }
             }
@@ -137,9 +137,9 @@ namespace System.Landix
                                 P2.Y = (int)(_parent.YAxis.ButtonZero + (heightratio * value));
                             }
 
-                            Color barcolor = _parent.Series.Items[ParamSerie].Color;
+                            Color linecolor = _parent.Series.Items[ParamSerie].Color;
 
-                            lines.Add(new Line(barcolor, P1, P2));
+                            lines.Add(new Line(linecolor, P1, P2));
                         }
                     }
                 }
@@ -167,8 +167,8 @@ namespace System.Landix
                             P2.X = (int)_parent.XAxis.MajorTickValues[ParamItem + 1];
                             P2.Y = (int)(_parent.YAxis.ButtonZero + (heightratio * value));
 
-                            Color barcolor = _parent.Series.Items[ParamSerie].Color;
-                            lines.Add(new Line(barcolor, P1, P2));
+                            Color linecolor = _parent.Series.Items[ParamSerie].Color;
+                            lines.Add(new Line(linecolor, P1, P2));
                         }
                     }
                 }
