@@ -103,31 +103,31 @@ namespace System.Landix
         /// </summary>
         internal int PageHeight()
         {
-            int aux = 0;
+            int altura = 0;
 
-            foreach (Band o in items)
+            foreach (Band banda in items)
             {
-                aux += o.BandBase.Height;
+                altura += banda.BandBase.Height;
             }
 
-            return aux;
+            return altura;
         }
 
         internal void draw(Graphics _graf, Rectangle _rec)
         {
             // A page with no bands gives height zero, and Bitmap rejects a zero size.
-            Bitmap aux = new Bitmap(_rec.Width, this.PageHeight());
-            Graphics ga = Graphics.FromImage(aux);
-            foreach (Band o in items)
+            Bitmap imagem = new Bitmap(_rec.Width, this.PageHeight());
+            Graphics grafico = Graphics.FromImage(imagem);
+            foreach (Band banda in items)
             {
                 // Bands receive the rectangle by reference, so each band can move it for the next
                 // one.
-                o.BandBase.draw(ga, ref _rec);
+                banda.BandBase.draw(grafico, ref _rec);
             }
-            _graf.DrawImage(aux, 0, 0);
-            ga.Dispose();
-            aux.Dispose();
-            aux = null;
+            _graf.DrawImage(imagem, 0, 0);
+            grafico.Dispose();
+            imagem.Dispose();
+            imagem = null;
         }
 
         public TPage()

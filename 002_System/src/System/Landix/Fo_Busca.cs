@@ -73,14 +73,14 @@ namespace System.Landix
 		/// <summary>
 		/// Tratamentos para movimentar o formulario na tela
 		/// </summary>
-		private void Fo_IrPara_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void Fo_Busca_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			X = e.X;
 			Y = e.Y;
 			_modarrasto = true;
 		}
 
-		private void Fo_IrPara_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void Fo_Busca_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (_modarrasto) 
 			{
@@ -94,7 +94,7 @@ namespace System.Landix
 			}
 		}
 
-		private void Fo_IrPara_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void Fo_Busca_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			// Unlike MouseMove, this runs without checking _modarrasto, so the last offset is
 			// applied once more on release.
@@ -108,7 +108,7 @@ namespace System.Landix
 		/// <summary>
 		/// Desenha bordero do formulario
 		/// </summary>
-		private void Fo_IrPara_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
+		private void Fo_Busca_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
 			Pen pen = new Pen(SystemColors.ActiveCaption, 2);
 			// Inset by 1 and shrunk by 3 so the 2-pixel pen stays inside the borderless form's
@@ -127,12 +127,12 @@ namespace System.Landix
     /// </summary>
     private ArrayList PaginasFind()
     {
-      ArrayList _arr = new ArrayList();
-      int _x = 0;
-      bool _best = false;
+      ArrayList _paginas = new ArrayList();
+      int _ipagina = 0;
+      bool _encontrou = false;
       foreach(TPage _page in _report.Pages.Items)
       {
-        _best = false;
+        _encontrou = false;
         // Exactly one of the four checkbox combinations applies, so each page's labels are scanned
         // once.
         if ((ckb_exata.Checked) && (ckb_casesensitivo.Checked))
@@ -141,7 +141,7 @@ namespace System.Landix
             foreach (ppLabelBaseRunTime label in _band.BandBase.Componentes)
               if (label.Text.Equals(txt_busca.Text))
               {
-                _best = true;
+                _encontrou = true;
                 label.Seltext = txt_busca.Text;
                 label.Select = true;
               }
@@ -154,7 +154,7 @@ namespace System.Landix
             foreach (ppLabelBaseRunTime label in _band.BandBase.Componentes)
               if (label.Text.ToLower().Equals(txt_busca.Text.ToLower()))
               {
-                _best = true;
+                _encontrou = true;
                 label.Seltext = txt_busca.Text;
                 label.Select = true;
               }
@@ -167,7 +167,7 @@ namespace System.Landix
             foreach (ppLabelBaseRunTime label in _band.BandBase.Componentes)
               if (label.Text.IndexOf(txt_busca.Text) >= 0)
               {
-                _best = true;
+                _encontrou = true;
                 label.Seltext = txt_busca.Text;
                 label.Select = true;
               }
@@ -180,20 +180,20 @@ namespace System.Landix
             foreach (ppLabelBaseRunTime label in _band.BandBase.Componentes)
               if (label.Text.ToLower().IndexOf(txt_busca.Text.ToLower()) >= 0)
               {
-                _best = true;
+                _encontrou = true;
                 label.Seltext = txt_busca.Text;
                 label.Select = true;
               }
               else
                 label.Select = false;
         }
-        if (_best)
-          _arr.Add(_x);
+        if (_encontrou)
+          _paginas.Add(_ipagina);
         // Counts every page, matched or not, so the stored value is the page's index in
         // Pages.Items.
-        _x++;
+        _ipagina++;
       }
-      return _arr;
+      return _paginas;
     }
 
     private void MoveFind()
@@ -414,10 +414,10 @@ namespace System.Landix
       this.MinimizeBox = false;
       this.Name = "Fo_Busca";
       this.Text = "Busca";
-      this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Fo_IrPara_MouseUp);
-			this.Paint += new System.Windows.Forms.PaintEventHandler(this.Fo_IrPara_Paint);
-      this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Fo_IrPara_MouseDown);
-      this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Fo_IrPara_MouseMove);
+      this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.Fo_Busca_MouseUp);
+			this.Paint += new System.Windows.Forms.PaintEventHandler(this.Fo_Busca_Paint);
+      this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.Fo_Busca_MouseDown);
+      this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Fo_Busca_MouseMove);
       this.ResumeLayout(false);
 
 		}

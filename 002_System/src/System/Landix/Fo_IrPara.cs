@@ -254,12 +254,12 @@ namespace System.Landix
 
 		private void Fo_IrPara_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Pen t=new Pen(SystemColors.ActiveCaption,2);
+			Pen pen=new Pen(SystemColors.ActiveCaption,2);
 			// Inset by 1 and shrunk by 3 so the 2-pixel pen stays inside the borderless form's
 			// edges.
-			Rectangle r=new Rectangle(1,1,this.Bounds.Width-3,this.Bounds.Height-3);
-			e.Graphics.DrawRectangle(t,r);
-			t.Dispose();
+			Rectangle rect=new Rectangle(1,1,this.Bounds.Width-3,this.Bounds.Height-3);
+			e.Graphics.DrawRectangle(pen,rect);
+			pen.Dispose();
 		}
 
 
