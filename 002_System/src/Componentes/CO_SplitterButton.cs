@@ -146,15 +146,15 @@ namespace Componentes
         {
             // Border thickness subtracted from the button's cross size: 2 for FixedSingle and 4
             // for Fixed3D, so the button stays inside the border.
-            int expand = 0;
+            int espessuraBorda = 0;
 
             if (this.BorderStyle == BorderStyle.FixedSingle)
             {
-                expand = 2;
+                espessuraBorda = 2;
             }
             else if (this.BorderStyle == BorderStyle.Fixed3D)
             {
-                expand = 4;
+                espessuraBorda = 4;
             }
 
             // With Top or Bottom docking the splitter is horizontal, so the button's length runs
@@ -163,7 +163,7 @@ namespace Componentes
             {
                 _button.Anchor = AnchorStyles.Top | AnchorStyles.Bottom;
                 _button.Width = _buttonHeight;
-                _button.Height = this.Size.Height - expand;
+                _button.Height = this.Size.Height - espessuraBorda;
                 // Integer division happens before Truncate. For example, width 300 with length 115
                 // gives 150 - 57 = 93.
                 _button.Location = new Point((int)(Decimal.Truncate(this.Size.Width / 2 - _buttonHeight / 2)), 0);
@@ -171,7 +171,7 @@ namespace Componentes
             else
             {
                 _button.Anchor = AnchorStyles.Left | AnchorStyles.Right;
-                _button.Width = this.Size.Width - expand;
+                _button.Width = this.Size.Width - espessuraBorda;
                 _button.Height = _buttonHeight;
                 // The same centring along the height. If the splitter is shorter than the button,
                 // the offset goes negative.

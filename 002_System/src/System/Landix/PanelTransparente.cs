@@ -74,9 +74,9 @@ namespace System.Landix
     {
       // Records whether the form was maximized at the time of this call; later state changes are
       // not tracked.
-      Link_Events(_this, _image, (_this.WindowState == FormWindowState.Maximized));      
+      ConfiguraPaineis(_this, _image, (_this.WindowState == FormWindowState.Maximized));      
     }
-    private static void Link_Events(Control _this, Bitmap _image, bool bmaxform)
+    private static void ConfiguraPaineis(Control _this, Bitmap _image, bool bmaxform)
     {
       foreach (Control _control in _this.Controls )
       {
@@ -88,7 +88,7 @@ namespace System.Landix
           ((PanelTransparente)_control)._bmaxstates = bmaxform;
         }
         if (_control.Controls.Count>0)
-          Link_Events(_control, _image, bmaxform);
+          ConfiguraPaineis(_control, _image, bmaxform);
       }
     }
 
