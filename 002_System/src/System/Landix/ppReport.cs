@@ -381,10 +381,10 @@ namespace System.Landix
 
         public void Find()
         {
-            Fo_Busca _f_irpara = new Fo_Busca();
-            _f_irpara.InicializaForm(this);
-            _f_irpara.ShowDialog();
-            _f_irpara.Dispose();
+            Fo_Busca _f_busca = new Fo_Busca();
+            _f_busca.InicializaForm(this);
+            _f_busca.ShowDialog();
+            _f_busca.Dispose();
         }
 
         /// <summary>
