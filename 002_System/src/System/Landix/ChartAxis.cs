@@ -412,14 +412,13 @@ namespace System.Landix
 
                         int numLabelsExtremo = _majorTickCount / 2;
                         float extremo = _maxValue > Math.Abs(_minValue) ? _maxValue : Math.Abs(_minValue);
-                        // Despite its name, this variable holds the value step between labels, not
-                        // a number of decimals.
-                        double CasasDecimais = (double)extremo / (numLabelsExtremo + 1);
+                        // passo is the value step between two labels.
+                        double passo = (double)extremo / (numLabelsExtremo + 1);
 
                         // The range grows by one rounded step, e.g. extreme 100 with 5 ticks: 2
                         // per side, step 33.33, extreme 133.33, new step 44.44.
-                        extremo += (float)Math.Round(CasasDecimais, _labelprecision);
-                        CasasDecimais = (double)extremo / (numLabelsExtremo + 1);
+                        extremo += (float)Math.Round(passo, _labelprecision);
+                        passo = (double)extremo / (numLabelsExtremo + 1);
                         _minValue = extremo * (-1);
                         _maxValue = extremo;
 
@@ -431,7 +430,7 @@ namespace System.Landix
                         // Negative side: negative multiples of the step, up towards zero.
                         for (int i = numLabelsExtremo; i > 0; i--)
                         {
-                            double dParcial = -i * CasasDecimais;
+                            double dParcial = -i * passo;
                             sParcial = string.Format(form, dParcial);
                             arr_labels.Add(sParcial);
                         }
@@ -442,7 +441,7 @@ namespace System.Landix
 
                         for (int i = 1; i <= numLabelsExtremo; i++)
                         {
-                            double dParcial = i * CasasDecimais;
+                            double dParcial = i * passo;
                             sParcial = string.Format(form, dParcial);
                             arr_labels.Add(sParcial);
                         }
@@ -464,13 +463,13 @@ namespace System.Landix
 
                         // Example: max 90 with 5 ticks gives step 15, max 105, then step 17.5 and
                         // labels 0, 17.5 ... 87.5, 105.
-                        double CasasDecimais = (double)(_maxValue - _minValue) / (_majorTickCount + 1);
-                        _maxValue += (float)Math.Round(CasasDecimais, _labelprecision);
-                        CasasDecimais = (double)(_maxValue - _minValue) / (_majorTickCount + 1);
+                        double passo = (double)(_maxValue - _minValue) / (_majorTickCount + 1);
+                        _maxValue += (float)Math.Round(passo, _labelprecision);
+                        passo = (double)(_maxValue - _minValue) / (_majorTickCount + 1);
 
                         for (int i = 1; i <= _majorTickCount; i++)
                         {
-                            double dParcial = i * CasasDecimais;
+                            double dParcial = i * passo;
                             dParcial += _minValue;
                             sParcial = string.Format(form, dParcial);
                             arr_labels.Add(sParcial);
@@ -489,9 +488,9 @@ namespace System.Landix
 
                         // Here the step is negative, so adding it pushes the minimum further down,
                         // e.g. min -60 with 5 ticks gives step -10 and minimum -70.
-                        double CasasDecimais = (double)(_minValue - _maxValue) / (_majorTickCount + 1);
-                        _minValue += (float)Math.Round(CasasDecimais, _labelprecision);
-                        CasasDecimais = Math.Abs((double)(_minValue - _maxValue) / (_majorTickCount + 1));
+                        double passo = (double)(_minValue - _maxValue) / (_majorTickCount + 1);
+                        _minValue += (float)Math.Round(passo, _labelprecision);
+                        passo = Math.Abs((double)(_minValue - _maxValue) / (_majorTickCount + 1));
 
                         // Minimo.
                         string sParcial = string.Format(form, _minValue);
@@ -499,7 +498,7 @@ namespace System.Landix
 
                         for (int i = 1; i <= _majorTickCount; i++)
                         {
-                            double dParcial = i * CasasDecimais;
+                            double dParcial = i * passo;
                             dParcial += _minValue;
                             sParcial = string.Format(form, dParcial);
                             arr_labels.Add(sParcial);
