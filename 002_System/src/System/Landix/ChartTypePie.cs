@@ -54,7 +54,6 @@ namespace System.Landix
                 // 50 sweeps 90°.
                 float oneValue = (360 / total);
                 float iterStart = 0;
-                int i = 0;
 
                 float graus;
                 foreach (ChartValue val in ms.Items)
@@ -65,7 +64,6 @@ namespace System.Landix
                     // Slices follow one another clockwise from 0°, so item order sets their
                     // positions.
                     iterStart += graus;
-                    i++;
                 }
             }
         }
