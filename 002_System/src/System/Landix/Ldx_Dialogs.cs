@@ -37,8 +37,7 @@ namespace System.Landix
         public static DialogResult ShowDialog(Form _dialog, Control _parent)
         {
             _lockchange = true;
-            DialogResult dt = _dialog.ShowDialog();
-            return dt;
+            return _dialog.ShowDialog();
         }
 
         /// <summary>

@@ -25,9 +25,7 @@ namespace System.Landix
             Win32Helper.GRADIENT_RECT[] gRect = new Win32Helper.GRADIENT_RECT[1]{ new Win32Helper.GRADIENT_RECT(0, 1) };
             // The FillDirection value is passed directly as the mode, so the enum values must
             // match the Win32 flags.
-            bool retval = Win32Helper.GradientFill(gr, tvrx, (uint)tvrx.Length, gRect, (uint)gRect.Length, (uint)fillDir);
-
-            return retval;
+            return Win32Helper.GradientFill(gr, tvrx, (uint)tvrx.Length, gRect, (uint)gRect.Length, (uint)fillDir);
         }
     }
 }
