@@ -71,19 +71,19 @@ namespace System.Landix
                     // Seeds the running minimum with decimal.MaxValue (all three 32-bit parts are
                     // -1, so every bit is set and the scale is 0), which makes the first row read
                     // in CalcField always replace it.
-                    this.Value = new decimal(-1, -1, -1, false, 0);
+                    this.Value = decimal.MaxValue;
                 }
                 else if (this._dccalc == DcCalc.dcMax)
                 {
                     // Seeds the running maximum with decimal.MinValue (the same bits with the sign
                     // set), so any real value from the first row is larger.
-                    this.Value = new decimal(-1, -1, -1, true, 0);
+                    this.Value = decimal.MinValue;
                 }
                 else
                 {
                     // Count and sum start from zero, so changing TipoCalculo also clears any
                     // running total.
-                    this.Value = new decimal(0);
+                    this.Value = 0M;
                 }
             }
         }
