@@ -63,8 +63,8 @@ namespace System.Landix
         int _rw=(int)decimal.Truncate(Convert.ToDecimal(this.Width) * _kx);
         int _rh=(int)decimal.Truncate(Convert.ToDecimal(this.Height) * _ky);
 
-        e.Graphics.DrawImage(_backgroundimage, this.ClientRectangle, new Rectangle(Convert.ToInt32(_rx), Convert.ToInt32(_ry),
-               Convert.ToInt32(_rw), Convert.ToInt32(_rh)), GraphicsUnit.Pixel);
+        e.Graphics.DrawImage(_backgroundimage, this.ClientRectangle, new Rectangle(_rx, _ry,
+               _rw, _rh), GraphicsUnit.Pixel);
 
       }
 
