@@ -384,7 +384,7 @@ namespace System.Landix
                 // all-zero scale.
                 _zerobase = 0;
                 _maxValue = 0;
-                _minValue = 0; ;
+                _minValue = 0;
                 if (_parent != null)
                 {
                     _maxValue = _parent.Series.MaxValue();

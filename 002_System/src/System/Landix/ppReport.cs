@@ -426,7 +426,7 @@ namespace System.Landix
                     case 0:
                         if (ldx_datatable == null || ldx_datatable.IsEmpty) // dataset não tem registros.
                         {
-                            Estado = 99;;
+                            Estado = 99;
                         }
                         else
                         {
