@@ -857,7 +857,7 @@ namespace System.Landix
                 float x = rc.X + labelsWidth + 2;
 
                 float pX = x;
-                float cX = (float)((pX + (int)(axeLabelHeight * 0.2)));
+                float cX = pX + (int)(axeLabelHeight * 0.2);
 
                 float tamInter = (float)(rc.Bottom - rc.Top) / (float)totalMinor;
 

@@ -285,7 +285,7 @@ namespace System.Landix
                     {
                         ppBandGrupo _ppairgrupo = (ppBandGrupo)_arrgrupo[j];
                         _ppairgrupo.Reset();
-                        if ((object)_ppairgrupo.PPGrupo == (object)_ppgrupo)
+                        if (_ppairgrupo.PPGrupo == _ppgrupo)
                         {
                             _arrgrupo[j] = _arrgrupo[i];
                             _arrgrupo[i] = _ppairgrupo;
