@@ -285,7 +285,7 @@ namespace System.Landix
                     {
                         ppBandGrupo _ppairgrupo = (ppBandGrupo)_arrgrupo[j];
                         _ppairgrupo.Reset();
-                        if ((object)_ppairgrupo.PPGrupo == (object)_ppgrupo)
+                        if (_ppairgrupo.PPGrupo == _ppgrupo)
                         {
                             _arrgrupo[j] = _arrgrupo[i];
                             _arrgrupo[i] = _ppairgrupo;
@@ -381,10 +381,10 @@ namespace System.Landix
 
         public void Find()
         {
-            Fo_Busca _f_irpara = new Fo_Busca();
-            _f_irpara.InicializaForm(this);
-            _f_irpara.ShowDialog();
-            _f_irpara.Dispose();
+            Fo_Busca _f_busca = new Fo_Busca();
+            _f_busca.InicializaForm(this);
+            _f_busca.ShowDialog();
+            _f_busca.Dispose();
         }
 
         /// <summary>
@@ -426,7 +426,7 @@ namespace System.Landix
                     case 0:
                         if (ldx_datatable == null || ldx_datatable.IsEmpty) // dataset não tem registros.
                         {
-                            Estado = 99;;
+                            Estado = 99;
                         }
                         else
                         {
