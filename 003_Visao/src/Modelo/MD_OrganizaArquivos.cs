@@ -326,8 +326,8 @@ namespace Modelo
             this.FazCallback(EN_TiposCallback.TotalArquivosPlataformaAtual, arquivosImagensPlataforma.Length);
 
             string mensagemRetorno;
-            DirectoryInfo diretorioOrigem;
-            string nomeArquivoCalculo;
+            DirectoryInfo diretorioDestinoImagem;
+            string nomeDiretorioCalculo;
 
             foreach (FileInfo arquivoImagem in arquivosImagensPlataforma)
             {
@@ -343,20 +343,20 @@ namespace Modelo
                     continue;
                 }
 
-                nomeArquivoCalculo = Fenvivik_OtimizaArmazenamentoArquivos.ObtemDiretorio(SeparaNomeArquivoCalculo(arquivoImagem.Name));
+                nomeDiretorioCalculo = Fenvivik_OtimizaArmazenamentoArquivos.ObtemDiretorio(SeparaNomeArquivoCalculo(arquivoImagem.Name));
                 // Destination layout is destination\platform code\folder derived from the base
                 // name, mirroring the platform folder names in the source.
-                diretorioOrigem = new DirectoryInfo(this._diretorioDestino.FullName + "\\" + diretorioPlataforma.Name + "\\" + nomeArquivoCalculo);
-                if (!diretorioOrigem.Exists)
+                diretorioDestinoImagem = new DirectoryInfo(this._diretorioDestino.FullName + "\\" + diretorioPlataforma.Name + "\\" + nomeDiretorioCalculo);
+                if (!diretorioDestinoImagem.Exists)
                 {
-                    diretorioOrigem.Create();
+                    diretorioDestinoImagem.Create();
                 }
 
                 // A failed copy, for example when the target file already exists, is counted and
                 // logged, and the loop carries on with the next image.
                 try
                 {
-                    arquivoImagem.CopyTo(diretorioOrigem.FullName + arquivoImagem.Name);
+                    arquivoImagem.CopyTo(diretorioDestinoImagem.FullName + arquivoImagem.Name);
                     this._totalImagensCopiadas++;
                     this.FazCallback(EN_TiposCallback.ArquivoCopiado, arquivoImagem.Name);
                 }
