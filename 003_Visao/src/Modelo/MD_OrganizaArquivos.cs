@@ -346,7 +346,7 @@ namespace Modelo
                 nomeDiretorioCalculo = Fenvivik_OtimizaArmazenamentoArquivos.ObtemDiretorio(SeparaNomeArquivoCalculo(arquivoImagem.Name));
                 // Destination layout is destination\platform code\folder derived from the base
                 // name, mirroring the platform folder names in the source.
-                diretorioDestinoImagem = new DirectoryInfo(this._diretorioDestino.FullName + "\\" + diretorioPlataforma.Name + "\\" + nomeDiretorioCalculo);
+                diretorioDestinoImagem = new DirectoryInfo(this._diretorioDestino.FullName + SEPARADOR_DIRETORIOS + diretorioPlataforma.Name + SEPARADOR_DIRETORIOS + nomeDiretorioCalculo);
                 if (!diretorioDestinoImagem.Exists)
                 {
                     diretorioDestinoImagem.Create();
