@@ -15,7 +15,7 @@ namespace Visao
     public class FO_Principal : Form
     {
         string _arqScript;
-        decimal _qtdExecutar,_dqtExecutados;
+        decimal _qtdExecutar,_qtdExecutados;
         private bool idfCriptografado;
 
 
@@ -78,20 +78,20 @@ namespace Visao
         /// </summary>
         private int EncontraDelimitador(string linha)
         {
-            int T = 1000;
-            int x = linha.IndexOf(" ");
-            int y = linha.IndexOf("(");
-            int z = linha.IndexOf("\t");
-            int z1 = linha.IndexOf("\n");
-            int z2 = linha.IndexOf("\r");
-            int[] delim = { x, y, z, z1, z2 };
+            int posicao = 1000;
+            int espaco = linha.IndexOf(" ");
+            int parentese = linha.IndexOf("(");
+            int tabulacao = linha.IndexOf("\t");
+            int quebraLinha = linha.IndexOf("\n");
+            int retornoCarro = linha.IndexOf("\r");
+            int[] delimitadores = { espaco, parentese, tabulacao, quebraLinha, retornoCarro };
 
             for (int i = 0; i < 5; i++)
             {
-                if (delim[i] < T && delim[i] > 0)
-                    T = delim[i];
+                if (delimitadores[i] < posicao && delimitadores[i] > 0)
+                    posicao = delimitadores[i];
             }
-            return T;
+            return posicao;
         }
                 
         /// <summary>
@@ -167,7 +167,7 @@ namespace Visao
                 return true;
             }
             
-            _dqtExecutados = 0;
+            _qtdExecutados = 0;
             _qtdExecutar = MD_Distribuicao.QuantidadeComandosExecutar(distribuicoes);
             // Zero commands means the database version is past every distribution in the script.
             if (_qtdExecutar == 0)
@@ -217,8 +217,8 @@ namespace Visao
         /// </summary>
         public void AtualizaValoresTela(string texto,int quantidadeExecutados)
         {
-            _dqtExecutados += quantidadeExecutados;
-            AtualizaAndamentoExecucao(texto, (_dqtExecutados/_qtdExecutar)*100);
+            _qtdExecutados += quantidadeExecutados;
+            AtualizaAndamentoExecucao(texto, (_qtdExecutados/_qtdExecutar)*100);
         }
         
         /// <summary>
