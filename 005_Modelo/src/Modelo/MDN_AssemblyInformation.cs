@@ -10,8 +10,8 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyCompanyAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyCompanyAttribute title = (AssemblyCompanyAttribute)attributes[0];
-                    return title.Company;
+                    AssemblyCompanyAttribute companyAttribute = (AssemblyCompanyAttribute)attributes[0];
+                    return companyAttribute.Company;
                 }
                 return String.Empty;
             }
@@ -21,8 +21,8 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyCopyrightAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyCopyrightAttribute title = (AssemblyCopyrightAttribute)attributes[0];
-                    return title.Copyright;
+                    AssemblyCopyrightAttribute copyrightAttribute = (AssemblyCopyrightAttribute)attributes[0];
+                    return copyrightAttribute.Copyright;
                 }
                 return String.Empty;
             }
@@ -32,8 +32,8 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyDescriptionAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyDescriptionAttribute title = (AssemblyDescriptionAttribute)attributes[0];
-                    return title.Description;
+                    AssemblyDescriptionAttribute descriptionAttribute = (AssemblyDescriptionAttribute)attributes[0];
+                    return descriptionAttribute.Description;
                 }
                 return String.Empty;
             }
@@ -43,8 +43,8 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyProductAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyProductAttribute title = (AssemblyProductAttribute)attributes[0];
-                    return title.Product;
+                    AssemblyProductAttribute productAttribute = (AssemblyProductAttribute)attributes[0];
+                    return productAttribute.Product;
                 }
                 return String.Empty;
             }
@@ -54,9 +54,9 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyTitleAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyTitleAttribute title = (AssemblyTitleAttribute)attributes[0];
-                    if (title.Title.Length > 0)                        {
-                            return title.Title;
+                    AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)attributes[0];
+                    if (titleAttribute.Title.Length > 0)                        {
+                            return titleAttribute.Title;
                         }
                 }
                 return Path.GetFileNameWithoutExtension(Assembly.GetCallingAssembly().CodeBase);
@@ -67,8 +67,8 @@ namespace Modelo
                 object[] attributes = Assembly.GetCallingAssembly().GetCustomAttributes(
                     typeof(AssemblyTrademarkAttribute), false);
                 if (attributes.Length > 0){
-                    AssemblyTrademarkAttribute title = (AssemblyTrademarkAttribute)attributes[0];
-                    return title.Trademark;
+                    AssemblyTrademarkAttribute trademarkAttribute = (AssemblyTrademarkAttribute)attributes[0];
+                    return trademarkAttribute.Trademark;
                 }
                 return String.Empty;
             }
