@@ -112,8 +112,7 @@ namespace Modelo
         public static string VersionFile{
             get {
                 FileVersionInfo mFileVersion = FileVersionInfo.GetVersionInfo(Assembly.GetExecutingAssembly().Location);
-                string mFileVersionNumber = mFileVersion.FileVersion.ToString();
-                return mFileVersionNumber; 
+                return mFileVersion.FileVersion.ToString();
             }
         }
     }
