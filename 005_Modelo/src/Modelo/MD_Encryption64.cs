@@ -35,12 +35,12 @@ namespace Modelo
             }
         }
 
-        public static string Decrypt(string stringToDecrypt, string sEncrytionKey)
+        public static string Decrypt(string stringToDecrypt, string sEncryptionKey)
         {
             byte[] inputByteArray = new byte[stringToDecrypt.Length];
             try
             {
-                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncrytionKey.Substring(0, 8));
+                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncryptionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 inputByteArray = Convert.FromBase64String(stringToDecrypt.Replace(" ", "+"));
                 MemoryStream ms = new System.IO.MemoryStream();
