@@ -8,7 +8,6 @@ namespace Modelo
 {
     public class MD_Encryption64
     {
-        static byte[] key = { };
         static byte[] IV = { 0x12, 0x34, 0x56, 0x78, 0x90, 0xab, 0xcd, 0xef };
 
         public MD_Encryption64()
