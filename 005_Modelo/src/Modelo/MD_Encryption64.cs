@@ -8,7 +8,6 @@ namespace Modelo
 {
     public class MD_Encryption64
     {
-        static byte[] key = { };
         static byte[] IV = { 0x12, 0x34, 0x56, 0x78, 0x90, 0xab, 0xcd, 0xef };
 
         public MD_Encryption64()
@@ -35,12 +34,12 @@ namespace Modelo
             }
         }
 
-        public static string Decrypt(string stringToDecrypt, string sEncrytionKey)
+        public static string Decrypt(string stringToDecrypt, string sEncryptionKey)
         {
             byte[] inputByteArray = new byte[stringToDecrypt.Length];
             try
             {
-                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncrytionKey.Substring(0, 8));
+                byte[] key = System.Text.Encoding.GetEncoding(1252).GetBytes(sEncryptionKey.Substring(0, 8));
                 DESCryptoServiceProvider des = new DESCryptoServiceProvider();
                 inputByteArray = Convert.FromBase64String(stringToDecrypt.Replace(" ", "+"));
                 MemoryStream ms = new System.IO.MemoryStream();
