@@ -363,20 +363,20 @@ namespace ralraro {
 			ref int hwLME          // point to LME
 		) {
 			IntPtr lpresult;
-			string dates;
+			string textoData;
 			lpresult = i_lme_get_create_date(ref hwLME);
-			dates = (lpresult == IntPtr.Zero ? "" : Marshal.PtrToStringUni(lpresult));
-			return(AAMMDDHHMMSSToDateTime(dates));
+			textoData = (lpresult == IntPtr.Zero ? "" : Marshal.PtrToStringUni(lpresult));
+			return(AAMMDDHHMMSSToDateTime(textoData));
 		}
 
 		public static DateTime lme_get_ttl_date(
 			ref int hwLME          // point to LME
 		) {
 			IntPtr lpresult;
-			string dates;
+			string textoData;
 			lpresult = i_lme_get_ttl_date(ref hwLME);
-			dates = (lpresult == IntPtr.Zero ? "" : Marshal.PtrToStringUni(lpresult));
-			return(AAMMDDHHMMSSToDateTime(dates));
+			textoData = (lpresult == IntPtr.Zero ? "" : Marshal.PtrToStringUni(lpresult));
+			return(AAMMDDHHMMSSToDateTime(textoData));
 		}
 
 		public static string lme_get_subject(
@@ -569,16 +569,16 @@ namespace ralraro {
 		public static void populate_combo(
 			System.Windows.Forms.ComboBox cb, bool Filter
 		) {
-    		char[] shallwStrings = { '\t' };
+    		char[] separadores = { '\t' };
 			cb.Items.Clear();
-			string enstr = populate_entry().Trim();
-			if (enstr.Length > 0) {
-				string[] strmsg = enstr.Split(shallwStrings);
-				if (strmsg.Length > 0) {
-					foreach (string smsg in strmsg) {
-						if (smsg.Length > 0) {
-							if (Filter == false || smsg[0] != '`') {
-								cb.Items.Add(smsg);
+			string listaEntradas = populate_entry().Trim();
+			if (listaEntradas.Length > 0) {
+				string[] entradas = listaEntradas.Split(separadores);
+				if (entradas.Length > 0) {
+					foreach (string entrada in entradas) {
+						if (entrada.Length > 0) {
+							if (Filter == false || entrada[0] != '`') {
+								cb.Items.Add(entrada);
 							} 
 						}
 					}
