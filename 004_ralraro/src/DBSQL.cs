@@ -58,8 +58,8 @@ namespace ralraro
 		}
         //SQLRestore part
 		private static void do_start(string line) {
-            string[] w = line.Split(FIS.ToCharArray());
-			stabela = w[0];
+            string[] partes = line.Split(FIS.ToCharArray());
+			stabela = partes[0];
             Trans = ldbc.BeginTransaction();
             ldbcmd.Transaction = Trans;
 			sprimary = "";
@@ -68,26 +68,26 @@ namespace ralraro
 			ssql = "create table " + stabela + " (";
 		}
 		private static void do_fields(string line) {
-            string[] w = line.Split(FS.ToCharArray());
+            string[] campos = line.Split(FS.ToCharArray());
           	int fpos,i;
-            string[] ww;
+            string[] partesCampo;
 
 			fpos = 0;
-			frec = new TFieldRec[w.Length];
+			frec = new TFieldRec[campos.Length];
 			sfields = "";
-			for (i = 0; i < w.Length - 1; i ++ ) {
-                ww = w[i].Split(FIS.ToCharArray());
-				frec[i].fname = ww[0];
-				frec[i].ftype = ww[1];
-				switch(ww[1]) {
+			for (i = 0; i < campos.Length - 1; i ++ ) {
+                partesCampo = campos[i].Split(FIS.ToCharArray());
+				frec[i].fname = partesCampo[0];
+				frec[i].ftype = partesCampo[1];
+				switch(partesCampo[1]) {
 					case "I":
 						frec[i].fsqltype = "INT";
 						break;
 					case "F":
-						frec[i].fsqltype = "FLOAT(" + ww[2] + "," + ww[3] + ")";
+						frec[i].fsqltype = "FLOAT(" + partesCampo[2] + "," + partesCampo[3] + ")";
 						break;
 					case "C":
-						frec[i].fsqltype = "CHAR(" + ww[2] + ")";
+						frec[i].fsqltype = "CHAR(" + partesCampo[2] + ")";
 						break;
 					case "T":
 						frec[i].fsqltype = "INT";
@@ -96,18 +96,18 @@ namespace ralraro
 						frec[i].fsqltype = "INT";
 						break;
 				}
-				if (ww[1] == "I" || ww[1] == "T") {
+				if (partesCampo[1] == "I" || partesCampo[1] == "T") {
 					frec[i].flen = 11;
 					frec[i].fprecision = 0;
 				} else {
-					frec[i].flen = Convert.ToInt32(ww[2]);
-					frec[i].fprecision = Convert.ToInt32(ww[3]);
+					frec[i].flen = Convert.ToInt32(partesCampo[2]);
+					frec[i].fprecision = Convert.ToInt32(partesCampo[3]);
 				}
 				frec[i].fpos = fpos;
 				fpos += frec[i].flen;
 				ssql += frec[i].fname + ' ' + frec[i].fsqltype;
 				sfields += frec[i].fname;
-				if (i < w.Length - 2) {
+				if (i < campos.Length - 2) {
 					ssql += ',';
 					sfields += ',';
 				}
@@ -119,30 +119,30 @@ namespace ralraro
 			sqlexec(ssql);
 		}
 		private static void do_index_commands(bool doprimary) {
-			int i,j;
-			string s;
-			char t = ' ';
+			int i,numIndice;
+			string colunas;
+			char tipo = ' ';
 
 			if (sidx == null) {
 				return;
 			}
-			s = "";
-			j = 0;
+			colunas = "";
+			numIndice = 0;
 			for ( i = 1; i < sidx.Length - 1; i ++ ) {
 				if (sidx[i] == "P" || sidx[i] == "U" || sidx[i] == "I") {
-					t = sidx[i][0];
+					tipo = sidx[i][0];
 				} else
 				if (sidx[i] == "*") {
-					j ++;
-					switch (t) {
+					numIndice ++;
+					switch (tipo) {
 						case 'P':
 							if (doprimary == true) {
-								sprimary = ", PRIMARY KEY (" + s.Substring(0,s.Length - 1) + ")";
+								sprimary = ", PRIMARY KEY (" + colunas.Substring(0,colunas.Length - 1) + ")";
 							}
 							break;
 						case 'U':
 							if (doprimary == false) {
-								ssql = "create unique index UK_" + stabela + j.ToString() + " on " + stabela + " (" + s.Substring(0,s.Length - 1) + ")";
+								ssql = "create unique index UK_" + stabela + numIndice.ToString() + " on " + stabela + " (" + colunas.Substring(0,colunas.Length - 1) + ")";
 								if (doprimary == false) {
 									sqlexec(ssql);
 								}
@@ -150,14 +150,14 @@ namespace ralraro
 							break;
 						case 'I':
 							if (doprimary == false) {
-								ssql = "create index IX_" + stabela + j.ToString() + " on " + stabela + " (" + s.Substring(0,s.Length - 1) + ")";
+								ssql = "create index IX_" + stabela + numIndice.ToString() + " on " + stabela + " (" + colunas.Substring(0,colunas.Length - 1) + ")";
 								sqlexec(ssql);
 							}
 							break;
 					}
-					s = "";
+					colunas = "";
 				} else {
-					s += sidx[i] + ',';
+					colunas += sidx[i] + ',';
 					
 				}
 			}
@@ -172,55 +172,55 @@ namespace ralraro
             Trans = null;
 		}
 		private static void do_record(string line) {
-            string s,ss;
-			int i,j;
+            string valor,logico;
+			int i,numero;
 			
 			// undoes LdxPadChars before the fields are cut at their positions
 			line = System.Text.RegularExpressions.Regex.Replace(line, @"\\(.)", m => m.Groups[1].Value == "\\" ? "\\" : ((char)(m.Groups[1].Value[0] - '@')).ToString());
 			ssql = "insert into " + stabela + " values (";
 			for (i = 0; i < frec.Length; i ++ ) {
-				s = "";
+				valor = "";
 				switch (frec[i].ftype) {
 					case "I":
-						j = Convert.ToInt32(line.Substring(frec[i].fpos,frec[i].flen));
-						s = j.ToString();
+						numero = Convert.ToInt32(line.Substring(frec[i].fpos,frec[i].flen));
+						valor = numero.ToString();
 						break;
 					case "F":
-						s = line.Substring(frec[i].fpos,frec[i].flen).Trim();
-						s = s.Insert(frec[i].flen - frec[i].fprecision,".");
-						while (s.Length > 1) {
-							if (s[0] == '0') {
-								s = s.Substring(1);
-								if (s[0] == '.') {
-									s = '0' + s;
+						valor = line.Substring(frec[i].fpos,frec[i].flen).Trim();
+						valor = valor.Insert(frec[i].flen - frec[i].fprecision,".");
+						while (valor.Length > 1) {
+							if (valor[0] == '0') {
+								valor = valor.Substring(1);
+								if (valor[0] == '.') {
+									valor = '0' + valor;
 									break;
 								}
 								continue;
 							}
-							if (s.Length > 3 && s[0] == '-' && s[1] == '0') {
-								s = '-' + s.Substring(2);
+							if (valor.Length > 3 && valor[0] == '-' && valor[1] == '0') {
+								valor = '-' + valor.Substring(2);
 								continue;
 							}
 							break;
 						}
 						break;
 					case "C":
-						s = "'" + line.Substring(frec[i].fpos,frec[i].flen).Trim().Replace("'", "''") + "'";
+						valor = "'" + line.Substring(frec[i].fpos,frec[i].flen).Trim().Replace("'", "''") + "'";
 						break;
 					case "T":
-						j = Convert.ToInt32(line.Substring(frec[i].fpos,frec[i].flen));
-						s = j.ToString();
+						numero = Convert.ToInt32(line.Substring(frec[i].fpos,frec[i].flen));
+						valor = numero.ToString();
 						break;
 					case "B":
 						if (line[frec[i].fpos] == 'T') {
-							ss = "1";
+							logico = "1";
 						} else {
-							ss = "0";
+							logico = "0";
 						}
-						s = ss;
+						valor = logico;
 						break;
 				}
-				ssql += s;
+				ssql += valor;
 				if (i < frec.Length - 2) {
 					ssql += ',';
 				}
@@ -230,8 +230,8 @@ namespace ralraro
 		}
 
         public static void ImpExtrairTabelas(DbConnection dbc, string FileName, bool debugon) {
-            int ii;
-            string ss;
+            int numLinha;
+            string linha;
             System.Exception erro = null;
 
             ldebug = debugon;
@@ -243,32 +243,32 @@ namespace ralraro
             if (ZFX.isopen(zfxe)) {
                 ldbc = dbc;
                 ldbcmd = ldbc.CreateCommand();
-                ii = 0;
+                numLinha = 0;
                 try{
                     while (!ZFX.eof(zfxe)) {
-                        ss = ZFX.readln(zfxe);
-                        ii ++;
-                        if (ss == "zz9") {
+                        linha = ZFX.readln(zfxe);
+                        numLinha ++;
+                        if (linha == "zz9") {
                             break;
                         }
-                        if (ss == "!!0") {
+                        if (linha == "!!0") {
                             continue;
                         }
-                        switch (ss[2]) {
+                        switch (linha[2]) {
                             case LMMRecID_FileStart:
-                                do_start(ss.Substring(3));
+                                do_start(linha.Substring(3));
                                 break;
                             case LMMRecID_FileFields:
-                                do_fields(ss.Substring(3));
+                                do_fields(linha.Substring(3));
                                 break;
                             case LMMRecID_FileIndexs:
-                                do_indexs(ss.Substring(3));
+                                do_indexs(linha.Substring(3));
                                 break;
                             case LMMRecID_FileRecord:
-                                do_record(ss.Substring(3));
+                                do_record(linha.Substring(3));
                                 break;
                             case LMMRecID_FileEnd:
-                                do_end(ss.Substring(3));
+                                do_end(linha.Substring(3));
                                 break;
                             default:
                                 break;
@@ -277,7 +277,7 @@ namespace ralraro
 
                 } catch (System.Exception e) { 
                     if (Trans != null) { Trans.Rollback(); Trans = null; }
-					MessageBox.Show("ImpExtrairTabelas: Linha(" + ii.ToString() + ") Erro: " + e.Message);
+					MessageBox.Show("ImpExtrairTabelas: Linha(" + numLinha.ToString() + ") Erro: " + e.Message);
 					erro = e;
 				}
                 ZFX.close(zfxe);
@@ -292,27 +292,27 @@ namespace ralraro
         }
 
         private static void AbreTextoTabelas (string FileNameIn, string FileNameOut) {
-            string ss;
+            string linha;
             nint zfxe;
-            int ii;
+            int numLinha;
 
             ftxt = TextFile.rewrite(FileNameOut, 2024);
             if (!TextFile.isopen(ftxt)) { return; }
             zfxe = ZFX.reset(FileNameIn);
             if (ZFX.isopen(zfxe)) {
-                ii = 0;
+                numLinha = 0;
                 try {
                     while (!ZFX.eof(zfxe)) {
-                        ss = ZFX.readln(zfxe);
-                        ii ++;
-                        TextFile.writeln(ftxt,ss);
-                        if (ss == "zz9") {
+                        linha = ZFX.readln(zfxe);
+                        numLinha ++;
+                        TextFile.writeln(ftxt,linha);
+                        if (linha == "zz9") {
                             break;
                         }
                     }
 
                 } catch (System.Exception e) { 
-					MessageBox.Show("AbreTextoTabelas: Linha(" + ii.ToString() + ") Erro: " + e.Message);
+					MessageBox.Show("AbreTextoTabelas: Linha(" + numLinha.ToString() + ") Erro: " + e.Message);
 				}
                 TextFile.close(ftxt);
                 ZFX.close(zfxe);
@@ -427,16 +427,16 @@ namespace ralraro
         }
         //Faz um parse na string a ser gravada no ZFX, e se achar caracter < 32 adiciona ele + 64 com inicio \ repete \
         private static string LdxPadChars (string str) {
-            int i,j;
+            int i,codigo;
             char chr;
             string ret;
             ret = "";
             for (i = 0; i < str.Length; i ++) {
                 chr = str[i];
                 if (chr < 32) {
-                    j = System.Convert.ToInt32(chr);
-                    j += System.Convert.ToInt32('@');
-                    ret = ret + '\\' + Convert.ToChar(j);
+                    codigo = System.Convert.ToInt32(chr);
+                    codigo += System.Convert.ToInt32('@');
+                    ret = ret + '\\' + Convert.ToChar(codigo);
                 } else 
                 if (chr == '\\') {
                     ret = ret + "\\\\";
