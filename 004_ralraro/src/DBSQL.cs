@@ -172,7 +172,7 @@ namespace ralraro
             Trans = null;
 		}
 		private static void do_record(string line) {
-            string valor,logico;
+            string valor;
 			int i,numero;
 			
 			// undoes LdxPadChars before the fields are cut at their positions
@@ -213,11 +213,10 @@ namespace ralraro
 						break;
 					case "B":
 						if (line[frec[i].fpos] == 'T') {
-							logico = "1";
+							valor = "1";
 						} else {
-							logico = "0";
+							valor = "0";
 						}
-						valor = logico;
 						break;
 				}
 				ssql += valor;
