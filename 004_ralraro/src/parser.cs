@@ -10,7 +10,7 @@ namespace ralraro
 	{
 		public static string GetToken(ref string line)  //destroys line.
 		{
-			string tmp="";
+			string token="";
 			int index=0;
 			line=line.Trim();
 			// A leading quote makes the token run to the next quote, so it may contain spaces; the
@@ -22,7 +22,7 @@ namespace ralraro
 				// index>0 needs at least one character between the quotes. Empty quotes or a
 				// missing closing quote yield "".
 				if (index>0)
-					tmp=line.Substring(0,index);
+					token=line.Substring(0,index);
 				else
 					return "";
 			}
@@ -31,19 +31,19 @@ namespace ralraro
 				// Only a plain space separates tokens. Tabs stay inside a token.
 				index=line.IndexOf(' ');
 				if (index>0)
-					tmp=line.Substring(0,index);
+					token=line.Substring(0,index);
 				else
 				{
 					// This is the last token, so the whole rest is returned and line is emptied.
-					tmp=line;
+					token=line;
 					line="";
-					return tmp;
+					return token;
 				}
 			}
 			// Skips the delimiter (the closing quote or the space) and trims so the next call
 			// starts at a token.
 			line=line.Substring(index+1).Trim();
-			return tmp;
+			return token;
 		}
   
 		public static string[] GetCommand(string line)
@@ -62,13 +62,13 @@ namespace ralraro
 					tokens[tokensNum++]=token;
 			}
 			//shorter...
-			int _num=tokensNum;		
+			int total=tokensNum;		
 			// Copies into an array sized to the real token count, so Length equals the number of
 			// tokens found.
-			string[] _tokens=new string[_num];
-			for (tokensNum=0;tokensNum<_num;tokensNum++)
-				_tokens[tokensNum]=tokens[tokensNum];						
-			return _tokens;
+			string[] resultado=new string[total];
+			for (tokensNum=0;tokensNum<total;tokensNum++)
+				resultado[tokensNum]=tokens[tokensNum];						
+			return resultado;
 		}
 		public static bool IsInteger(string str)
 		{
