@@ -209,7 +209,7 @@ namespace ralraro
 			IntPtr stringPtr	=mmc_serververw();
 			// A null pointer from the library maps to an empty string, so callers never receive
 			// null. PtrToStringUni copies up to the first UTF-16 null into a managed string.
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -221,7 +221,7 @@ namespace ralraro
 			IntPtr stringPtr	=mmc_responsew();
 			// The text belongs to whichever call ran last; read it straight after that call, since
 			// a later call may replace it.
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return   System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -230,7 +230,7 @@ namespace ralraro
 		{
 			//used internally
 			IntPtr stringPtr	=mmc_errormsgw();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -244,7 +244,7 @@ namespace ralraro
 		{
 			//used by MMC.findnext()
 			IntPtr stringPtr	=mmc_findfilenamew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -257,7 +257,7 @@ namespace ralraro
 			//used by MMC.findnext()
 
 			IntPtr stringPtr	=mmc_findfiledatew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -265,7 +265,7 @@ namespace ralraro
 		public static string findfiletime()
 		{
 			IntPtr stringPtr	=mmc_findfiletimew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -273,7 +273,7 @@ namespace ralraro
 		public static string file_name()
 		{
 			IntPtr stringPtr	=mmc_file_namew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -281,7 +281,7 @@ namespace ralraro
 		public static string file_date()
 		{
 			IntPtr stringPtr	=mmc_file_datew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
@@ -290,7 +290,7 @@ namespace ralraro
 		public static string file_time()
 		{
 			IntPtr stringPtr	=mmc_file_timew();
-			if (stringPtr!=(IntPtr)0)
+			if (stringPtr!=IntPtr.Zero)
 				return     System.Runtime.InteropServices.Marshal.PtrToStringUni(stringPtr);
 			else
 				return "";
