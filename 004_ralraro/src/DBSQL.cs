@@ -143,9 +143,7 @@ namespace ralraro
 						case 'U':
 							if (doprimary == false) {
 								ssql = "create unique index UK_" + stabela + numIndice.ToString() + " on " + stabela + " (" + colunas.Substring(0,colunas.Length - 1) + ")";
-								if (doprimary == false) {
-									sqlexec(ssql);
-								}
+								sqlexec(ssql);
 							}
 							break;
 						case 'I':
