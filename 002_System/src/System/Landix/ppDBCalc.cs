@@ -68,15 +68,14 @@ namespace System.Landix
                 // read discards the partial result.
                 if (this._dccalc == DcCalc.dcMin)
                 {
-                    // Seeds the running minimum with decimal.MaxValue (all three 32-bit parts are
-                    // -1, so every bit is set and the scale is 0), which makes the first row read
+                    // Seeds the running minimum with decimal.MaxValue, which makes the first row read
                     // in CalcField always replace it.
                     this.Value = decimal.MaxValue;
                 }
                 else if (this._dccalc == DcCalc.dcMax)
                 {
-                    // Seeds the running maximum with decimal.MinValue (the same bits with the sign
-                    // set), so any real value from the first row is larger.
+                    // Seeds the running maximum with decimal.MinValue, so any real value from the
+                    // first row is larger.
                     this.Value = decimal.MinValue;
                 }
                 else
